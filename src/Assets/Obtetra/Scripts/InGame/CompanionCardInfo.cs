@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CompanionCardInfo : MonoBehaviour 
+{
+	public string CardId
+	{
+		get;
+		set;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class Randomizer : MonoBehaviour
+{
+    public abstract void Randomize();
+}

@@ -1,0 +1,7 @@
+public enum LeaderboardType
+{
+	BestDistanceLeaderboard,
+	BestScoreLeaderboard,
+	TotalDistanceLeaderboard,
+	TotalScoreLeaderboard
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ChangeObjectInMissionAndCompete : MonoBehaviour {
+	public GameObject missionObject;
+
+	void OnEnable() {
+		missionObject.SetActive(GameController.CurrentGameMode == GameController.GameMode.Mission);
+	}
+
+}

@@ -1,0 +1,11 @@
+public enum BlackMarketItemType
+{
+    coin,
+    gem,
+    epicCard,
+    rareCard,
+    consumable,
+    hero,
+    coinSuit,
+    gemSuit
+}

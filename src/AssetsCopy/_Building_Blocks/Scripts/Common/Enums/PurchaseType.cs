@@ -1,0 +1,39 @@
+public enum PurchaseType
+{
+    gemSmall,
+    gemMedium,
+    gemBig,
+    gemHuge,
+    coinsSmall = 10,
+    coinsMedium,
+    coinsBig,
+    coinsHuge,
+    energySmall = 20,
+    cardPackCommon,
+    cardPackRare,
+    cardPackEpic,
+    cardSlotUnlock,
+    offerBundle1,
+    offerBundle2,
+    cardBoostConsumable1,
+    cardBoostConsumable3,
+    missionBoostConsumable1,
+    missionBoostConsumable3,
+    magnetBoostConsumable1,
+    magnetBoostConsumable3,
+    dashBoostConsumable1,
+    dashBoostConsumable3,
+    powerupBoostConsumable1,
+    powerupBoostConsumable3,
+    MonthCard,
+    goods2,
+    goods3,
+    goods4,
+    goods6,
+    goods7,
+    goods8,
+    goods10
+	,goods11
+	,goods12
+	,unlockClassicMode
+}

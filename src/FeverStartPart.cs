@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class FeverStartPart : MonoBehaviour
+{
+	private bool collided;
+
+	protected void OnEnable()
+	{
+		collided = false;
+	}
+
+	private void OnTriggerEnter(Collider coll)
+	{
+		if(collided)
+		{
+			return;
+		}
+
+		PlayerCharacter player = coll.GetComponent<PlayerCharacter>();
+		if (player == null)
+		{
+			return;
+		}
+
+		collided = true;
+		SceneSingleton<FeverController>.Instance.ArrivedFeverArea();
+	} 
+}

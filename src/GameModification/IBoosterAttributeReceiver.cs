@@ -1,0 +1,5 @@
+public interface IBoosterAttributeReceiver
+{
+    void SetPrimaryAttribute(float attr);
+    void SetSecondaryAttribute(float attr);
+}

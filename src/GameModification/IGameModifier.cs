@@ -1,0 +1,5 @@
+public interface IGameModifier
+{
+	void Activate();
+	void Deactivate();
+}

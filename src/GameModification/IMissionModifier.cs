@@ -1,0 +1,4 @@
+public interface IMissionModifier : IGameModifier
+{
+	void MissionDataRefreshed();
+}

@@ -1,0 +1,4 @@
+public interface IOnIngameStartModifier : IGameModifier
+{
+	void Setup(IngameController controller);
+}

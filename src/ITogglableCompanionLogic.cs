@@ -1,0 +1,6 @@
+public interface ITogglableCompanionLogic
+{
+    void ResumeLogic();
+
+    void PauseLogic();
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IInputReceiverHandler
+{
+    void RegisterIInputReceiver(IInputReceiver ir);
+
+    void UnregisterIInputReceiver(IInputReceiver ir);
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Boomlagoon.JSON;
+
+namespace Server.Functions
+{
+	public class MonsuEventLogger
+	{
+
+	}
+}

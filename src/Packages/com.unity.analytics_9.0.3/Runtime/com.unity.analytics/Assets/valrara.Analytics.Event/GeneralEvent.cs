@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Assets.valrara.Analytics.Event
+{
+	public interface GeneralEvent: Boomlagoon.Analytics.Event.AnalyticsEvent
+	{
+		IList<string> CategoryHierarchy {
+			get;
+		}
+	}
+}

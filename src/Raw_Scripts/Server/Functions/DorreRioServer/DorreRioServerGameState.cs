@@ -1,0 +1,10 @@
+using UnityEngine;
+using Boomlagoon.JSON;
+
+public class DorreRioServerGameState
+{
+    public DorreRioServerGameState()
+    {
+
+    }
+}

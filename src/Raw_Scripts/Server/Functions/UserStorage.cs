@@ -1,0 +1,12 @@
+using UnityEngine;
+using Boomlagoon.JSON;
+
+namespace Server.Functions
+{
+    public class UserStorage
+    {
+        public UserStorage()
+        {
+        }
+    }
+}

@@ -1,0 +1,5 @@
+public interface ILeaderboardProvider
+{
+	void ReportScore(LeaderboardType leaderboardId, long score);
+    SocialUserInformation.SocialNetworkIdentifier GetSocialNetworkIdentifier();
+}

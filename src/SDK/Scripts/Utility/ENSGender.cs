@@ -1,0 +1,1 @@
+public enum Gender { UNKNOW, MALE, FEMALE }

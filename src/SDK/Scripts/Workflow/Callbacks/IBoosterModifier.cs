@@ -1,0 +1,4 @@
+public interface IBoosterModifier : IGameModifier
+{
+    void BoosterActivated(Booster booster);
+}

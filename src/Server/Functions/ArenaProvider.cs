@@ -1,0 +1,11 @@
+using UnityEngine;
+using Boomlagoon.JSON;
+namespace Server.Functions
+{
+	public class ArenaProvider
+	{
+		public ArenaProvider(){
+		
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Server.Functions
+{
+	public class BaseStorage
+	{
+		public BaseStorage(){
+			
+		}
+	}
+}

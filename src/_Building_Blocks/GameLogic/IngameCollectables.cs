@@ -1,0 +1,4 @@
+public enum IngameCollectables
+{
+    Diamond, Gem, Destruction, Enemy, RunningMountCollectable, FlyingMountCollectable, ItemMountCollectable
+}
