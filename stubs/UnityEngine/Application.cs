@@ -1,0 +1,31 @@
+// Stand-in for UnityEngine.Application (legacy level loading, platform facts).
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public class Application
+    {
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+
+        public static int targetFrameRate { get; set; } = -1;
+
+        // Set when the game asked to quit; the host decides what to do with it.
+        public static bool QuitRequested { get; private set; }
+
+        public static void LoadLevel(string name) { SceneTable.Request(name, false); }
+
+        public static void LoadLevelAdditive(string name) { SceneTable.Request(name, true); }
+
+        public static AsyncOperation LoadLevelAsync(string name) { return SceneTable.Request(name, false); }
+
+        public static void Quit()
+        {
+            if (QuitRequested) return;
+            QuitRequested = true;
+            PlayerLoop.SendToAll("OnApplicationQuit");
+            PlayerPrefs.Save();
+        }
+    }
+}

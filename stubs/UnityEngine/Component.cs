@@ -1,0 +1,60 @@
+// Stand-in for UnityEngine.Component (something attached to a GameObject).
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_GameObject;
+
+        public GameObject gameObject { get { return m_GameObject; } }
+
+        public Transform transform { get { return m_GameObject.transform; } }
+
+        public override string name
+        {
+            get { return m_GameObject.name; }
+            set { m_GameObject.name = value; }
+        }
+
+        public string tag
+        {
+            get { return m_GameObject.tag; }
+            set { m_GameObject.tag = value; }
+        }
+
+        public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+
+        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+
+        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+
+        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+
+        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
+
+        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool m_Enabled = true;
+        // OnEnable was called and OnDisable not yet.
+        internal bool m_Live;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                if (m_GameObject != null) PlayerLoop.Sync(this);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return m_Live; } }
+    }
+}

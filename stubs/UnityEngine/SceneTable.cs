@@ -1,0 +1,148 @@
+// Stand-in for Unity's scene loading: the host registers what each scene holds, by name.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneTable
+    {
+        // Scene name -> code that creates the scene's root objects and components.
+        public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
+
+        // How many levels of missing serialized references get new objects.
+        public static int FillDepth = 3;
+
+        internal static readonly List<GameObject> s_Building = new List<GameObject>();
+        static readonly List<Pending> s_Pending = new List<Pending>();
+        static string s_LoadedLevelName = "";
+
+        class Pending
+        {
+            public string Name;
+            public bool Additive;
+            public AsyncOperation Operation;
+        }
+
+        public static void Register(string sceneName, Action builder) { Builders[sceneName] = builder; }
+
+        public static string LoadedLevelName { get { return s_LoadedLevelName; } }
+
+        // Loads a scene now (the host's first scene); the game's loads take effect at the end of the frame.
+        public static void Load(string sceneName) { Load(sceneName, false); }
+
+        internal static AsyncOperation Request(string sceneName, bool additive)
+        {
+            Pending p = new Pending { Name = sceneName, Additive = additive, Operation = new AsyncOperation() };
+            s_Pending.Add(p);
+            return p.Operation;
+        }
+
+        internal static void RunPendingLoads()
+        {
+            while (s_Pending.Count > 0)
+            {
+                Pending p = s_Pending[0];
+                s_Pending.RemoveAt(0);
+                Load(p.Name, p.Additive);
+                p.Operation.m_IsDone = true;
+            }
+        }
+
+        internal static void Clear()
+        {
+            s_Pending.Clear();
+            s_Building.Clear();
+            s_LoadedLevelName = "";
+        }
+
+        static void Load(string sceneName, bool additive)
+        {
+            Action builder;
+            if (sceneName == null || !Builders.TryGetValue(sceneName, out builder))
+            {
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
+                return;
+            }
+            if (!additive)
+            {
+                foreach (GameObject go in PlayerLoop.SceneObjects())
+                    if (go.transform.m_Parent == null && !go.m_DontDestroyOnLoad && !go.m_Destroyed) PlayerLoop.DestroyNow(go);
+                s_LoadedLevelName = sceneName;
+                Time.s_LevelLoadTime = Time.s_Time;
+            }
+            int first = s_Building.Count;
+            PlayerLoop.s_Suspended++;
+            try
+            {
+                builder();
+                for (int i = first; i < s_Building.Count; i++)
+                    foreach (Component c in s_Building[i].m_Components.ToArray())
+                        FillReferences(c, s_Building[i].m_FillDepth);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            finally
+            {
+                PlayerLoop.s_Suspended--;
+            }
+            if (PlayerLoop.s_Suspended > 0) return;
+            GameObject[] created = s_Building.ToArray();
+            s_Building.Clear();
+            foreach (GameObject go in created)
+                foreach (Component c in go.m_Components.ToArray())
+                    PlayerLoop.Sync(c);
+        }
+
+        // Fills the missing references of a prefab built by the host.
+        internal static void FillAsset(GameObject root)
+        {
+            List<GameObject> tree = new List<GameObject>();
+            Collect(root.transform, tree);
+            foreach (GameObject go in tree)
+                foreach (Component c in go.m_Components.ToArray())
+                    FillReferences(c, 0);
+        }
+
+        static void Collect(Transform t, List<GameObject> list)
+        {
+            list.Add(t.m_GameObject);
+            foreach (Transform c in t.m_Children) Collect(c, list);
+        }
+
+        // Stands in for the scene data: a null serialized reference to a GameObject or a component
+        // gets a new child object carrying that type.
+        internal static void FillReferences(Component c, int depth)
+        {
+            if (depth >= FillDepth || c is Transform) return;
+            for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    Type ft = f.FieldType;
+                    if (ft != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)) continue;
+                    Object current = f.GetValue(c) as Object;
+                    if (current != null) continue;
+                    GameObject child = new GameObject(f.Name);
+                    child.m_FillDepth = depth + 1;
+                    child.transform.parent = c.transform;
+                    child.transform.localPosition = Vector3.zero;
+                    child.transform.localRotation = Quaternion.identity;
+                    child.transform.localScale = Vector3.one;
+                    object value;
+                    if (ft == typeof(GameObject)) value = child;
+                    else if (ft == typeof(Transform)) value = child.transform;
+                    else value = child.AddComponent(ft);
+                    f.SetValue(c, value);
+                    if (child.m_IsAsset)
+                        foreach (Component added in child.m_Components.ToArray())
+                            FillReferences(added, depth + 1);
+                }
+            }
+        }
+    }
+}
