@@ -92,7 +92,7 @@ namespace UnityEngine
                 bool engineType = t.Assembly == engine;
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (f.IsLiteral || f.IsNotSerialized) continue;
+                    if (f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!engineType && (f.IsInitOnly || !IsSerialized(f))) continue;
                     if (engineType && f.IsInitOnly) continue;
                     f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, engineType, 0));
@@ -134,13 +134,13 @@ namespace UnityEngine
             }
             if (engineType) return value;
             // Plain classes marked [Serializable] are copied field by field; other references are not serialized.
-            if (!vt.IsSerializable || depth > 7 || typeof(Delegate).IsAssignableFrom(vt)) return null;
+            if (!vt.IsDefined(typeof(SerializableAttribute), false) || depth > 7 || typeof(Delegate).IsAssignableFrom(vt)) return null;
             object obj;
             ConstructorInfo ctor = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             obj = ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(vt);
             for (Type t = vt; t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
-                    if (!f.IsLiteral && !f.IsInitOnly && !f.IsNotSerialized && IsSerialized(f))
+                    if (!f.IsLiteral && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && IsSerialized(f))
                         f.SetValue(obj, CopyValue(f.GetValue(value), f.FieldType, map, false, depth + 1));
             return obj;
         }

@@ -21,6 +21,8 @@ namespace UnityEngine
         static int s_FixedStep;
         // While > 0, new components wait for Awake/OnEnable (a scene is being built).
         internal static int s_Suspended;
+        // While > 0, a scene builder runs: the objects it makes belong to the scene being loaded.
+        internal static int s_SceneBuild;
         static int s_AssetDepth;
 
         class Invocation
@@ -106,7 +108,7 @@ namespace UnityEngine
         internal static void Register(GameObject go)
         {
             if (!go.m_IsAsset) s_Objects.Add(go);
-            if (s_Suspended > 0 && !go.m_IsAsset) SceneTable.s_Building.Add(go);
+            if (s_SceneBuild > 0 && !go.m_IsAsset) SceneTable.s_Building.Add(go);
         }
 
         internal static void Register(Component c)
@@ -290,9 +292,17 @@ namespace UnityEngine
         {
             while (!c.m_Done)
             {
-                if (c.m_Owner.m_Destroyed || c.m_Stack.Count == 0)
+                if (c.m_Owner.m_Destroyed)
                 {
                     Finish(c);
+                    return;
+                }
+                if (c.m_Stack.Count == 0)
+                {
+                    Finish(c);
+                    // Coroutines waiting for this one go on at once.
+                    foreach (Coroutine w in s_Coroutines.ToArray())
+                        if (w.m_Wait == (object)c && !w.m_Done) Advance(w);
                     return;
                 }
                 IEnumerator top = c.m_Stack.Peek();

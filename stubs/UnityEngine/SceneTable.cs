@@ -73,6 +73,7 @@ namespace UnityEngine.SceneManagement
             }
             int first = s_Building.Count;
             PlayerLoop.s_Suspended++;
+            PlayerLoop.s_SceneBuild++;
             try
             {
                 builder();
@@ -86,9 +87,10 @@ namespace UnityEngine.SceneManagement
             }
             finally
             {
+                PlayerLoop.s_SceneBuild--;
                 PlayerLoop.s_Suspended--;
             }
-            if (PlayerLoop.s_Suspended > 0) return;
+            if (PlayerLoop.s_SceneBuild > 0) return;
             GameObject[] created = s_Building.ToArray();
             s_Building.Clear();
             foreach (GameObject go in created)
@@ -121,7 +123,7 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     Type ft = f.FieldType;
                     if (ft != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)) continue;
