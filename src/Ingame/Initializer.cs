@@ -242,7 +242,7 @@ public class Initializer : MonoBehaviour
 			maintenanceModeDialog.enabled = true;
 			return;
 		}
-		else if (!NetworkRequestHandler.CheckForSuccess(response)) {
+		else if (!NetworkRequestHandler.CheckForSuccess(response, false)) {
 			Logger.Error("Failed game initialization with response: "
 				+ (response == null ? string.Empty : response.ToString()));
 			if (CheckAndHandleAuthenticationError(response)) {

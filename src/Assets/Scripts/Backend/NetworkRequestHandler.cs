@@ -993,7 +993,7 @@ public class NetworkRequestHandler
 
     public void UpdateSlotUnlockStatus( Action callback = null )
     {
-        var request = new GenericRequest("card/slot/keys");
+        var request = new GenericRequest("card/slot/keys", null);
         
         SceneSingleton<HttpRequestDispatcher>.Instance.DispatchRequest(json =>
         {
