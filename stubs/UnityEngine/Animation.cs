@@ -13,6 +13,11 @@ namespace UnityEngine
         public float length { get; set; }
     }
 
+    public enum WrapMode
+    {
+        Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8,
+    }
+
     public class TrackedReference
     {
         public static bool operator ==(TrackedReference x, TrackedReference y) { return ReferenceEquals(x, y); }
@@ -43,6 +48,8 @@ namespace UnityEngine
         public float time { get; set; }
 
         public float weight { get; set; }
+
+        public WrapMode wrapMode { get; set; }
 
         public float length { get { return clip == null ? 0f : clip.length; } }
 
@@ -108,6 +115,19 @@ namespace UnityEngine
         {
             s.enabled = false;
             s.time = 0f;
+        }
+
+        public void CrossFade(string animation, float fadeLength) { Play(animation); }
+
+        public void Rewind(string name) { this[name].time = 0f; }
+
+        // Only clips the animation knows of: the default clip and those asked for by name before.
+        public AnimationClip GetClip(string name)
+        {
+            if (m_Clip != null && m_Clip.name == name) return m_Clip;
+            foreach (AnimationState s in m_States)
+                if (s.name == name) return s.clip;
+            return null;
         }
 
         public void Sample() { }

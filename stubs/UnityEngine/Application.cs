@@ -11,6 +11,9 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
+        // Where the game keeps its files.
+        public static string persistentDataPath { get; set; } = System.Environment.CurrentDirectory;
+
         // Set when the game asked to quit; the host decides what to do with it.
         public static bool QuitRequested { get; private set; }
 
@@ -19,6 +22,9 @@ namespace UnityEngine
         public static void LoadLevelAdditive(string name) { SceneTable.Request(name, true); }
 
         public static AsyncOperation LoadLevelAsync(string name) { return SceneTable.Request(name, false); }
+
+        // No browser here: the address is printed.
+        public static void OpenURL(string url) { System.Console.WriteLine("OpenURL: " + url); }
 
         public static void Quit()
         {

@@ -84,6 +84,14 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
+        public Vector3 position
+        {
+            get { return transform.position; }
+            set { transform.position = value; }
+        }
+
+        public void MovePosition(Vector3 position) { transform.position = position; }
+
         public Vector3 velocity { get; set; }
 
         public Vector3 angularVelocity { get; set; }
