@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Logger = Boomlagoon.Monsu.Util.MonsuLogger;
 
 public class RequestHandler
 {

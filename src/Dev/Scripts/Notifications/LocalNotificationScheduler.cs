@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Boomlagoon.Localization;
-using LogType = Igor.DebugDiagnostics.LogType;
 
 namespace Boomlagoon.Monsu.Notifications {
     public class LocalNotificationScheduler : SceneSingleton<LocalNotificationScheduler>
@@ -23,7 +22,7 @@ namespace Boomlagoon.Monsu.Notifications {
                 localNotifications.Schedule(
                     new LocalNotification(
                         fireDate: DateTime.Now.AddDays(7), 
-                        message: Localization.ActiveLanguage.SevenDayRetention(),
+                        message: Localization.Localization.ActiveLanguage.SevenDayRetention(),
                         id: "day7Local"
                         )
                     );
@@ -31,7 +30,7 @@ namespace Boomlagoon.Monsu.Notifications {
                 localNotifications.Schedule(
                     new LocalNotification(
                         fireDate: DateTime.Now.AddMonths(1),
-                        message: Localization.ActiveLanguage.ThirtyDayRetention(),
+                        message: Localization.Localization.ActiveLanguage.ThirtyDayRetention(),
                         id: "day30Local"
                         )
                     );
@@ -48,7 +47,7 @@ namespace Boomlagoon.Monsu.Notifications {
                         localNotifications.Schedule(
                             new LocalNotification(
                                 fireDate: DateTime.Now.Add(deltaTime), // 2 hrs before the bonus mission ends
-                                message: Localization.ActiveLanguage.PushBonusMission(),
+                                message: Localization.Localization.ActiveLanguage.PushBonusMission(),
                                 id: "bonusMissionLocal"
                             )
                         );
@@ -65,7 +64,7 @@ namespace Boomlagoon.Monsu.Notifications {
                         localNotifications.Schedule(
                             new LocalNotification(
                                 fireDate: DateTime.Now.AddSeconds(ticketRegenTime),
-                                message: Localization.ActiveLanguage.PushHeartsFull(),
+                                message: Localization.Localization.ActiveLanguage.PushHeartsFull(),
                                 id: "heartsRegenerated"
                             )
                         );

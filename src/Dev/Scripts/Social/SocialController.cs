@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Logger = Boomlagoon.Monsu.Util.MonsuLogger;
 
 public class SocialController
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Logger = Boomlagoon.Monsu.Util.MonsuLogger;
-using LogType = Igor.DebugDiagnostics.LogType;
 
 public class SplashSceneInitialize : MonoBehaviour 
 {
