@@ -26,7 +26,7 @@ namespace Boomlagoon.Analytics.Event
 				        					categoryHierarchy ?? new string[0]);
 		}
 		
-		public static SimpleDesignEvent Build(AnalyticsController controller, string[] categoryHierarchy) {
+		public static SimpleDesignEvent Build(AnalyticsController controller, params string[] categoryHierarchy) {
 			return new SimpleDesignEvent(	controller.Session,
 			                             	controller.Build,
 			                            	new Dictionary<string, float>(),
