@@ -1,4 +1,5 @@
 using UnityEngine;
+using Boomlagoon.Monsu.Analytics;
 using System.Collections;
 using System.Collections.Generic;
 

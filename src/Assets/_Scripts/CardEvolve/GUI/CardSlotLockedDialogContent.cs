@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
+using Boomlagoon.Monsu.Analytics;
 
 /**
  * Content part of the parent dialog CardSlotLockedDialog, which is shown when card slot is not unlocked

@@ -1,6 +1,7 @@
 using System;
 
 using UnityEngine;
+using Boomlagoon.Monsu.Analytics;
 
 /**
  * Part of the dialog CardSlotLockedDialog, which is displayed when the card slot has been unlocked
