@@ -22,7 +22,8 @@ public class CardDefinition {
         Ultimate,
         Jugg,
 		Hero,
-		FireHero
+		FireHero,
+		Puzzle
     }
 
     public CardDefinition(string id, string prefabId, string name, LocalizedString descId, LocalizedString usageDescId, LocalizedString attributeDescId, CardType type, int index, string matName, CardSlot slot, float primAttrBase, float primAttrAdd, float secAttrBase, float secAttrAdd)

@@ -110,7 +110,7 @@ namespace Server.Functions
 
         private DorreRioConfigEventGroup GetEventGroupById(double eventId)
         {
-            DorreRioConfigEventGroupManager eventGroupMgr = DorreRioConfigManager.Instance.qqConfigEventGroups;
+            DorreRioConfigEventGroups eventGroupMgr = DorreRioConfigManager.Instance.qqConfigEventGroups;
             Dictionary<double, DorreRioConfigEventGroup> qqEventGroupDict = eventGroupMgr.eventGroupsDict;
             foreach (KeyValuePair<double, DorreRioConfigEventGroup> kvp in qqEventGroupDict)
             {

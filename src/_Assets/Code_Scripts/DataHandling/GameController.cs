@@ -190,7 +190,7 @@ public class GameController : Singleton<GameController> {
 		bool foundUnupgradedCards = false;
 		int maxLevel = Singleton<GameState>.Instance.GetCardsMaxLevel();
 		foreach (CardDefinition definition in CardDefinitions.CardDefinitionsList) {
-			if (definition.Type == CardType.runner && Singleton<GameState>.Instance.GetCardLevel(definition.ID) > 0) {
+			if (definition.Type == CardDefinition.CardType.Puzzle && Singleton<GameState>.Instance.GetCardLevel(definition.ID) > 0) {
 				continue;
 			}
 			if (Singleton<GameState>.Instance.GetCardLevel(definition.ID) < maxLevel) {
