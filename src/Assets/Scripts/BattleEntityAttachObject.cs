@@ -1,5 +1,4 @@
 using UnityEngine;
-using LORDELIX.ObjectPool;
 
 public class BattleEntityAttachObject : MonoBehaviour
 {

@@ -8,7 +8,7 @@ public class FlyerSpawnerAction : AttackAction
     protected override IEnumerator Attack()
     {
         BoostablePlayerCharacter player = SceneSingletonRequireExisting<IngameController>.Instance.Player;
-        if (player.VitalityStatus != BattleEntity.DamageSourceType.Undefined || SceneSingleton<FeverController>.Instance.IsFeverActive)
+        if (player.VitalityStatus != BattleEntity.EntityVitalityStatus.Alive || SceneSingleton<FeverController>.Instance.IsFeverActive)
         {
             yield break;
         }

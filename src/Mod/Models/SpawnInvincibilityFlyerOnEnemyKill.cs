@@ -72,7 +72,7 @@ public class SpawnInvincibilityFlyerOnEnemyKill : Booster
             return;
         }
 
-        if (reason != BattleEntity.DamageSourceType.EnemyDefault || player.VitalityStatus != BattleEntity.DamageSourceType.Undefined || currentFlyerCooldown > 0)
+        if (reason != BattleEntity.DamageSourceType.EnemyDefault || player.VitalityStatus != BattleEntity.EntityVitalityStatus.Alive || currentFlyerCooldown > 0)
         {
             return;
         }

@@ -91,7 +91,7 @@ public class ThrowWeaponBooster : Booster
 
     protected void PlayerTriedToJump(BoostablePlayerCharacter cha)
     {
-        if (throwing || cha.CurrentState == RunningCharacter.CharacterState.Carried || cha.IsPlayerCharacterReservedForCarrying || cha.VitalityStatus != BattleEntity.DamageSourceType.Undefined)
+        if (throwing || cha.CurrentState == RunningCharacter.CharacterState.Carried || cha.IsPlayerCharacterReservedForCarrying || cha.VitalityStatus != BattleEntity.EntityVitalityStatus.Alive)
         {
             return;
         }

@@ -34,7 +34,7 @@ public class Tornado : FlyingCompanion
 
     protected void ActiveBattleEntityKilled(ActiveBattleEntity enemy, BattleEntity.DamageSourceType reason, BattleEntity from)
     {
-        if (storming || reason != BattleEntity.DamageSourceType.EnemyDefault || player.VitalityStatus != BattleEntity.DamageSourceType.Undefined)
+        if (storming || reason != BattleEntity.DamageSourceType.EnemyDefault || player.VitalityStatus != BattleEntity.EntityVitalityStatus.Alive)
         {
             return;
         }

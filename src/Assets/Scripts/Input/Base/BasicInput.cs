@@ -5,7 +5,6 @@
 using JetBrains.Annotations;
 using UnityEngine;
 using System.Collections.Generic;
-using SelteRa.States;
 
 public class BasicInput : MonoBehaviour, IInputReceiver
 {

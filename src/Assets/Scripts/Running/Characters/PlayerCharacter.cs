@@ -1,9 +1,5 @@
-using Boomlagoon.AdatDrive;
 using Boomlagoon.Monsu;
 using Boomlagoon.Monsu.Analytics;
-using Helpers;
-using Helpers.Extensions;
-using Spawning;
 using System;
 using System.Collections;
 using System.Collections.Generic;
