@@ -6,6 +6,12 @@ public interface IInputReceiver
 
     bool InputEnabled { get; set; }
 
+    bool HasActiveChild { get; }
+
+    Vector2 lastClickPosition { get; }
+
+    Ray lastClickRay { get; }
+
     bool HitTest(Ray ray);
 
     void OnStartClick(bool clickStarted, Vector2 position, Ray ray);
@@ -15,4 +21,6 @@ public interface IInputReceiver
     void OnEndClick(bool hit, Vector2 position, Ray ray);
 
     void OnMouseWheel(Ray ray, Vector2 position, float delta);
+
+    void CancelInput(Vector2 position, Ray ray);
 }

@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 /// Stuff like "hover" and "state switch" are implemented in here, but properties like "z-order" etc. are not.
 /// 
 /// </summary>
-public class BasicUIButton : HierarchialInputReceiver
+public class BasicUIButton : BasicInputReceiver
 {
     public UIButtonAppearance buttonAppearance;
 
@@ -107,6 +107,20 @@ public class BasicUIButton : HierarchialInputReceiver
     {
         base.OnHoldClick(position, ray);
         isTouchActive = true;
+    }
+
+    protected override void Clicked()
+    {
+        ClickButton(true);
+    }
+
+    /// <summary>
+    /// Does what clicking the button does. Also used to click the button from code, e.g. in tutorials.
+    /// </summary>
+    public virtual void ClickButton(bool notifyListeners = true)
+    {
+        if (notifyListeners)
+            NotifyInputReceiverClickedListeners();
     }
     #endregion
 }

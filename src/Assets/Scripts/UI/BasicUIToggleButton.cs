@@ -1,3 +1,4 @@
+using System.Collections;
 using JetBrains.Annotations;
 using SelteRa.Extensions;
 using UnityEngine;
@@ -9,7 +10,11 @@ using UnityEngine;
 /// </summary>
 public partial class BasicUIToggleButton : BasicUIButton
 {
+    public delegate void ButtonToggled(BasicUIToggleButton button, bool selected);
+    public event ButtonToggled ButtonToggledListeners;
+
     [UsedImplicitly][SerializeField] protected bool allowSelfToggle;
+    [UsedImplicitly][SerializeField] protected bool toggleOnStart;
 
     protected override void Awake()
     {
@@ -34,6 +39,35 @@ public partial class BasicUIToggleButton : BasicUIButton
             buttonAppearance.SelectAction();
         else
             buttonAppearance.DeselectAction();
+    }
+
+    /// <summary>
+    /// Shows the toggled state and tells the listeners after the delay.
+    /// </summary>
+    protected IEnumerator TriggerToggledAction(bool state, float delay)
+    {
+        if(delay > 0)
+            yield return new WaitForSeconds(delay);
+
+        ToggleIndicator(state);
+
+        if(ButtonToggledListeners != null)
+            ButtonToggledListeners(this, state);
+    }
+
+    protected virtual void ToggleIndicator(bool val)
+    {
+        ChangeAppearance(val);
+    }
+
+    public override void ClickButton(bool notifyListeners)
+    {
+        base.ClickButton(notifyListeners);
+
+        if(AllowSelfToggle)
+            ToggleToggled();
+        else
+            Toggle(true);
     }
 
     public void ToggleToggled()
