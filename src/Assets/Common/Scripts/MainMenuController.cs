@@ -7,6 +7,9 @@ public class MainMenuController : SceneSingletonRequireExisting<MainMenuControll
 	public const int MainMenuViewIndex = 0;
 	public const int CardCollectionViewIndex = 1;
 	public const int LoadoutViewIndex = 2;
+	public enum MenuValue { MainMenu = MainMenuViewIndex, CardCollection = CardCollectionViewIndex, MissionMap = LoadoutViewIndex }
+	public static class UIView { public const int CHARACTER_SELECT = MainMenuViewIndex; }
+	public static class MainMenuSection { public const int CardGallery = CardCollectionViewIndex; }
 	public ViewController viewController;
 
 	public int currentIndex;

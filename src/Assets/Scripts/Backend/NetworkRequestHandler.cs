@@ -523,7 +523,7 @@ public class NetworkRequestHandler
                     string transaction_name;
                     string analytics_name;
 
-                    if (type == PurchaseType.gem || type == PurchaseType.gemMedium || type == PurchaseType.gemBig || type == PurchaseType.gemHuge)
+                    if (type == PurchaseType.gemSmall || type == PurchaseType.gemMedium || type == PurchaseType.gemBig || type == PurchaseType.gemHuge)
                     {
                         transaction_name = "DoIapGems";
                         analytics_name = "GEMS";

@@ -938,5 +938,5 @@ public class GameController : Singleton<GameController> {
 		BoomPrefs.Save();
 	}
 
-	public enum GameMode : byte { Classic = 0, Mission = 1, Exercise = 2 }
+	public enum GameMode : byte { Classic = 0, Mission = 1, Exercise = 2, Normal = Mission, OpenEndedRun = Classic }
 }

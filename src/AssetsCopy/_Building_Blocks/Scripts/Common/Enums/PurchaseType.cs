@@ -36,4 +36,5 @@ public enum PurchaseType
 	,goods11
 	,goods12
 	,unlockClassicMode
+	,eventShopAvatar01
 }

@@ -4,6 +4,8 @@ using System;
 [Flags]
 public enum ResourceType
 {
+    Invalid = 0, Unknown = -1,
+
     COINS = ResourceTypeGroup.CurrencyType + 1, GEMS = ResourceTypeGroup.CurrencyType + 2, HONOR = ResourceTypeGroup.CurrencyType + 3,
 	
 	cards = ResourceTypeGroup.CardsType + 1, cardPackCommon, cardPackRare, cardPackEpic, commonCard, rareCard, epicCard,
