@@ -8,6 +8,7 @@ public class PauseButton : BasicUIButton
     public BasicPausedDialog pauseDialog;
 
     private bool pausedByButton;
+    private bool dialogWasShown;
 
     public override void ClickButton(bool notifyListeners)
     {
@@ -20,6 +21,7 @@ public class PauseButton : BasicUIButton
         }
 
         pausedByButton = true;
+        dialogWasShown = false;
         ingame.Paused = true;
         ingame.dialogManager.PushDialog(pauseDialog);
     }
@@ -28,7 +30,16 @@ public class PauseButton : BasicUIButton
     {
         base.Update();
 
-        if (pausedByButton && !pauseDialog.gameObject.activeSelf)
+        if (!pausedByButton)
+        {
+            return;
+        }
+
+        if (pauseDialog.gameObject.activeSelf)
+        {
+            dialogWasShown = true;
+        }
+        else if (dialogWasShown)
         {
             pausedByButton = false;
             SceneSingletonRequireExisting<IngameController>.Instance.Paused = false;
