@@ -64,7 +64,7 @@ public class SpawnInvincibilityFlyerOnEnemyKill : Booster
         {
             if (enemy != null && from == player)
             {
-                DestroyObjectAfterTimeHasPassed destructionVisuals = ObjectPool.Get(damageVisuals);
+                DestroyObjectAfterTimeHasPassed destructionVisuals = ObjectPool.Get<DestroyObjectAfterTimeHasPassed>(damageVisuals);
                 destructionVisuals.transform.position = enemy.transform.position;
                 destructionVisuals.gameObject.SetActive(true);
             }

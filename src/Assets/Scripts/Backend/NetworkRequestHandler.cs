@@ -184,7 +184,7 @@ public class NetworkRequestHandler
         }, request);
     }
 
-    public void SetActiveCustomizationItems(Dictionary<string, string> customizationItems, Action<bool> callback)
+    public void SetActiveCustomizationItems(Dictionary<string, string> customizationItems, Action<bool> callback = null)
     {
         AddPendingTransaction("SetActiveCustomizationItems");
 
@@ -993,7 +993,7 @@ public class NetworkRequestHandler
 
     public void UpdateSlotUnlockStatus( Action callback = null )
     {
-        var request = new GenericRequest("card/slot/keys", null);
+        var request = new GenericRequest("card/slot/keys");
         
         SceneSingleton<HttpRequestDispatcher>.Instance.DispatchRequest(json =>
         {

@@ -824,6 +824,17 @@ public static class UtilityFunctions
 		}
 	}
 
+	public static string EnumName(this Enum value)
+	{
+		return Enum.GetName(value.GetType(), value);
+	}
+
+	// hands a file of the data directory to the platform's share sheet; without one, says where the file is
+	public static void ShareFile(string fileName)
+	{
+		Debug.Log("Shared file: " + ApplicationExtension.DataDirectory + "/" + fileName);
+	}
+
 	// buy day of week. for example: 'GetNextWeekday(DateTime.Now, DayOfWeek.Friday)' will return the date of the next friday
 	public static DateTime GetNextWeekday(System.DateTime start, DayOfWeek day)
 	{

@@ -7,7 +7,8 @@ public class SocialUserInformation : IEquatable<SocialUserInformation>
     public enum SocialNetworkIdentifier
     {
         Facebook,
-        Gamecenter
+        Gamecenter,
+        None
     }
 
     public SocialUserInformation(SocialNetworkIdentifier networkId, string userId)

@@ -12,6 +12,10 @@ public class GenericRequest : AbstractServiceRequest
 		CreateRequest(keyValuePairs);
 	}
 	
+	public GenericRequest(string service) : this(service, null)
+	{
+	}
+	
 	public GenericRequest(string service, string key, JSONValue jsonValue)
 	{
 		this.serviceName = service;

@@ -66,7 +66,7 @@ public class CarrierBoost : Booster
 
 	protected void SpawnCarrier(Transform targetTransform)
 	{
-		currentCarrierInstance = ObjectPool.Get(carrier);
+		currentCarrierInstance = ObjectPool.Get<Carrier>(carrier);
 		currentCarrierInstance.gameObject.SetActive(true);
 		currentCarrierInstance.transform.localScale = Vector3.Scale(currentCarrierInstance.transform.localScale, targetTransform.localScale);
 	}

@@ -26,7 +26,7 @@ public class FireTinySkill : Booster
 	{
 		for (var i = 0; i < currentPrimaryAttribute; ++i)
 		{
-			var companion = ObjectPool.Get(protecterPrototype);
+			var companion = ObjectPool.Get<SwarmingCompanion>(protecterPrototype);
 			currentProtectors.Add(companion);
 			companion.gameObject.SetActive(true);
 			var tempScale = companion.transform.localScale;
