@@ -15,7 +15,7 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = System.Environment.CurrentDirectory;
 
         // Set when the game asked to quit; the host decides what to do with it.
-        public static bool QuitRequested { get; private set; }
+        public static bool QuitRequested { get; internal set; }
 
         public static void LoadLevel(string name) { SceneTable.Request(name, false); }
 

@@ -13,8 +13,12 @@ namespace UnityEngine
 
         public override string name
         {
-            get { return m_GameObject.name; }
-            set { m_GameObject.name = value; }
+            get { return m_GameObject != null ? m_GameObject.name : base.name; }
+            set
+            {
+                if (m_GameObject != null) m_GameObject.name = value;
+                else base.name = value;
+            }
         }
 
         public string tag

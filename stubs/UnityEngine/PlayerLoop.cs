@@ -91,6 +91,9 @@ namespace UnityEngine
             Time.s_FrameCount = 0;
             Time.s_Realtime = Time.s_Time = Time.s_FixedTime = Time.s_LevelLoadTime = Time.s_DeltaTime = 0f;
             Time.timeScale = 1f;
+            Input.Touches.Clear();
+            Input.KeysDown.Clear();
+            Application.QuitRequested = false;
         }
 
         internal static IEnumerable<GameObject> SceneObjects()

@@ -108,14 +108,31 @@ namespace UnityEngine.SceneManagement
                     FillReferences(c, 0);
         }
 
+        static Component FindPlaced(Type type, Component self)
+        {
+            Component found = null;
+            foreach (GameObject go in PlayerLoop.SceneObjects())
+            {
+                if (go.m_FillDepth != 0) continue;
+                foreach (Component c in go.m_Components)
+                {
+                    if (c == self || !type.IsInstanceOfType(c)) continue;
+                    if (found != null) return null;
+                    found = c;
+                }
+            }
+            return found;
+        }
+
         static void Collect(Transform t, List<GameObject> list)
         {
             list.Add(t.m_GameObject);
             foreach (Transform c in t.m_Children) Collect(c, list);
         }
 
-        // Stands in for the scene data: a null serialized reference to a GameObject or a component
-        // gets a new child object carrying that type.
+        // Stands in for the scene data: a null serialized reference to one of the game's components points to the
+        // one such component that the host placed in the scene, if there is exactly one; any other null reference
+        // to a GameObject or a component gets a new child object carrying that type.
         internal static void FillReferences(Component c, int depth)
         {
             if (depth >= FillDepth || c is Transform) return;
@@ -126,9 +143,16 @@ namespace UnityEngine.SceneManagement
                     if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     Type ft = f.FieldType;
-                    if (ft != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)) continue;
+                    if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
                     Object current = f.GetValue(c) as Object;
                     if (current != null) continue;
+                    Component placed = c.m_GameObject.m_IsAsset || ft == typeof(GameObject) || ft.Assembly == typeof(Object).Assembly ? null : FindPlaced(ft, c);
+                    if (placed != null)
+                    {
+                        f.SetValue(c, placed);
+                        continue;
+                    }
+                    if (ft.IsAbstract || ft.ContainsGenericParameters) continue;
                     GameObject child = new GameObject(f.Name);
                     child.m_FillDepth = depth + 1;
                     child.transform.parent = c.transform;
