@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public float nearClipPlane { get; set; } = 0.3f;
 
-        public float farClipPlane { get; set; } = 1000f;
-
         public bool orthographic { get; set; }
 
         public float orthographicSize { get; set; } = 5f;

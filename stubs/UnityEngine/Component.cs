@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -58,7 +56,5 @@ namespace UnityEngine
                 if (m_GameObject != null) PlayerLoop.Sync(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_Live; } }
     }
 }

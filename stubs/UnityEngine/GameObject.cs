@@ -90,13 +90,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if ((c.GetType().Name == type || c.GetType().FullName == type) && !c.m_Destroyed) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -105,12 +98,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
             List<T> list = new List<T>();
-            Collect(m_Transform, includeInactive, list, true);
+            Collect(m_Transform, false, list, true);
             return list.Count > 0 ? list[0] : default(T);
         }
 

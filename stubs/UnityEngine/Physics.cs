@@ -36,8 +36,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-
-        public bool isTrigger { get; set; }
     }
 
     public class SphereCollider : Collider
@@ -102,8 +100,6 @@ namespace UnityEngine
 
         public float drag { get; set; }
 
-        public float mass { get; set; } = 1f;
-
         public RigidbodyConstraints constraints { get; set; }
 
         public RigidbodyInterpolation interpolation { get; set; }
@@ -114,9 +110,9 @@ namespace UnityEngine
             if (isKinematic) return;
             switch (mode)
             {
-                case ForceMode.Force: velocity += force * Time.fixedDeltaTime / mass; break;
+                case ForceMode.Force: velocity += force * Time.fixedDeltaTime; break;
                 case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
+                case ForceMode.Impulse: velocity += force; break;
                 case ForceMode.VelocityChange: velocity += force; break;
             }
         }
@@ -127,7 +123,7 @@ namespace UnityEngine
 
         public void AddTorque(float x, float y, float z)
         {
-            if (!isKinematic) angularVelocity += new Vector3(x, y, z) * Time.fixedDeltaTime / mass;
+            if (!isKinematic) angularVelocity += new Vector3(x, y, z) * Time.fixedDeltaTime;
         }
     }
 

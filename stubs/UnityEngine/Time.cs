@@ -18,7 +18,6 @@ namespace UnityEngine
         public static float time { get { return s_InFixedUpdate ? s_FixedTime : s_Time; } }
         public static float realtimeSinceStartup { get { return s_Realtime; } }
         public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
-        public static int frameCount { get { return s_FrameCount; } }
 
         public static float timeScale
         {

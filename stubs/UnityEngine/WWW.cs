@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
@@ -21,7 +21,6 @@ namespace UnityEngine
         // With post data the request is a POST carrying it, else a GET.
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
             if (postData != null)
             {
@@ -68,18 +67,12 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
-
         public bool isDone { get { return m_IsDone; } }
 
         public string error { get { return m_IsDone ? m_Error : null; } }
 
-        public byte[] bytes { get { return m_IsDone ? m_Bytes : new byte[0]; } }
-
         public string text { get { return m_IsDone ? System.Text.Encoding.UTF8.GetString(m_Bytes) : ""; } }
 
         public override bool keepWaiting { get { return !m_IsDone; } }
-
-        public void Dispose() { }
     }
 }

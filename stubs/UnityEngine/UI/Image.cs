@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Image (uGUI): keeps its colour and sprite.
+// Stand-in for UnityEngine.UI.Image (uGUI): keeps its colour.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.EventSystems
@@ -21,6 +21,5 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite { get; set; }
     }
 }
