@@ -2,34 +2,45 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Opening of the first run tutorial: shows its visuals for a while, then lets the run begin.
+/// The opening of the first run tutorial: before the run starts the player is greeted and told
+/// how to play, one note at a time. A note closes on a tap, or by itself after a while.
+/// Then the tutorial manager starts the run.
 /// </summary>
 public class TutorialCardSequence : MonoBehaviour
 {
-	public GameObject[] sequenceVisuals;
-	public float showDuration = 2f;
+    public string[] notificationTexts = { "TutorialIngameHello", "TutorialIngameJustTapToJump" };
+    public float secondsPerNotification = 4f;
 
-	public void StartSequence(IngameTutorialManager manager)
-	{
-		gameObject.SetActive(true);
-		StartCoroutine(Sequence(manager));
-	}
+    protected IngameTutorialManager manager;
 
-	private IEnumerator Sequence(IngameTutorialManager manager)
-	{
-		SetVisualsActive(true);
+    public void StartSequence(IngameTutorialManager tutorialManager)
+    {
+        manager = tutorialManager;
+        gameObject.SetActive(true);
+        StartCoroutine(ShowNotifications());
+    }
 
-		yield return new WaitForSeconds(showDuration);
+    protected IEnumerator ShowNotifications()
+    {
+        TutorialNotification notification = manager.Notification;
 
-		SetVisualsActive(false);
-		manager.BeginningSequenceDone();
-	}
+        foreach (string text in notificationTexts)
+        {
+            bool closed = false;
+            notification.Show(text, () => closed = true);
 
-	private void SetVisualsActive(bool active)
-	{
-		foreach (GameObject visual in sequenceVisuals)
-		{
-			visual.SetActive(active);
-		}
-	}
+            float shownAt = Time.realtimeSinceStartup;
+            while (!closed && (secondsPerNotification <= 0f || Time.realtimeSinceStartup - shownAt < secondsPerNotification))
+            {
+                yield return null;
+            }
+
+            if (!closed)
+            {
+                notification.Close();
+            }
+        }
+
+        manager.BeginningSequenceDone();
+    }
 }

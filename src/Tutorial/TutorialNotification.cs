@@ -1,20 +1,59 @@
+using System;
 using UnityEngine;
 
 /// <summary>
-/// Tutorial message shown during the first run. Tapping it tells the listeners and hides it.
+/// A note shown to the player during the first run tutorial. While it is up it takes the taps
+/// on the screen: a tap closes it and tells whoever showed it.
 /// </summary>
-public class TutorialNotification : BasicInputReceiver
+public class TutorialNotification : HierarchialInputReceiver
 {
-	public override bool HitTest(Ray ray)
-	{
-		// the message takes any tap while it is shown
-		return InputEnabled;
-	}
+    public TextMesh notificationText;
 
-	protected override void Clicked()
-	{
-		base.Clicked();
+    protected Action closedCallback;
 
-		gameObject.SetActive(false);
-	}
+    public bool IsShowing
+    {
+        get { return gameObject.activeSelf; }
+    }
+
+    public void Show(string localizationIdentifier, Action onClosed)
+    {
+        if (notificationText != null)
+        {
+            notificationText.text = localizationIdentifier.GetLocalizedStringForIdentifier();
+        }
+        closedCallback = onClosed;
+        gameObject.SetActive(true);
+    }
+
+    public void Close()
+    {
+        gameObject.SetActive(false);
+
+        Action callback = closedCallback;
+        closedCallback = null;
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+
+    // The note covers the whole screen
+    public override bool HitTest(Ray ray)
+    {
+        return InputEnabled;
+    }
+
+    public override void OnEndClick(bool hit, Vector2 position, Ray ray)
+    {
+        if (!InputEnabled)
+            return;
+
+        base.OnEndClick(hit, position, ray);
+
+        if (hit && clickStartedOnElement)
+        {
+            Close();
+        }
+    }
 }
