@@ -1,5 +1,4 @@
 using UnityEngine;
-using NewNewCards;
 using Boomlagoon.Localization;
 
 public class FireHeroCardDefinition : EvolvableCardDefinition {

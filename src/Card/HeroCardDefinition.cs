@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using NewCards;
 using Boomlagoon.Localization;
 
 public class EvolvableCardDefinition : CardDefinition {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Boomlagoon.Monsu.Analytics;
-using Boomlagoon.Monsu.UI;
 
 public class NotEnoughGemsDialogCommonLogic : MonoBehaviour 
 {

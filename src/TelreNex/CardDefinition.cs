@@ -1,7 +1,6 @@
 using System;
 using Boomlagoon.JSON;
 using UnityEngine;
-using NewNewCards;
 using Boomlagoon.Localization;
 
 public class CardDefinition {

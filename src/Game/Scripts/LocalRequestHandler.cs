@@ -2,7 +2,6 @@ using Boomlagoon.JSON;
 using System.Collections.Generic;
 using UnityEngine;
 
-using DalreniaGames.HotRoxx;
 
 public class LocalRequestHandler
 {

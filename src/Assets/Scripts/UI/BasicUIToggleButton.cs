@@ -1,6 +1,5 @@
 using System.Collections;
 using JetBrains.Annotations;
-using SelteRa.Extensions;
 using UnityEngine;
 
 /// <summary>

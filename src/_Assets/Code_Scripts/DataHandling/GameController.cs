@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Boomlagoon.JSON;
-using CwSignInHelper;
 using Boomlagoon.Analytics.Event.Interface;
 using System;
 using System.Linq;

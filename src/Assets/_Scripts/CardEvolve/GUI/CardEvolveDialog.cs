@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using BrawlLib.Core;
 using Boomlagoon.Monsu;
 using Boomlagoon.Monsu.Analytics;
 using System;
