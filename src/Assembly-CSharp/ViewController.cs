@@ -33,7 +33,7 @@ public class ViewController : DialogManager
         ViewSwitchAllowed = true;
     }
 
-    public void ShowView(SwitchableView view, bool instant)
+    public void ShowView(SwitchableView view, bool instant = false)
     {
         if (!ViewSwitchAllowed)
         {

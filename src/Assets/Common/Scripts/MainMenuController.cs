@@ -295,7 +295,7 @@ public class MainMenuController : SceneSingletonRequireExisting<MainMenuControll
 				NotEnoughEnergy();
 			}
 
-			Singleton<GameController>.Instance.ServerHandler.SetActiveCustomizationItems(Singleton<GameController>.Instance.SelectedCustomizations);
+			Singleton<GameController>.Instance.ServerHandler.SetActiveCustomizationItems(Singleton<GameController>.Instance.SelectedCustomizations, null);
 		}
 
 		disableInput.InputEnabled = false;

@@ -125,7 +125,9 @@ public abstract class CardLayout : BasicInputReceiver
 
 		while ((transform.localPosition - target).sqrMagnitude > 0.0001f)
 		{
-			transform.localPosition = Vector3.MoveTowards(transform.localPosition, target, speed * Time.deltaTime);
+			Vector3 toTarget = target - transform.localPosition;
+			float step = speed * Time.deltaTime;
+			transform.localPosition = toTarget.magnitude <= step ? target : transform.localPosition + toTarget.normalized * step;
 			yield return null;
 		}
 

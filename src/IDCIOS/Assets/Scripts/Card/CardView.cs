@@ -62,7 +62,8 @@ public class CardView : SwitchableView {
 
 	public enum CardViewLayout {
 		List,
-		Matrix
+		Matrix,
+		Focus = List
 	}
 
 	public CardViewLayout ActiveLayout { get; private set; }

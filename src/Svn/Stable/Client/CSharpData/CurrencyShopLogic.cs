@@ -148,7 +148,7 @@ public class CurrencyShopLogic : MonoBehaviour {
     	bool validType;
     	PurchaseType itemType = UtilityFunctions.StringToEnum<PurchaseType>(id, out validType, PurchaseType.gemSmall);
     	if(validType) {
-    		GameConfigurationData.IapPurchaseData iapData = GameState.Instance.ConfigurationData.GetPurchaseDataForType(id) as GameConfigurationData.IapPurchaseData;
+    		GameConfigurationData.IapPurchaseData iapData = GameState.Instance.ConfigurationData.GetPurchaseDataForType(itemType) as GameConfigurationData.IapPurchaseData;
 			DoIapPurchase(itemType, iapData);
     	}
 	}
