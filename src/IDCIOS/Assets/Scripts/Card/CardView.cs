@@ -63,7 +63,7 @@ public class CardView : SwitchableView {
 	public enum CardViewLayout {
 		List,
 		Matrix,
-		Focus
+		Focus = List
 	}
 
 	public CardViewLayout ActiveLayout { get; private set; }
