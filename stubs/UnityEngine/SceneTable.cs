@@ -135,7 +135,7 @@ namespace UnityEngine.SceneManagement
         // to a GameObject or a component gets a new child object carrying that type.
         internal static void FillReferences(Component c, int depth)
         {
-            if (depth >= FillDepth || c is Transform) return;
+            if (c is Transform) return;
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -143,6 +143,14 @@ namespace UnityEngine.SceneManagement
                     if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     Type ft = f.FieldType;
+                    // serialized strings, arrays and lists are never null in a scene: they load empty
+                    if (f.GetValue(c) == null)
+                    {
+                        if (ft == typeof(string)) f.SetValue(c, "");
+                        else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                        else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    }
+                    if (depth >= FillDepth) continue;
                     if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
                     Object current = f.GetValue(c) as Object;
                     if (current != null) continue;

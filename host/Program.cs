@@ -1,0 +1,103 @@
+// Does Unity's part for the game's scripts: the scene table, the prefab table and the player loop.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public const string FirstScene = "Splash";
+
+    // dotnet run --project host -- FRAMES [tap=OBJECT@FRAME ...]
+    public static int Main(string[] args)
+    {
+        int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
+        List<KeyValuePair<int, string>> taps = new List<KeyValuePair<int, string>>();
+        foreach (string arg in args.Skip(1))
+        {
+            if (!arg.StartsWith("tap=")) continue;
+            string[] parts = arg.Substring(4).Split('@');
+            taps.Add(new KeyValuePair<int, string>(int.Parse(parts[1]), parts[0]));
+        }
+
+        Start();
+        for (int frame = 1; frame <= frames; frame++)
+        {
+            foreach (KeyValuePair<int, string> tap in taps)
+            {
+                if (tap.Key == frame) Tap(tap.Value);
+            }
+            PlayerLoop.Step();
+            if (Application.QuitRequested) break;
+        }
+        PlayerPrefs.Save();
+        Report();
+        return 0;
+    }
+
+    // Registers the scenes and prefabs and loads the first scene.
+    public static void Start()
+    {
+        RegisterScenes();
+        RegisterPrefabs();
+        SceneTable.Load(FirstScene);
+    }
+
+    public static void RegisterScenes()
+    {
+        SceneTable.Register(FirstScene, () => Make("splash", typeof(Splash)));
+        SceneTable.Register("splash_scene", () => Make("splash_scene", typeof(SplashSceneInitialize)));
+        SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
+        SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController)));
+        SceneTable.Register("runner_view", () => Make("runner_view", typeof(InitializeIngame)));
+    }
+
+    public static void RegisterPrefabs()
+    {
+        Resources.Prefabs["loading_screen"] = () => Make("loading_screen", typeof(LoadingScreen));
+        Resources.Prefabs["loading_screen_light"] = () => Make("loading_screen_light", typeof(LoadingScreen));
+    }
+
+    // A root object carrying the given components.
+    public static GameObject Make(string name, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        foreach (Type type in components)
+        {
+            go.AddComponent(type);
+        }
+        return go;
+    }
+
+    // Hands a tap to the named object's input receiver, as the game's input code does after its raycast.
+    public static bool Tap(string objectName)
+    {
+        GameObject go = GameObject.Find(objectName);
+        IInputReceiver receiver = go == null ? null : go.GetComponent(typeof(IInputReceiver)) as IInputReceiver;
+        if (receiver == null)
+        {
+            Debug.LogWarning("Tap: no input receiver on '" + objectName + "'");
+            return false;
+        }
+        Debug.Log("Tap: " + objectName);
+        Ray ray = new Ray(go.transform.position + Vector3.back * 10f, Vector3.forward);
+        Vector2 position = Vector2.zero;
+        receiver.OnStartClick(true, position, ray);
+        receiver.OnEndClick(true, position, ray);
+        return true;
+    }
+
+    // Prints the player as GameState holds it.
+    public static void Report()
+    {
+        GameState state = Singleton<GameState>.Instance;
+        Debug.Log("Scene: " + SceneTable.LoadedLevelName);
+        Debug.Log("User: " + Singleton<GameController>.Instance.UserID);
+        Debug.Log("Coins: " + state.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS)
+            + ", gems: " + state.Wallet.GetBalanceForCurrency(Wallet.Currency.GEMS)
+            + ", hearts: " + state.GameTickets.CurrentAmountInStorage);
+        Debug.Log("Owned cards: " + string.Join(", ", state.OwnedCards.GetOwnedCardIds().Select(id => id + " x" + state.GetCardCount(id) + " L" + state.GetCardLevel(id))));
+        Debug.Log("Equipped cards: " + string.Join(", ", Singleton<GameController>.Instance.SelectedCards.Select(card => card.ID)));
+    }
+}
