@@ -108,6 +108,27 @@ namespace UnityEngine.SceneManagement
                     FillReferences(c, 0);
         }
 
+        static object NewSerialized(Type type, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray && type.GetArrayRank() == 1) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (depth > 7 || type.IsAbstract || type.IsInterface || type.IsValueType || typeof(Object).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type)
+                || !type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(object).Assembly)
+                return null;
+            ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (ctor == null) return null;
+            object obj = ctor.Invoke(null);
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    if (f.GetValue(obj) == null) f.SetValue(obj, NewSerialized(f.FieldType, depth + 1));
+                }
+            return obj;
+        }
+
         static Component FindPlaced(Type type, Component self)
         {
             Component found = null;
@@ -132,10 +153,11 @@ namespace UnityEngine.SceneManagement
 
         // Stands in for the scene data: a null serialized reference to one of the game's components points to the
         // one such component that the host placed in the scene, if there is exactly one; any other null reference
-        // to a GameObject or a component gets a new child object carrying that type.
+        // to a GameObject or a component gets a new child object carrying that type. As after Unity's
+        // deserialization, serialized strings, arrays, lists and [Serializable] objects are never null.
         internal static void FillReferences(Component c, int depth)
         {
-            if (depth >= FillDepth || c is Transform) return;
+            if (c is Transform) return;
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -143,9 +165,13 @@ namespace UnityEngine.SceneManagement
                     if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     Type ft = f.FieldType;
-                    if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
+                    if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
+                    {
+                        if (f.GetValue(c) == null) f.SetValue(c, NewSerialized(ft, 0));
+                        continue;
+                    }
                     Object current = f.GetValue(c) as Object;
-                    if (current != null) continue;
+                    if (current != null || depth >= FillDepth) continue;
                     Component placed = c.m_GameObject.m_IsAsset || ft == typeof(GameObject) || ft.Assembly == typeof(Object).Assembly ? null : FindPlaced(ft, c);
                     if (placed != null)
                     {
