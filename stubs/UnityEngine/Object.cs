@@ -63,7 +63,10 @@ namespace UnityEngine
         {
             GameObject go = target as GameObject;
             if (go == null && target is Component) go = ((Component)target).gameObject;
-            if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+            if (go == null) return;
+            // Kept objects live at the root (in the game's scenes they are root objects).
+            go.transform.parent = null;
+            go.m_DontDestroyOnLoad = true;
         }
 
         public static Object Instantiate(Object original)
