@@ -39,6 +39,11 @@ public static class Program
     // Registers the scenes and prefabs and loads the first scene.
     public static void Start()
     {
+        // the game's server runs inside the client; its health check goes to this machine
+        if (Environment.GetEnvironmentVariable("MONSU_SERVER_URL") == null)
+        {
+            Environment.SetEnvironmentVariable("MONSU_SERVER_URL", "http://localhost:8083/api/");
+        }
         RegisterScenes();
         RegisterPrefabs();
         SceneTable.Load(FirstScene);
@@ -47,7 +52,11 @@ public static class Program
     public static void RegisterScenes()
     {
         SceneTable.Register(FirstScene, () => Make("splash", typeof(Splash)));
-        SceneTable.Register("splash_scene", () => Make("splash_scene", typeof(SplashSceneInitialize)));
+        SceneTable.Register("splash_scene", () =>
+        {
+            GameObject scene = Make("splash_scene", typeof(SplashSceneInitialize));
+            scene.GetComponent<SplashSceneInitialize>().dontDestroyNode = Make("dont_destroy", typeof(Boomlagoon.Localization.Localization));
+        });
         SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
         SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController)));
         SceneTable.Register("runner_view", () => Make("runner_view", typeof(InitializeIngame)));
@@ -55,6 +64,8 @@ public static class Program
 
     public static void RegisterPrefabs()
     {
+        SceneTable.Companions[typeof(ScalableText)] = new[] { typeof(BoundingBox) };
+        Resources.Prefabs["achievement_notification"] = () => Make("achievement_notification", typeof(AchievementsNotification));
         Resources.Prefabs["loading_screen"] = () => Make("loading_screen", typeof(LoadingScreen));
         Resources.Prefabs["loading_screen_light"] = () => Make("loading_screen_light", typeof(LoadingScreen));
     }

@@ -10,8 +10,11 @@ namespace UnityEngine.SceneManagement
         // Scene name -> code that creates the scene's root objects and components.
         public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
 
+        // Component type -> the component types that the scene data always places beside it.
+        public static readonly Dictionary<Type, Type[]> Companions = new Dictionary<Type, Type[]>();
+
         // How many levels of missing serialized references get new objects.
-        public static int FillDepth = 3;
+        public static int FillDepth = 6;
 
         internal static readonly List<GameObject> s_Building = new List<GameObject>();
         static readonly List<Pending> s_Pending = new List<Pending>();
@@ -189,6 +192,9 @@ namespace UnityEngine.SceneManagement
                     if (ft == typeof(GameObject)) value = child;
                     else if (ft == typeof(Transform)) value = child.transform;
                     else value = child.AddComponent(ft);
+                    foreach (KeyValuePair<Type, Type[]> companion in Companions)
+                        if (companion.Key.IsAssignableFrom(ft))
+                            foreach (Type type in companion.Value) child.AddComponent(type);
                     f.SetValue(c, value);
                     if (child.m_IsAsset)
                         foreach (Component added in child.m_Components.ToArray())

@@ -22,6 +22,6 @@ public static class NetworkingProperties
 
 	public static void SetServerUrlByRegion(string zone)
 	{
-        msUrl = "http://game-test.example:8083/api/";
+        msUrl = System.Environment.GetEnvironmentVariable("MONSU_SERVER_URL") ?? "http://game-test.example:8083/api/";
     }
 }
