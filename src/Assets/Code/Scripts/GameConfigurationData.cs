@@ -295,10 +295,10 @@ public class GameConfigurationData
         {
             JSONObject def = row.Obj;
             string name = def.GetString("name");
-            bool valid;
-            PurchaseType type = UtilityFunctions.StringToEnum<PurchaseType>(name, out valid, PurchaseType.gemSmall, false);
-            if (!valid)
+            PurchaseType type;
+            if (!Enum.TryParse(name, out type))
             {
+                // a purchase only the server knows
                 continue;
             }
 
