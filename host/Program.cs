@@ -108,7 +108,7 @@ public static class Program
         Debug.Log("Coins: " + state.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS)
             + ", gems: " + state.Wallet.GetBalanceForCurrency(Wallet.Currency.GEMS)
             + ", hearts: " + state.GameTickets.CurrentAmountInStorage);
-        Debug.Log("Owned cards: " + string.Join(", ", state.OwnedCards.GetOwnedCardIds().Select(id => id + " x" + state.GetCardCount(id) + " L" + state.GetCardLevel(id))));
+        Debug.Log("Owned cards: " + string.Join(", ", state.OwnedCards.GetOwnedCardIds().Where(id => state.GetCardLevel(id) > 0).Select(id => id + " x" + state.GetCardCount(id) + " L" + state.GetCardLevel(id))));
         Debug.Log("Equipped cards: " + string.Join(", ", Singleton<GameController>.Instance.SelectedCards.Select(card => card.ID)));
     }
 }

@@ -371,6 +371,7 @@ public class DorreRioServerRequestToResponse
 	private string OnNewSessionResponse ()
 	{
 		Server.Functions.MissionHandler.Instance.CreateMissionStatus ();
+		Server.Functions.GameStateProvider.Instance.SaveGameStates ();
 
 		JSONObject jsonObj = new JSONObject ();
 		jsonObj.Add ("gameState", Server.Functions.GameStateProvider.Instance.GenerateJsonObject ());
