@@ -65,9 +65,19 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        // Engine components that need another on their object (Unity's RequireComponent): the component,
+        // the kind it needs, and what is added when there is none.
+        static readonly (Type Component, Type Needs, Type Adds)[] s_Required =
+        {
+            (typeof(TextMesh), typeof(Renderer), typeof(MeshRenderer)),
+            (typeof(Joint), typeof(Rigidbody), typeof(Rigidbody)),
+        };
+
         public Component AddComponent(Type componentType)
         {
             if (componentType == typeof(Transform)) return null;
+            foreach (var r in s_Required)
+                if (r.Component.IsAssignableFrom(componentType) && GetComponent(r.Needs) == null) AddComponent(r.Adds);
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
             m_Components.Add(c);
