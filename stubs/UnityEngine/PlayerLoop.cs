@@ -77,7 +77,7 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Step();
         }
 
-        // Forgets every object, coroutine and delayed call, and restarts the clock (the scene table and prefab table stay).
+        // Forgets every object, coroutine, delayed call and loaded prefab, and restarts the clock (the scene table and prefab table stay).
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray())
@@ -88,6 +88,7 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Destroys.Clear();
             SceneTable.Clear();
+            Resources.Clear();
             Time.s_FrameCount = 0;
             Time.s_Realtime = Time.s_Time = Time.s_FixedTime = Time.s_LevelLoadTime = Time.s_DeltaTime = 0f;
             Time.timeScale = 1f;
