@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         static int s_NextInstanceId;
 
-        readonly int m_InstanceId = System.Threading.Interlocked.Decrement(ref s_NextInstanceId);
+        int m_InstanceId = NewInstanceId();
         string m_Name = "";
         internal bool m_Destroyed;
 
@@ -16,6 +16,8 @@ namespace UnityEngine
             get { return m_Name; }
             set { m_Name = value; }
         }
+
+        static int NewInstanceId() { return System.Threading.Interlocked.Decrement(ref s_NextInstanceId); }
 
         public int GetInstanceID() { return m_InstanceId; }
 
@@ -93,6 +95,8 @@ namespace UnityEngine
         internal virtual Object CloneAsset()
         {
             Object copy = (Object)MemberwiseClone();
+            copy.m_InstanceId = NewInstanceId();
+            copy.m_Destroyed = false;
             return copy;
         }
     }
