@@ -40,10 +40,11 @@ namespace UnityEngine.SceneManagement
 
         internal static void RunPendingLoads()
         {
-            while (s_Pending.Count > 0)
+            // Loads asked for while these load wait for the next frame's end.
+            Pending[] due = s_Pending.ToArray();
+            s_Pending.Clear();
+            foreach (Pending p in due)
             {
-                Pending p = s_Pending[0];
-                s_Pending.RemoveAt(0);
                 Load(p.Name, p.Additive);
                 p.Operation.m_IsDone = true;
             }
