@@ -83,8 +83,6 @@ namespace UnityEngine
             m_Components.Add(c);
             PlayerLoop.Register(c);
             PlayerLoop.Sync(c);
-            // as in Unity, a text mesh needs a mesh renderer beside it
-            if (c is TextMesh && GetComponent<MeshRenderer>() == null) AddComponent(typeof(MeshRenderer));
             return c;
         }
 
