@@ -46,6 +46,8 @@ public static class Program
         }
         RegisterScenes();
         RegisterPrefabs();
+        SceneTable.Loaded -= SceneLoaded;
+        SceneTable.Loaded += SceneLoaded;
         SceneTable.Load(FirstScene);
     }
 
@@ -55,7 +57,7 @@ public static class Program
         SceneTable.Register("splash_scene", () =>
         {
             GameObject scene = Make("splash_scene", typeof(SplashSceneInitialize));
-            scene.GetComponent<SplashSceneInitialize>().dontDestroyNode = Make("dont_destroy", typeof(Boomlagoon.Localization.Localization));
+            scene.GetComponent<SplashSceneInitialize>().dontDestroyNode = Make("dont_destroy", typeof(Boomlagoon.Localization.Localization), typeof(ScreenLogger));
         });
         SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
         SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController)));
@@ -99,12 +101,17 @@ public static class Program
         return true;
     }
 
+    static void SceneLoaded(string sceneName)
+    {
+        Debug.Log("Scene loaded: " + sceneName);
+    }
+
     // Prints the player as GameState holds it.
     public static void Report()
     {
         GameState state = Singleton<GameState>.Instance;
         Debug.Log("Scene: " + SceneTable.LoadedLevelName);
-        Debug.Log("User: " + Singleton<GameController>.Instance.UserID);
+        Debug.Log("User: " + Singleton<GameController>.Instance.UserID + " (newSession answered by the in-client server, new user: " + Server.Functions.GameStateProvider.Instance.isNewUser + ")");
         Debug.Log("Coins: " + state.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS)
             + ", gems: " + state.Wallet.GetBalanceForCurrency(Wallet.Currency.GEMS)
             + ", hearts: " + state.GameTickets.CurrentAmountInStorage);

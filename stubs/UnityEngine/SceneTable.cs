@@ -29,6 +29,9 @@ namespace UnityEngine.SceneManagement
 
         public static void Register(string sceneName, Action builder) { Builders[sceneName] = builder; }
 
+        // Raised with the scene's name when a scene has been built, before its objects wake up.
+        public static event Action<string> Loaded;
+
         public static string LoadedLevelName { get { return s_LoadedLevelName; } }
 
         // Loads a scene now (the host's first scene); the game's loads take effect at the end of the frame.
@@ -95,6 +98,7 @@ namespace UnityEngine.SceneManagement
                 PlayerLoop.s_Suspended--;
             }
             if (PlayerLoop.s_SceneBuild > 0) return;
+            if (Loaded != null) Loaded(sceneName);
             GameObject[] created = s_Building.ToArray();
             s_Building.Clear();
             foreach (GameObject go in created)

@@ -27,9 +27,9 @@ public class StartTests
         string[] first = RunHost(folder);
         string[] second = RunHost(folder);
 
-        string user = first.Single(l => l.StartsWith("User: "));
-        Assert.True(user.Length > "User: ".Length);
-        Assert.Equal(user, second.Single(l => l.StartsWith("User: ")));
+        string user = first.Single(l => l.StartsWith("User: ")).Split(' ')[1];
+        Assert.True(user.Length > 0);
+        Assert.Equal(user, second.Single(l => l.StartsWith("User: ")).Split(' ')[1]);
         Assert.Equal(first.Single(l => l.StartsWith("Coins: ")), second.Single(l => l.StartsWith("Coins: ")));
         Assert.Contains("Scene: main_menu", second);
     }
