@@ -13,8 +13,12 @@ namespace UnityEngine
 
         public override string name
         {
-            get { return m_GameObject.name; }
-            set { m_GameObject.name = value; }
+            get { return m_GameObject != null ? m_GameObject.name : base.name; }
+            set
+            {
+                if (m_GameObject != null) m_GameObject.name = value;
+                else base.name = value;
+            }
         }
 
         public string tag
@@ -30,8 +34,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 
@@ -54,7 +56,5 @@ namespace UnityEngine
                 if (m_GameObject != null) PlayerLoop.Sync(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_Live; } }
     }
 }

@@ -65,9 +65,19 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        // Engine components that need another on their object (Unity's RequireComponent): the component,
+        // the kind it needs, and what is added when there is none.
+        static readonly (Type Component, Type Needs, Type Adds)[] s_Required =
+        {
+            (typeof(TextMesh), typeof(Renderer), typeof(MeshRenderer)),
+            (typeof(Joint), typeof(Rigidbody), typeof(Rigidbody)),
+        };
+
         public Component AddComponent(Type componentType)
         {
             if (componentType == typeof(Transform)) return null;
+            foreach (var r in s_Required)
+                if (r.Component.IsAssignableFrom(componentType) && GetComponent(r.Needs) == null) AddComponent(r.Adds);
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
             m_Components.Add(c);
@@ -90,13 +100,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if ((c.GetType().Name == type || c.GetType().FullName == type) && !c.m_Destroyed) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -105,12 +108,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
             List<T> list = new List<T>();
-            Collect(m_Transform, includeInactive, list, true);
+            Collect(m_Transform, false, list, true);
             return list.Count > 0 ? list[0] : default(T);
         }
 

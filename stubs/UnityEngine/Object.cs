@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         static int s_NextInstanceId;
 
-        readonly int m_InstanceId = System.Threading.Interlocked.Decrement(ref s_NextInstanceId);
+        int m_InstanceId = NewInstanceId();
         string m_Name = "";
         internal bool m_Destroyed;
 
@@ -16,6 +16,8 @@ namespace UnityEngine
             get { return m_Name; }
             set { m_Name = value; }
         }
+
+        static int NewInstanceId() { return System.Threading.Interlocked.Decrement(ref s_NextInstanceId); }
 
         public int GetInstanceID() { return m_InstanceId; }
 
@@ -63,7 +65,10 @@ namespace UnityEngine
         {
             GameObject go = target as GameObject;
             if (go == null && target is Component) go = ((Component)target).gameObject;
-            if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+            if (go == null) return;
+            // Kept objects live at the root (in the game's scenes they are root objects).
+            go.transform.parent = null;
+            go.m_DontDestroyOnLoad = true;
         }
 
         public static Object Instantiate(Object original)
@@ -90,6 +95,8 @@ namespace UnityEngine
         internal virtual Object CloneAsset()
         {
             Object copy = (Object)MemberwiseClone();
+            copy.m_InstanceId = NewInstanceId();
+            copy.m_Destroyed = false;
             return copy;
         }
     }

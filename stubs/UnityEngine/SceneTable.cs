@@ -10,8 +10,11 @@ namespace UnityEngine.SceneManagement
         // Scene name -> code that creates the scene's root objects and components.
         public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
 
+        // Component type -> the component types that the scene data always places beside it.
+        public static readonly Dictionary<Type, Type[]> Companions = new Dictionary<Type, Type[]>();
+
         // How many levels of missing serialized references get new objects.
-        public static int FillDepth = 3;
+        public static int FillDepth = 6;
 
         internal static readonly List<GameObject> s_Building = new List<GameObject>();
         static readonly List<Pending> s_Pending = new List<Pending>();
@@ -25,6 +28,9 @@ namespace UnityEngine.SceneManagement
         }
 
         public static void Register(string sceneName, Action builder) { Builders[sceneName] = builder; }
+
+        // Raised with the scene's name when a scene has been built, before its objects wake up.
+        public static event Action<string> Loaded;
 
         public static string LoadedLevelName { get { return s_LoadedLevelName; } }
 
@@ -40,10 +46,11 @@ namespace UnityEngine.SceneManagement
 
         internal static void RunPendingLoads()
         {
-            while (s_Pending.Count > 0)
+            // Loads asked for while these load wait for the next frame's end.
+            Pending[] due = s_Pending.ToArray();
+            s_Pending.Clear();
+            foreach (Pending p in due)
             {
-                Pending p = s_Pending[0];
-                s_Pending.RemoveAt(0);
                 Load(p.Name, p.Additive);
                 p.Operation.m_IsDone = true;
             }
@@ -91,6 +98,7 @@ namespace UnityEngine.SceneManagement
                 PlayerLoop.s_Suspended--;
             }
             if (PlayerLoop.s_SceneBuild > 0) return;
+            if (Loaded != null) Loaded(sceneName);
             GameObject[] created = s_Building.ToArray();
             s_Building.Clear();
             foreach (GameObject go in created)
@@ -108,17 +116,56 @@ namespace UnityEngine.SceneManagement
                     FillReferences(c, 0);
         }
 
+        static object NewSerialized(Type type, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray && type.GetArrayRank() == 1) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (depth > 7 || type.IsAbstract || type.IsInterface || type.IsValueType || typeof(Object).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type)
+                || !type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(object).Assembly)
+                return null;
+            ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (ctor == null) return null;
+            object obj = ctor.Invoke(null);
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    if (f.GetValue(obj) == null) f.SetValue(obj, NewSerialized(f.FieldType, depth + 1));
+                }
+            return obj;
+        }
+
+        static Component FindPlaced(Type type, Component self)
+        {
+            Component found = null;
+            foreach (GameObject go in PlayerLoop.SceneObjects())
+            {
+                if (go.m_FillDepth != 0) continue;
+                foreach (Component c in go.m_Components)
+                {
+                    if (c == self || !type.IsInstanceOfType(c)) continue;
+                    if (found != null) return null;
+                    found = c;
+                }
+            }
+            return found;
+        }
+
         static void Collect(Transform t, List<GameObject> list)
         {
             list.Add(t.m_GameObject);
             foreach (Transform c in t.m_Children) Collect(c, list);
         }
 
-        // Stands in for the scene data: a null serialized reference to a GameObject or a component
-        // gets a new child object carrying that type.
+        // Stands in for the scene data: a null serialized reference to one of the game's components points to the
+        // one such component that the host placed in the scene, if there is exactly one; any other null reference
+        // to a GameObject or a component gets a new child object carrying that type. As after Unity's
+        // deserialization, serialized strings, arrays, lists and [Serializable] objects are never null.
         internal static void FillReferences(Component c, int depth)
         {
-            if (depth >= FillDepth || c is Transform) return;
+            if (c is Transform) return;
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -126,9 +173,20 @@ namespace UnityEngine.SceneManagement
                     if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     Type ft = f.FieldType;
-                    if (ft != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)) continue;
+                    if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
+                    {
+                        if (f.GetValue(c) == null) f.SetValue(c, NewSerialized(ft, 0));
+                        continue;
+                    }
                     Object current = f.GetValue(c) as Object;
-                    if (current != null) continue;
+                    if (current != null || depth >= FillDepth) continue;
+                    Component placed = c.m_GameObject.m_IsAsset || ft == typeof(GameObject) || ft.Assembly == typeof(Object).Assembly ? null : FindPlaced(ft, c);
+                    if (placed != null)
+                    {
+                        f.SetValue(c, placed);
+                        continue;
+                    }
+                    if (ft.IsAbstract || ft.ContainsGenericParameters) continue;
                     GameObject child = new GameObject(f.Name);
                     child.m_FillDepth = depth + 1;
                     child.transform.parent = c.transform;
@@ -139,6 +197,9 @@ namespace UnityEngine.SceneManagement
                     if (ft == typeof(GameObject)) value = child;
                     else if (ft == typeof(Transform)) value = child.transform;
                     else value = child.AddComponent(ft);
+                    foreach (KeyValuePair<Type, Type[]> companion in Companions)
+                        if (companion.Key.IsAssignableFrom(ft))
+                            foreach (Type type in companion.Value) child.AddComponent(type);
                     f.SetValue(c, value);
                     if (child.m_IsAsset)
                         foreach (Component added in child.m_Components.ToArray())
