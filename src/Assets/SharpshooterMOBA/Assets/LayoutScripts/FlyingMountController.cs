@@ -139,6 +139,7 @@ public class FlyingMountController : MonoBehaviour, Mount
         return transform.position.y <= minHeight;
     }
 
+    // The mount flies above the platforms, so no wall stops it
     public bool IsTouchingWall()
     {
         return false;
