@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Program
+public static partial class Program
 {
     public const string FirstScene = "Splash";
 
@@ -48,6 +48,8 @@ public static class Program
         RegisterPrefabs();
         SceneTable.Loaded -= SceneLoaded;
         SceneTable.Loaded += SceneLoaded;
+        SceneTable.Loaded -= IngameSceneLoaded;
+        SceneTable.Loaded += IngameSceneLoaded;
         SceneTable.Load(FirstScene);
     }
 
@@ -60,8 +62,8 @@ public static class Program
             scene.GetComponent<SplashSceneInitialize>().dontDestroyNode = Make("dont_destroy", typeof(Boomlagoon.Localization.Localization), typeof(ScreenLogger));
         });
         SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
-        SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController)));
-        SceneTable.Register("runner_view", () => Make("runner_view", typeof(InitializeIngame)));
+        SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController)).GetComponent<MainMenuController>().viewOrder = new SwitchableView[] { Make("MainView", typeof(MainView)).GetComponent<MainView>() });
+        SceneTable.Register("runner_view", BuildRunnerView);
     }
 
     public static void RegisterPrefabs()
@@ -70,6 +72,7 @@ public static class Program
         Resources.Prefabs["achievement_notification"] = () => Make("achievement_notification", typeof(AchievementsNotification));
         Resources.Prefabs["loading_screen"] = () => Make("loading_screen", typeof(LoadingScreen));
         Resources.Prefabs["loading_screen_light"] = () => Make("loading_screen_light", typeof(LoadingScreen));
+        RegisterIngamePrefabs();
     }
 
     // A root object carrying the given components.
@@ -117,5 +120,6 @@ public static class Program
             + ", hearts: " + state.GameTickets.CurrentAmountInStorage);
         Debug.Log("Owned cards: " + string.Join(", ", state.OwnedCards.GetOwnedCardIds().Where(id => state.GetCardLevel(id) > 0).Select(id => id + " x" + state.GetCardCount(id) + " L" + state.GetCardLevel(id))));
         Debug.Log("Equipped cards: " + string.Join(", ", Singleton<GameController>.Instance.SelectedCards.Select(card => card.ID)));
+        ReportRun();
     }
 }

@@ -23,7 +23,7 @@ namespace Server.Functions
         public string serverTime;
         public string highScoreHero;
         public JSONArray highScoreEquipments;
-        public string equippedCard;
+        public string equippedCard = "";
 
         public string head;
         public string body;

@@ -1,0 +1,177 @@
+// The in-game part of the host: the runner_view scene and the prefabs that the run loads.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Program
+{
+    // World parts of the platforms/ folder: the first is the starting part, the last the fever part.
+    public static readonly string[] WorldParts = { "platform_start", "platform_plain", "platform_diamonds", "platform_enemies", "platform_fever" };
+
+    // The hero prefabs that the scene's MultiHeroHandler holds, one per hero.
+    public static readonly string[] HeroIngamePrefabs = { "hero_ogre_ingame", "hero_jugg_ingame", "hero_sf_ingame", "hero_panda_ingame", "hero_tiny_ingame", "hero_windranger_ingame" };
+
+    // What the runner_view scene holds: the controllers at the root, so that the scene's references find them.
+    public static void BuildRunnerView()
+    {
+        Make("runner_view", typeof(InitializeIngame));
+
+        PlayerTarget target = Make("PlayerTarget", typeof(PlayerTarget)).GetComponent<PlayerTarget>();
+
+        IngameController ingame = Make("IngameController", typeof(IngameController)).GetComponent<IngameController>();
+        // speed per fixed step, one per speed-up
+        ingame.speedPerLevel = new[] { 0.2f, 0.24f, 0.28f };
+        ingame.playerSpawnNode = Make("PlayerSpawnNode").transform;
+        ingame.playerSpawnNode.position = new Vector3(0f, 1f, 0f);
+
+        MultiHeroHandler heroes = Make("MultiHeroHandler", typeof(MultiHeroHandler)).GetComponent<MultiHeroHandler>();
+        heroes.isInGame = true;
+        heroes.allHerosPrefabs = new GameObject[0];
+        heroes.allHeroIngamePrefabs = Array.ConvertAll(HeroIngamePrefabs, name => Resources.Load<GameObject>(name));
+        // the menu's hero preview and outfit store are off in the run
+        GameObject menuOnly = Make("MenuOnly", typeof(CustomizationView), typeof(HeroVisualsHandler), typeof(ChangeVisibleObjectsWithAnimation));
+        menuOnly.SetActive(false);
+        heroes.allOutfitStores = heroes.customizationView = menuOnly.GetComponent<CustomizationView>();
+        heroes.heroVisualHandler = menuOnly.GetComponent<HeroVisualsHandler>();
+        heroes.storeButton = menuOnly.GetComponent<ChangeVisibleObjectsWithAnimation>();
+
+        Theme theme = Make("Theme", typeof(ImmediateSwitchTheme)).GetComponent<Theme>();
+        WorldGenerator world = Make("WorldGenerator", typeof(WorldGenerator)).GetComponent<WorldGenerator>();
+        world.target = target.transform;
+        world.startingPart = Resources.Load<WorldPart>("platforms/" + WorldParts[0]);
+        string[] parts = { WorldParts[1], WorldParts[2], WorldParts[3] };
+        world.worldSectionDefinitionLists = new[]
+        {
+            new WorldGenerator.WorldSectionDefinitionsList { worldSectionLists = new[] { new WorldGenerator.WorldSectionDefinition { theme = theme, parts = parts } } },
+            new WorldGenerator.WorldSectionDefinitionsList { worldSectionLists = new[] { new WorldGenerator.WorldSectionDefinition { theme = theme, parts = parts } } },
+        };
+        world.feverParts = new[] { new WorldGenerator.ExtraPlatformsDefinition { parts = new[] { WorldParts[4] } } };
+
+        Make("FeverController", typeof(FeverController));
+        Make("BoosterController", typeof(BoosterController));
+        Make("PowerupController", typeof(PowerupController));
+        Make("SpawnObjectList", typeof(SpawnObjectList)).GetComponent<SpawnObjectList>().prototypes = new[] { Resources.Load<GameObject>("diamond") };
+        Make("IngameDialogManager", typeof(IngameDialogManager));
+        GameObject camera = Make("MainCamera", typeof(Camera), typeof(IngameCameraController));
+        camera.tag = "MainCamera";
+        camera.GetComponent<IngameCameraController>().moveTransform = camera.transform;
+        Make("SpeedupTransitionController", typeof(SpeedupTransitionController));
+        Make("GapFillController", typeof(GapFillController));
+        Make("CarrierController", typeof(CarrierController));
+        CutsceneSequence cutscene = Make("CutsceneSequence", typeof(CutsceneSequence)).GetComponent<CutsceneSequence>();
+        cutscene.clipToWaitFor = Clip("castle_doors");
+        cutscene.diamondAmount = 5;
+        cutscene.resourceToSpawn = Resources.Load<Collectable>("diamond");
+        Make("IngameTutorialManager", typeof(IngameTutorialManager));
+    }
+
+    public static void RegisterIngamePrefabs()
+    {
+        foreach (string part in WorldParts)
+        {
+            string name = part;
+            Resources.Prefabs["platforms/" + name] = () => MakeWorldPart(name);
+        }
+        Resources.Prefabs["diamond"] = MakeDiamond;
+        foreach (string hero in HeroIngamePrefabs)
+        {
+            string name = hero;
+            Resources.Prefabs[name] = () => MakeHero(name);
+        }
+    }
+
+    // A world part: a ground piece 20 long, whose renderer gives the part's size.
+    static GameObject MakeWorldPart(string name)
+    {
+        GameObject part = Make(name, typeof(WorldPart));
+        GameObject ground = Make("ground", typeof(MeshRenderer));
+        ground.transform.parent = part.transform;
+        ground.transform.localScale = new Vector3(20f, 1f, 4f);
+        if (name != WorldParts[0] && name != WorldParts[4])
+        {
+            // spawn points of the SpawnObjectList's prototypes
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject point = new GameObject("diamond");
+                point.transform.parent = part.transform;
+                point.transform.localPosition = new Vector3(-5f + 5f * i, 2f, 0f);
+            }
+        }
+        return part;
+    }
+
+    // A diamond: a collectable resource worth one diamond, thrown by its body.
+    static GameObject MakeDiamond()
+    {
+        GameObject diamond = Make("diamond", typeof(Rigidbody), typeof(SphereCollider), typeof(CollectableResource));
+        diamond.GetComponent<CollectableResource>().ingameCollectables = IngameCollectables.Diamond;
+        return diamond;
+    }
+
+    // A hero: the running character with its controller, collider and body, and its movement values.
+    static GameObject MakeHero(string name)
+    {
+        GameObject hero = Make(name, typeof(CharacterController), typeof(Rigidbody), typeof(Animation), typeof(BoostablePlayerCharacter), typeof(PlayerController));
+        BoostablePlayerCharacter character = hero.GetComponent<BoostablePlayerCharacter>();
+        character.startingHealth = 1;
+        character.gravity = 50f;
+        character.jumpForce = 20f;
+        character.walkAnimation = Clip("walk");
+        character.landingAnimation = Clip("land");
+        character.firstJumpAnimation = Clip("jump");
+        character.secondJumpAnimation = Clip("double_jump");
+        character.attackAnimation = Clip("attack");
+        character.dyingAnimation = Clip("die");
+        character.faceplantAnimation = Clip("faceplant");
+        hero.GetComponent<PlayerController>().character = character;
+        return hero;
+    }
+
+    static AnimationClip Clip(string name)
+    {
+        return new AnimationClip { name = name, length = 0.5f };
+    }
+
+    static int s_HeartsBeforeRun = -1;
+
+    // Notes the player's hearts before a run and as it starts.
+    static void IngameSceneLoaded(string sceneName)
+    {
+        GameState state = Singleton<GameState>.Instance;
+        if (sceneName == "runner_view")
+        {
+            Debug.Log("Run started: hearts " + s_HeartsBeforeRun + " -> " + state.GameTickets.CurrentAmountInStorage + ", mission " + MissionText());
+        }
+        else
+        {
+            s_HeartsBeforeRun = state.GameTickets.CurrentAmountInStorage;
+        }
+    }
+
+    static string MissionText()
+    {
+        MissionManager missions = Singleton<GameState>.Instance.CurrentWeeklyMissions;
+        Mission mission = missions.CurrentActiveMission;
+        return mission == null ? "none" : "#" + missions.CurrentActiveMissionIndex + " " + mission.Id + " (" + mission.LocalizationId + ") " + mission.CurrentCount + "/" + mission.CompletedCount
+            + (missions.IsCurrentMissionCompleted ? " completed" : "");
+    }
+
+    // Prints the last run's results as level/end answered them and GameState holds them.
+    public static void ReportRun()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        if (game.LastRunResults == null) return;
+        Dictionary<string, float> r = game.LastRunResults;
+        Debug.Log("level/start answered: " + (game.CardsNotUsedPreviouslyIngame != null) + ", level/end answered: true");
+        Debug.Log("Run results (level/end): distance " + r["distance"] + ", diamonds " + r["diamonds"] + ", destruction " + r["destruction"]
+            + ", score " + r["score"] + " (distance " + r["distanceScore"] + ", diamonds " + r["diamondScore"] + ", destruction " + r["destructionScore"] + ")"
+            + ", coins " + r["coins"] + ", gems " + r["gems"] + ", new best score: " + (r["highscore"] > 0 ? "yes" : "no"));
+        Debug.Log("Best score: " + Singleton<GameState>.Instance.BestScore + ", hearts before the run " + s_HeartsBeforeRun + ", now " + Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage
+            + ", mission " + MissionText() + ", last run completed the mission: " + game.MissionCompletedLastRun);
+        if (MainMenuController.DoesInstanceExist)
+        {
+            MainMenuController menu = MainMenuController.Instance;
+            Debug.Log("Score screen shown: " + menu.viewController.IsDialogAlreadyInStack(menu.scoreScreen.name));
+        }
+    }
+}
