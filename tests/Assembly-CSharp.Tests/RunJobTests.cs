@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[Collection("Game")]
+public class RunJobTests
+{
+    // Taps the main menu's play button and the consumables dialog's play button, as the player starts a run.
+    private static void TapPlay()
+    {
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && MainMenuController.DoesInstanceExist, 900));
+        PlayerLoop.Run(10);
+        GameController.CurrentGameMode = GameController.GameMode.Mission;
+        Assert.True(Program.Tap("MissionPlay"));
+        PlayerLoop.Run(10);
+        Assert.True(Program.Tap("playButton"));
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "runner_view" && IngameController.DoesInstanceExist, 300), "runner_view did not load");
+    }
+
+    [Fact]
+    public void PlayRunsFromThePlayButtonThroughTheRunnerViewToTheScoreOfLevelEnd()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        Server.Functions.GameStateProvider server = Server.Functions.GameStateProvider.Instance;
+        int hearts = Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage;
+        double serverCoins = server.COINS;
+
+        TapPlay();
+        Assert.Equal(hearts - 1, Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage);
+        IngameController run = IngameController.Instance;
+        Assert.True(GameFixture.RunUntil(() => run.Player != null && run.Player.transform.position.x < -2f, 300), "the hero did not run");
+        Assert.NotNull(game.CardsNotUsedPreviouslyIngame);
+        Assert.True(run.worldGenerator.transform.childCount > 1, "the world did not generate");
+
+        // without collisions the hero falls into the first gap; the run ends as the code ends it
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && game.LastRunResults != null, 1200), "the run did not end with level/end");
+        Dictionary<string, float> results = game.LastRunResults;
+        Assert.True(results["distance"] > 0);
+        Assert.Equal(results["distanceScore"] + results["diamondScore"] + results["destruction"], results["score"]);
+        Assert.Equal(System.Math.Min((int)(results["score"] / DorreRioConfigConfig.diamondsPerCoin), 1000), (int)results["coins"]);
+        Assert.Equal(serverCoins + results["coins"], server.COINS);
+        Assert.Equal((int)server.COINS, Singleton<GameState>.Instance.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS));
+    }
+}
