@@ -29,11 +29,10 @@ public static partial class Program
         heroes.allHerosPrefabs = new GameObject[0];
         heroes.allHeroIngamePrefabs = Array.ConvertAll(HeroIngamePrefabs, name => Resources.Load<GameObject>(name));
         // the menu's hero preview and outfit store are off in the run
-        GameObject menuOnly = Make("MenuOnly", typeof(CustomizationView), typeof(HeroVisualsHandler), typeof(ChangeVisibleObjectsWithAnimation));
+        GameObject menuOnly = Make("MenuOnly", typeof(CustomizationView), typeof(HeroVisualsHandler));
         menuOnly.SetActive(false);
         heroes.allOutfitStores = heroes.customizationView = menuOnly.GetComponent<CustomizationView>();
         heroes.heroVisualHandler = menuOnly.GetComponent<HeroVisualsHandler>();
-        heroes.storeButton = menuOnly.GetComponent<ChangeVisibleObjectsWithAnimation>();
 
         Theme theme = Make("Theme", typeof(ImmediateSwitchTheme)).GetComponent<Theme>();
         WorldGenerator world = Make("WorldGenerator", typeof(WorldGenerator)).GetComponent<WorldGenerator>();

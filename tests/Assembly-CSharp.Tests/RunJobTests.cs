@@ -42,4 +42,31 @@ public class RunJobTests
         Assert.Equal(serverCoins + results["coins"], server.COINS);
         Assert.Equal((int)server.COINS, Singleton<GameState>.Instance.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS));
     }
+
+    [Fact]
+    public void ReviveInTheRunCostsTheConfiguredGemsAndTheHeroRunsOn()
+    {
+        Singleton<CustomSequenceManager>.Instance.MarkCustomSequenceDone(typeof(TutorialSequenceUpgradeCard).ToString());
+        Server.Functions.GameStateProvider server = Server.Functions.GameStateProvider.Instance;
+        GameState state = Singleton<GameState>.Instance;
+        GameConfigurationData.ResourceCost cost = state.ConfigurationData.GetCostForRevive(0);
+        Assert.Equal(ResourceType.GEMS, cost.type);
+        int gems = state.Wallet.GetBalanceForCurrency(Wallet.Currency.GEMS);
+        Assert.True(gems >= cost.amount);
+
+        TapPlay();
+        IngameController run = IngameController.Instance;
+        IngameDialogManager dialogs = run.dialogManager;
+        Assert.True(GameFixture.RunUntil(() => dialogs.IsDialogAlreadyInStack(dialogs.resurrect.name), 900), "the revive dialog was not offered");
+        Assert.Equal(BattleEntity.EntityVitalityStatus.Dead, run.Player.VitalityStatus);
+
+        Assert.True(Program.Tap("reviveButton"));
+        Assert.Equal(BattleEntity.EntityVitalityStatus.Alive, run.Player.VitalityStatus);
+        PlayerLoop.Run(5);
+        Assert.Equal(gems - cost.amount, state.Wallet.GetBalanceForCurrency(Wallet.Currency.GEMS));
+        Assert.Equal(gems - cost.amount, (int)server.GEMS);
+
+        // below the kill height, with no gap fill to land on, the hero dies again; the player lets the offer run out
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && Singleton<GameController>.Instance.LastRunResults != null, 1800), "the run did not end");
+    }
 }
