@@ -69,4 +69,54 @@ public class RunJobTests
         // below the kill height, with no gap fill to land on, the hero dies again; the player lets the offer run out
         Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && Singleton<GameController>.Instance.LastRunResults != null, 1800), "the run did not end");
     }
+
+    [Fact]
+    public void WearingTheJuggGirlSetGivesTheHeroFourJumpsAndTheExtraScore()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        string[] set = { "HeroJuggHatGirl", "HeroJuggChestGirl", "HeroJuggHandGirl", "HeroJuggFootGirlShoe" };
+        string[] parts = { "head", "body", "arms", "feet" };
+        for (int i = 0; i < set.Length; i++) game.SelectedCustomizations[parts[i]] = set[i];
+        try
+        {
+            TapPlay();
+            Assert.True(GameFixture.RunUntil(() => IngameController.Instance.Player != null, 120));
+            Assert.Equal(4, IngameController.Instance.Player.MaxJumps);
+            Assert.Equal(1.1f, game.scoreExtra);
+            Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && game.LastRunResults != null, 1800), "the run did not end");
+        }
+        finally
+        {
+            game.SelectedCustomizations.Clear();
+            game.ServerHandler.SetActiveCustomizationItems(game.SelectedCustomizations, null);
+            PlayerLoop.Run(5);
+        }
+    }
+
+    [Fact]
+    public void ExerciseRunIsScoredLocallyByDistanceDiamondsAndDestructionWithoutCoins()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        GameConfigurationData config = Singleton<GameState>.Instance.ConfigurationData;
+        LocalRequestHandler local = game.GameStateRequestHandler.LocalRequestHandler;
+        local.InitializeLocalState();
+        int coins = Singleton<GameState>.Instance.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS);
+        Dictionary<IngameCollectables, int> collected = new Dictionary<IngameCollectables, int>
+        {
+            { IngameCollectables.Diamond, 20 }, { IngameCollectables.Destruction, 3 }, { IngameCollectables.Enemy, 2 }, { IngameCollectables.Gem, 0 }
+        };
+
+        local.RunningDone(collected, false, false, 12.5f, 0, new HashSet<CardDefinition>(), 2f, 1f, null);
+
+        Dictionary<string, float> results = game.LastRunResults;
+        int distanceScore = Mathf.CeilToInt(12.5f * config.DistanceScoreMultiplier);
+        int diamondScore = Mathf.CeilToInt(20 * config.DiamondScoreMultiplier);
+        Assert.Equal(13, results["distance"]);
+        Assert.Equal(distanceScore, results["distanceScore"]);
+        Assert.Equal(diamondScore, results["diamondScore"]);
+        Assert.Equal(5, results["destructionScore"]);
+        Assert.Equal(2 * (distanceScore + diamondScore + 5), results["score"]);
+        Assert.Equal(0, results["coins"]);
+        Assert.Equal(coins, Singleton<GameState>.Instance.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS));
+    }
 }
