@@ -11,6 +11,17 @@ public static partial class Program
     // The hero prefabs that the scene's MultiHeroHandler holds, one per hero.
     public static readonly string[] HeroIngamePrefabs = { "hero_ogre_ingame", "hero_jugg_ingame", "hero_sf_ingame", "hero_panda_ingame", "hero_tiny_ingame", "hero_windranger_ingame" };
 
+    // Boosters of the cards, by the card's prefab name, as BoosterController loads them from Boosters/.
+    public static readonly Dictionary<string, Type> BoosterPrefabs = new Dictionary<string, Type>
+    {
+        { "AirDash", typeof(AirDash) },
+        { "DiamondBug", typeof(DiamondMultiplierBooster) },
+        { "PowerBug", typeof(PowerupDurationBooster) },
+        { "SpearAttack", typeof(ThrowWeaponBooster) },
+        { "FatChicken", typeof(FollowingCharacterSpawner) },
+        { "Monfire", typeof(FireTinySkill) },
+    };
+
     // What the runner_view scene holds: the controllers at the root, so that the scene's references find them.
     public static void BuildRunnerView()
     {
@@ -72,6 +83,12 @@ public static partial class Program
             Resources.Prefabs["platforms/" + name] = () => MakeWorldPart(name);
         }
         Resources.Prefabs["diamond"] = MakeDiamond;
+        Resources.Prefabs["FatChickenCompanion"] = () => MakeCompanion("FatChickenCompanion");
+        foreach (KeyValuePair<string, Type> booster in BoosterPrefabs)
+        {
+            KeyValuePair<string, Type> b = booster;
+            Resources.Prefabs["Boosters/" + b.Key] = () => MakeBooster(b.Key, b.Value);
+        }
         foreach (string hero in HeroIngamePrefabs)
         {
             string name = hero;
@@ -97,6 +114,34 @@ public static partial class Program
             }
         }
         return part;
+    }
+
+    // A booster: the card's booster component; a companion spawner carries its companion.
+    static GameObject MakeBooster(string name, Type type)
+    {
+        GameObject booster = Make(name, type);
+        FollowingCharacterSpawner spawner = booster.GetComponent<FollowingCharacterSpawner>();
+        if (spawner != null)
+        {
+            spawner.companion = Resources.Load<FollowingCharacter>(name + "Companion");
+        }
+        return booster;
+    }
+
+    // A companion that a booster spawns: a running character with its controller, body and clips.
+    static GameObject MakeCompanion(string name)
+    {
+        GameObject companion = Make(name, typeof(CharacterController), typeof(Rigidbody), typeof(Animation), typeof(FatChickenCompanion));
+        FatChickenCompanion chicken = companion.GetComponent<FatChickenCompanion>();
+        chicken.walkAnimation = Clip("walk");
+        chicken.landingAnimation = Clip("land");
+        chicken.firstJumpAnimation = Clip("jump");
+        chicken.secondJumpAnimation = Clip("double_jump");
+        chicken.attackAnimation = Clip("attack");
+        chicken.dyingAnimation = Clip("die");
+        chicken.fallAnimation = Clip("fall");
+        chicken.impactAnimation = Clip("impact");
+        return companion;
     }
 
     // A diamond: a collectable resource worth one diamond, thrown by its body.

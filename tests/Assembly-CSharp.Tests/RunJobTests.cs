@@ -119,4 +119,31 @@ public class RunJobTests
         Assert.Equal(0, results["coins"]);
         Assert.Equal(coins, Singleton<GameState>.Instance.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS));
     }
+
+    [Fact]
+    public void TheDiamondBugMultipliesTheRunsDiamondsAndTheFatChickenRunsAlong()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        Server.Functions.CardStorage cards = Server.Functions.CardStorage.Instance;
+        cards.AddCard("25", 1);
+        cards.AddCard("3", 1);
+        cards.SaveCardState();
+        game.ClientIsOutOfSync(false, true);
+        Assert.True(GameFixture.RunUntil(() => MainMenuController.DoesInstanceExist && Singleton<GameState>.Instance.GetCardLevel("25") > 0, 1200), "the client did not reload the cards");
+        try
+        {
+            Assert.True(game.SelectCard(CardDefinitions.GetDefinitionForCardId("25")));
+            Assert.True(game.SelectCard(CardDefinitions.GetDefinitionForCardId("3")));
+            TapPlay();
+            IngameController run = IngameController.Instance;
+            Assert.True(GameFixture.RunUntil(() => run.diamondCountMultiplier != 1f, 300), "the diamond bug did not activate");
+            Assert.Equal(Singleton<GameState>.Instance.CalculateCardPrimaryAttribute("25"), run.diamondCountMultiplier);
+            Assert.NotNull(GameObject.Find("FatChickenCompanion(Clone)"));
+            Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && game.LastRunResults != null, 1800), "the run did not end");
+        }
+        finally
+        {
+            game.SelectedCards.Clear();
+        }
+    }
 }
