@@ -8,6 +8,9 @@ public static partial class Program
     // World parts of the platforms/ folder: the first is the starting part, the last the fever part.
     public static readonly string[] WorldParts = { "platform_start", "platform_plain", "platform_diamonds", "platform_enemies", "platform_fever" };
 
+    // Prototypes of the SpawnObjectList: a world part's children named after them are spawn points.
+    public static readonly string[] SpawnPrototypes = { "diamond", "enemy_goblin", "building_hut" };
+
     // The hero prefabs that the scene's MultiHeroHandler holds, one per hero.
     public static readonly string[] HeroIngamePrefabs = { "hero_ogre_ingame", "hero_jugg_ingame", "hero_sf_ingame", "hero_panda_ingame", "hero_tiny_ingame", "hero_windranger_ingame" };
 
@@ -60,7 +63,7 @@ public static partial class Program
         Make("FeverController", typeof(FeverController));
         Make("BoosterController", typeof(BoosterController));
         Make("PowerupController", typeof(PowerupController));
-        Make("SpawnObjectList", typeof(SpawnObjectList)).GetComponent<SpawnObjectList>().prototypes = new[] { Resources.Load<GameObject>("diamond") };
+        Make("SpawnObjectList", typeof(SpawnObjectList)).GetComponent<SpawnObjectList>().prototypes = Array.ConvertAll(SpawnPrototypes, name => Resources.Load<GameObject>(name));
         Make("IngameDialogManager", typeof(IngameDialogManager));
         GameObject camera = Make("MainCamera", typeof(Camera), typeof(IngameCameraController));
         camera.tag = "MainCamera";
@@ -73,6 +76,19 @@ public static partial class Program
         cutscene.diamondAmount = 5;
         cutscene.resourceToSpawn = Resources.Load<Collectable>("diamond");
         Make("IngameTutorialManager", typeof(IngameTutorialManager));
+
+        // the menu shown when the mission gets completed in the run, hidden until then
+        GameObject missionCompleted = Make("MissionCompletedMenu", typeof(MissionCompletedMenu));
+        missionCompleted.GetComponent<MissionCompletedMenu>().continueButton = Child(missionCompleted, "continueButton", typeof(BasicUIButton)).GetComponent<BasicUIButton>();
+        missionCompleted.SetActive(false);
+        Make("MissionCompletedListener", typeof(MissionCompletedListener)).GetComponent<MissionCompletedListener>().missionCompletedMenu = missionCompleted.GetComponent<MissionCompletedMenu>();
+
+        // the pause button and the dialog it opens, which aborts the run
+        AbortRunDialog abort = Make("AbortRunDialog", typeof(AbortRunDialog)).GetComponent<AbortRunDialog>();
+        abort.abortButton = Child(abort.gameObject, "abortButton", typeof(BasicUIButton)).GetComponent<BasicUIButton>();
+        abort.closeButton = Child(abort.gameObject, "closeButton", typeof(BasicUIButton)).GetComponent<BasicUIButton>();
+        abort.gameObject.SetActive(false);
+        Make("PauseButton", typeof(PauseButton)).GetComponent<PauseButton>().pauseDialog = abort;
     }
 
     public static void RegisterIngamePrefabs()
@@ -83,6 +99,8 @@ public static partial class Program
             Resources.Prefabs["platforms/" + name] = () => MakeWorldPart(name);
         }
         Resources.Prefabs["diamond"] = MakeDiamond;
+        Resources.Prefabs["enemy_goblin"] = () => MakeBattleEntity("enemy_goblin", ActiveBattleEntity.EntityType.Enemy, 10, GameEvent.StompableKilled);
+        Resources.Prefabs["building_hut"] = () => MakeBattleEntity("building_hut", ActiveBattleEntity.EntityType.Building, 25, GameEvent.BuildingKilled);
         Resources.Prefabs["FatChickenCompanion"] = () => MakeCompanion("FatChickenCompanion");
         foreach (KeyValuePair<string, Type> booster in BoosterPrefabs)
         {
@@ -103,15 +121,15 @@ public static partial class Program
         GameObject ground = Make("ground", typeof(MeshRenderer));
         ground.transform.parent = part.transform;
         ground.transform.localScale = new Vector3(20f, 1f, 4f);
-        if (name != WorldParts[0] && name != WorldParts[4])
+        // spawn points of the SpawnObjectList's prototypes
+        string[] points = name == WorldParts[2] ? new[] { "diamond", "diamond", "diamond", "diamond", "diamond" }
+            : name == WorldParts[3] ? new[] { "enemy_goblin", "enemy_goblin", "enemy_goblin", "building_hut", "enemy_goblin", "enemy_goblin" }
+            : name == WorldParts[1] ? new[] { "diamond", "enemy_goblin", "diamond", "enemy_goblin" } : new string[0];
+        for (int i = 0; i < points.Length; i++)
         {
-            // spawn points of the SpawnObjectList's prototypes
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject point = new GameObject("diamond");
-                point.transform.parent = part.transform;
-                point.transform.localPosition = new Vector3(-5f + 5f * i, 2f, 0f);
-            }
+            GameObject point = new GameObject(points[i]);
+            point.transform.parent = part.transform;
+            point.transform.localPosition = new Vector3(-8f + 3f * i, 1.5f, 0f);
         }
         return part;
     }
@@ -144,6 +162,18 @@ public static partial class Program
         return companion;
     }
 
+    // An enemy or a building of the world: its score when destroyed and the event its death tells.
+    static GameObject MakeBattleEntity(string name, ActiveBattleEntity.EntityType type, int score, GameEvent onDeath)
+    {
+        GameObject go = Make(name, typeof(Rigidbody), typeof(SphereCollider), typeof(Animation), typeof(ActiveBattleEntity));
+        ActiveBattleEntity entity = go.GetComponent<ActiveBattleEntity>();
+        entity.entityType = type;
+        entity.scoreFromDestroying = score;
+        entity.eventsToDispatchOnDeath = new[] { onDeath };
+        entity.dyingAnimation = Clip("die");
+        return go;
+    }
+
     // A diamond: a collectable resource worth one diamond, thrown by its body.
     static GameObject MakeDiamond()
     {
@@ -169,6 +199,14 @@ public static partial class Program
         character.faceplantAnimation = Clip("faceplant");
         hero.GetComponent<PlayerController>().character = character;
         return hero;
+    }
+
+    // A child object carrying the given components.
+    static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        GameObject child = Make(name, components);
+        child.transform.parent = parent.transform;
+        return child;
     }
 
     static AnimationClip Clip(string name)

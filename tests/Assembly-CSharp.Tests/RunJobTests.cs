@@ -146,4 +146,49 @@ public class RunJobTests
             game.SelectedCards.Clear();
         }
     }
+
+    [Fact]
+    public void StompingTheMissionsEnemiesInTheRunCompletesItAndLevelEndGivesItsReward()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        GameState state = Singleton<GameState>.Instance;
+        Server.Functions.GameStateProvider server = Server.Functions.GameStateProvider.Instance;
+        Server.Functions.MissionHandler missions = Server.Functions.MissionHandler.Instance;
+        missions.missionIndex = 1;
+        missions.SaveMissionStates();
+        game.ClientIsOutOfSync(false, true);
+        Assert.True(GameFixture.RunUntil(() => MainMenuController.DoesInstanceExist && state.CurrentWeeklyMissions.CurrentActiveMissionIndex == 1, 1200), "the client did not load the second mission");
+        Mission mission = state.CurrentWeeklyMissions.CurrentActiveMission;
+        Assert.Equal("MissionStompEnemies", mission.LocalizationId);
+        double coins = server.COINS;
+        // the second tutorial mission rewards a llama card
+        System.Func<int> llamas = () => state.GetCardLevel("2") > 0 ? state.GetCardCount("2") + 1 : 0;
+        int llamasBefore = llamas();
+
+        TapPlay();
+        IngameController run = IngameController.Instance;
+        Assert.True(GameFixture.RunUntil(() => run.DistanceTravelled > 0, 300), "the run did not start");
+        int stomped = 0;
+        foreach (ActiveBattleEntity enemy in run.worldGenerator.GetComponentsInChildren<ActiveBattleEntity>())
+        {
+            if (enemy.entityType == ActiveBattleEntity.EntityType.Enemy && stomped < mission.CompletedCount && enemy.TakeDamage(run.Player.damage, run.Player, BattleEntity.DamageSourceType.EnemyDefault))
+            {
+                stomped++;
+            }
+        }
+        Assert.Equal(mission.CompletedCount, stomped);
+        Assert.Equal(mission.CompletedCount, mission.CurrentCount);
+        Assert.True(state.CurrentWeeklyMissions.IsCurrentMissionCompleted);
+        Assert.True(run.GetCollectedResourceCount(IngameCollectables.Enemy) > 0);
+
+        // the mission completed menu pauses the run; continuing ends it
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("continueButton") != null, 60), "the mission completed menu did not show");
+        Assert.True(Program.Tap("continueButton"));
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && game.LastRunResults != null, 600), "the run did not end");
+        Assert.True(game.MissionCompletedLastRun);
+        Assert.Equal(2, (int)missions.missionIndex);
+        Assert.Equal(2, state.CurrentWeeklyMissions.CurrentActiveMissionIndex);
+        Assert.Equal(coins + game.LastRunResults["coins"], server.COINS);
+        Assert.Equal(llamasBefore + 1, llamas());
+    }
 }
