@@ -122,14 +122,14 @@ public static partial class Program
         ground.transform.parent = part.transform;
         ground.transform.localScale = new Vector3(20f, 1f, 4f);
         // spawn points of the SpawnObjectList's prototypes
-        string[] points = name == WorldParts[2] ? new[] { "diamond", "diamond", "diamond", "diamond", "diamond" }
+        string[] points = name == WorldParts[2] ? Repeat("diamond", 40)
             : name == WorldParts[3] ? new[] { "enemy_goblin", "enemy_goblin", "enemy_goblin", "building_hut", "enemy_goblin", "enemy_goblin" }
-            : name == WorldParts[1] ? new[] { "diamond", "enemy_goblin", "diamond", "enemy_goblin" } : new string[0];
+            : name == WorldParts[1] ? new[] { "diamond", "diamond", "diamond", "enemy_goblin", "diamond", "diamond", "enemy_goblin", "diamond", "diamond", "diamond" } : new string[0];
         for (int i = 0; i < points.Length; i++)
         {
             GameObject point = new GameObject(points[i]);
             point.transform.parent = part.transform;
-            point.transform.localPosition = new Vector3(-8f + 3f * i, 1.5f, 0f);
+            point.transform.localPosition = new Vector3(-9.5f + 19f * i / points.Length, 1.5f, 0f);
         }
         return part;
     }
@@ -174,11 +174,12 @@ public static partial class Program
         return go;
     }
 
-    // A diamond: a collectable resource worth one diamond, thrown by its body.
+    // A copper diamond: a collectable resource worth one diamond, thrown by its body.
     static GameObject MakeDiamond()
     {
         GameObject diamond = Make("diamond", typeof(Rigidbody), typeof(SphereCollider), typeof(CollectableResource));
         diamond.GetComponent<CollectableResource>().ingameCollectables = IngameCollectables.Diamond;
+        diamond.GetComponent<CollectableResource>().eventsToDispacthOnCollection = new[] { GameEvent.CopperDiamondCollected };
         return diamond;
     }
 
@@ -199,6 +200,13 @@ public static partial class Program
         character.faceplantAnimation = Clip("faceplant");
         hero.GetComponent<PlayerController>().character = character;
         return hero;
+    }
+
+    static string[] Repeat(string name, int count)
+    {
+        string[] names = new string[count];
+        for (int i = 0; i < count; i++) names[i] = name;
+        return names;
     }
 
     // A child object carrying the given components.

@@ -191,4 +191,51 @@ public class RunJobTests
         Assert.Equal(coins + game.LastRunResults["coins"], server.COINS);
         Assert.Equal(llamasBefore + 1, llamas());
     }
+
+    [Fact]
+    public void CollectingTheMissionsDiamondsCompletesItAndTheWatchedAdPaysItsRewardAgain()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        GameState state = Singleton<GameState>.Instance;
+        Server.Functions.GameStateProvider server = Server.Functions.GameStateProvider.Instance;
+        Server.Functions.MissionHandler missions = Server.Functions.MissionHandler.Instance;
+        missions.missionIndex = 2;
+        missions.SaveMissionStates();
+        game.ClientIsOutOfSync(false, true);
+        Assert.True(GameFixture.RunUntil(() => MainMenuController.DoesInstanceExist && state.CurrentWeeklyMissions.CurrentActiveMissionIndex == 2, 1200), "the client did not load the third mission");
+        Mission mission = state.CurrentWeeklyMissions.CurrentActiveMission;
+        Assert.Equal("MissionCollectDiamonds", mission.LocalizationId);
+        double coins = server.COINS;
+
+        TapPlay();
+        IngameController run = IngameController.Instance;
+        Assert.True(GameFixture.RunUntil(() => run.DistanceTravelled > 0, 300), "the run did not start");
+        // the hero picks up the diamonds the world spawns ahead of it
+        Assert.True(GameFixture.RunUntil(() =>
+        {
+            foreach (CollectableResource diamond in run.worldGenerator.GetComponentsInChildren<CollectableResource>())
+            {
+                if (!mission.IsCompleted) diamond.Collect(run.Player);
+            }
+            return mission.IsCompleted;
+        }, 300), "the diamonds did not complete the mission");
+        int diamonds = run.GetCollectedResourceCount(IngameCollectables.Diamond);
+        Assert.True(diamonds >= mission.CompletedCount);
+
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("continueButton") != null, 60), "the mission completed menu did not show");
+        Assert.True(Program.Tap("continueButton"));
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && game.LastRunResults != null, 600), "the run did not end");
+        Dictionary<string, float> results = game.LastRunResults;
+        Assert.Equal((diamonds + 9) / 10 * 10, (int)results["diamonds"]);
+        Assert.Equal(results["diamonds"] * DorreRioConfigConfig.diamondScoreMultiplier, results["diamondScore"], 3);
+        // the third tutorial mission rewards 300 coins
+        Assert.Equal(coins + results["coins"] + 300, server.COINS);
+
+        // the score screen's ad, once watched, asks for the double reward
+        bool doubled = false;
+        game.ServerHandler.ScoreScreenAdWatched(ok => doubled = ok);
+        Assert.True(GameFixture.RunUntil(() => doubled, 60), "levelEndDouble was not answered");
+        Assert.Equal(coins + results["coins"] + 600, server.COINS);
+        Assert.Equal((int)server.COINS, state.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS));
+    }
 }
