@@ -238,4 +238,28 @@ public class RunJobTests
         Assert.Equal(coins + results["coins"] + 600, server.COINS);
         Assert.Equal((int)server.COINS, state.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS));
     }
+
+    [Fact]
+    public void AbortingThroughThePauseDialogDropsTheRunWithoutLevelEndAndResyncs()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        Server.Functions.GameStateProvider server = Server.Functions.GameStateProvider.Instance;
+        double coins = server.COINS;
+
+        TapPlay();
+        IngameController run = IngameController.Instance;
+        Assert.True(GameFixture.RunUntil(() => run.DistanceTravelled > 0, 300), "the run did not start");
+        Assert.True(Program.Tap("PauseButton"));
+        Assert.True(run.Paused);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("abortButton") != null, 30), "the abort dialog did not show");
+        PlayerLoop.Run(2);
+        Assert.True(Program.Tap("abortButton"));
+        Assert.False(run.Player.gameObject.activeSelf);
+
+        // the client drops the run and loads the player again from the server
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && MainMenuController.DoesInstanceExist && !game.IsResyncing, 1200), "the client did not return to the main menu");
+        Assert.Null(game.LastRunResults);
+        Assert.Equal(coins, server.COINS);
+        Assert.Equal(1f, Time.timeScale);
+    }
 }
