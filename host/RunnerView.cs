@@ -25,6 +25,9 @@ public static partial class Program
         { "Monfire", typeof(FireTinySkill) },
     };
 
+    // The hero card of each hero prefab (the default hero has none).
+    static readonly string[] HeroCardIds = { "", "1001", "1002", "1003", "1004", "1005" };
+
     // What the runner_view scene holds: the controllers at the root, so that the scene's references find them.
     public static void BuildRunnerView()
     {
@@ -77,6 +80,19 @@ public static partial class Program
         cutscene.resourceToSpawn = Resources.Load<Collectable>("diamond");
         Make("IngameTutorialManager", typeof(IngameTutorialManager));
 
+        // the customization items the heroes wear, one per item of the configuration, on the slot of its part
+        GameObject itemList = Make("CustomizationItemList");
+        itemList.SetActive(false);
+        List<CustomizationItem> items = new List<CustomizationItem>();
+        foreach (GameConfigurationData.CustomizationItemDefinition definition in Singleton<GameState>.Instance.ConfigurationData.GetCustomizationItemIdentifiers().Values)
+        {
+            CustomizationItem item = Child(itemList, definition.prefabID, typeof(CustomizationItem)).GetComponent<CustomizationItem>();
+            item.mappings = new[] { new CustomizationItem.CustomizationMapping { nodeName = definition.category, customPart = Child(item.gameObject, "part") } };
+            items.Add(item);
+        }
+        itemList.AddComponent<CustomizationItemList>().items = items.ToArray();
+        itemList.SetActive(true);
+
         // the menu shown when the mission gets completed in the run, hidden until then
         GameObject missionCompleted = Make("MissionCompletedMenu", typeof(MissionCompletedMenu));
         missionCompleted.GetComponent<MissionCompletedMenu>().continueButton = Child(missionCompleted, "continueButton", typeof(BasicUIButton)).GetComponent<BasicUIButton>();
@@ -102,6 +118,16 @@ public static partial class Program
         Resources.Prefabs["enemy_goblin"] = () => MakeBattleEntity("enemy_goblin", ActiveBattleEntity.EntityType.Enemy, 10, GameEvent.StompableKilled);
         Resources.Prefabs["building_hut"] = () => MakeBattleEntity("building_hut", ActiveBattleEntity.EntityType.Building, 25, GameEvent.BuildingKilled);
         Resources.Prefabs["FatChickenCompanion"] = () => MakeCompanion("FatChickenCompanion");
+        Resources.Prefabs["spear"] = MakeSpear;
+        Resources.Prefabs["CustomeSkills/tiny_throwspear"] = () =>
+        {
+            GameObject skill = Make("tiny_throwspear", typeof(tiny_spear));
+            tiny_spear spear = skill.GetComponent<tiny_spear>();
+            spear.currentPrimaryAttribute = 1;
+            spear.throwTimeBetween = 1f;
+            spear.weaponPrototypes = new[] { Resources.Load<FlyingWeapon>("spear") };
+            return skill;
+        };
         foreach (KeyValuePair<string, Type> booster in BoosterPrefabs)
         {
             KeyValuePair<string, Type> b = booster;
@@ -143,6 +169,11 @@ public static partial class Program
         {
             spawner.companion = Resources.Load<FollowingCharacter>(name + "Companion");
         }
+        ThrowWeaponBooster thrower = booster.GetComponent<ThrowWeaponBooster>();
+        if (thrower != null)
+        {
+            thrower.weaponPrototypes = new[] { Resources.Load<FlyingWeapon>("spear") };
+        }
         return booster;
     }
 
@@ -174,6 +205,14 @@ public static partial class Program
         return go;
     }
 
+    // A spear: a weapon thrown by the hero, flying until it hits something.
+    static GameObject MakeSpear()
+    {
+        GameObject spear = Make("spear", typeof(Rigidbody), typeof(SphereCollider), typeof(FlyingWeapon));
+        spear.GetComponent<FlyingWeapon>().sidedWith = BattleEntity.Side.Player;
+        return spear;
+    }
+
     // A copper diamond: a collectable resource worth one diamond, thrown by its body.
     static GameObject MakeDiamond()
     {
@@ -199,6 +238,10 @@ public static partial class Program
         character.dyingAnimation = Clip("die");
         character.faceplantAnimation = Clip("faceplant");
         hero.GetComponent<PlayerController>().character = character;
+        // the slots that customization items and carried weapons attach to
+        CustomizationItemHandler customization = hero.AddComponent<CustomizationItemHandler>();
+        customization.selfId = HeroCardIds[Array.IndexOf(HeroIngamePrefabs, name)];
+        customization.customizationSlotsList = new[] { Child(hero, "head"), Child(hero, "body"), Child(hero, "arms"), Child(hero, "feet") };
         return hero;
     }
 
