@@ -77,16 +77,20 @@ public class RunJobTests
         string[] set = { "HeroJuggHatGirl", "HeroJuggChestGirl", "HeroJuggHandGirl", "HeroJuggFootGirlShoe" };
         string[] parts = { "head", "body", "arms", "feet" };
         for (int i = 0; i < set.Length; i++) game.SelectedCustomizations[parts[i]] = set[i];
+        // the set is jugg's: the run drops items of another hero
+        Singleton<GameState>.Instance.EquippedCard = "1001";
         try
         {
             TapPlay();
             Assert.True(GameFixture.RunUntil(() => IngameController.Instance.Player != null, 120));
+            Assert.Equal("hero_jugg_ingame(Clone)", IngameController.Instance.Player.name);
             Assert.Equal(4, IngameController.Instance.Player.MaxJumps);
             Assert.Equal(1.1f, game.scoreExtra);
             Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && game.LastRunResults != null, 1800), "the run did not end");
         }
         finally
         {
+            Singleton<GameState>.Instance.EquippedCard = "";
             game.SelectedCustomizations.Clear();
             game.ServerHandler.SetActiveCustomizationItems(game.SelectedCustomizations, null);
             PlayerLoop.Run(5);
