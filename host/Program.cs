@@ -62,7 +62,7 @@ public static partial class Program
             scene.GetComponent<SplashSceneInitialize>().dontDestroyNode = Make("dont_destroy", typeof(Boomlagoon.Localization.Localization), typeof(ScreenLogger));
         });
         SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
-        SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController)).GetComponent<MainMenuController>().viewOrder = new SwitchableView[] { Make("MainView", typeof(MainView)).GetComponent<MainView>() });
+        SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController), typeof(ShowScoreScreenListener)).GetComponent<MainMenuController>().viewOrder = new SwitchableView[] { Make("MainView", typeof(MainView)).GetComponent<MainView>() });
         SceneTable.Register("runner_view", BuildRunnerView);
     }
 

@@ -31,7 +31,7 @@ public static partial class Program
     // What the runner_view scene holds: the controllers at the root, so that the scene's references find them.
     public static void BuildRunnerView()
     {
-        Make("runner_view", typeof(InitializeIngame));
+        Make("runner_view", typeof(InitializeIngame), typeof(RunLog));
 
         PlayerTarget target = Make("PlayerTarget", typeof(PlayerTarget)).GetComponent<PlayerTarget>();
 
@@ -266,6 +266,7 @@ public static partial class Program
     }
 
     static int s_HeartsBeforeRun = -1;
+    static int s_HeartsAtStart = -1;
 
     // Notes the player's hearts before a run and as it starts.
     static void IngameSceneLoaded(string sceneName)
@@ -273,7 +274,8 @@ public static partial class Program
         GameState state = Singleton<GameState>.Instance;
         if (sceneName == "runner_view")
         {
-            Debug.Log("Run started: hearts " + s_HeartsBeforeRun + " -> " + state.GameTickets.CurrentAmountInStorage + ", mission " + MissionText());
+            s_HeartsAtStart = state.GameTickets.CurrentAmountInStorage;
+            Debug.Log("Run started: hearts " + s_HeartsBeforeRun + " -> " + s_HeartsAtStart + ", mission " + MissionText());
         }
         else
         {
@@ -299,12 +301,32 @@ public static partial class Program
         Debug.Log("Run results (level/end): distance " + r["distance"] + ", diamonds " + r["diamonds"] + ", destruction " + r["destruction"]
             + ", score " + r["score"] + " (distance " + r["distanceScore"] + ", diamonds " + r["diamondScore"] + ", destruction " + r["destructionScore"] + ")"
             + ", coins " + r["coins"] + ", gems " + r["gems"] + ", new best score: " + (r["highscore"] > 0 ? "yes" : "no"));
-        Debug.Log("Best score: " + Singleton<GameState>.Instance.BestScore + ", hearts before the run " + s_HeartsBeforeRun + ", now " + Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage
-            + ", mission " + MissionText() + ", last run completed the mission: " + game.MissionCompletedLastRun);
+        Debug.Log("Best score: " + Singleton<GameState>.Instance.BestScore + ", hearts: " + s_HeartsBeforeRun + " before the run, " + s_HeartsAtStart + " at its start, "
+            + Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage + " after level/end");
+        Debug.Log("Mission " + MissionText() + ", the run completed the mission: " + game.MissionCompletedLastRun);
         if (MainMenuController.DoesInstanceExist)
         {
             MainMenuController menu = MainMenuController.Instance;
             Debug.Log("Score screen shown: " + menu.viewController.IsDialogAlreadyInStack(menu.scoreScreen.name));
         }
+    }
+}
+
+// Prints the run once a second: where the hero is, how far it ran and how much world was generated.
+public class RunLog : MonoBehaviour
+{
+    float next;
+
+    void Update()
+    {
+        if (Time.time < next || !IngameController.DoesInstanceExist) return;
+        next = Time.time + 1f;
+        IngameController run = IngameController.Instance;
+        if (run.Player == null) return;
+        Vector3 hero = run.Player.transform.position;
+        int parts = run.worldGenerator.GetComponentsInChildren<WorldPart>().Length;
+        int spawned = run.worldGenerator.GetComponentsInChildren<Respawnable>().Length;
+        Debug.Log("Run " + Time.timeSinceLevelLoad.ToString("0.0") + " s: hero " + run.Player.VitalityStatus + " at (" + hero.x.ToString("0.0") + ", " + hero.y.ToString("0.0")
+            + "), distance " + run.DistanceTravelled + " m, score " + run.Score + ", world parts " + parts + " with " + spawned + " diamonds, enemies and buildings");
     }
 }
