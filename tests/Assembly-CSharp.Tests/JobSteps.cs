@@ -58,14 +58,15 @@ public static class JobSteps
         Assert.True(GameFixture.RunUntil(() => Game.LastRunResults != null && SceneTable.LoadedLevelName == "main_menu" && MainMenuController.DoesInstanceExist, 600), "the run's results did not arrive");
     }
 
-    // Puts the server's mission chain at the given mission, with hearts to play, and reloads the client.
-    public static void AtMission(int index)
+    // Puts the server's mission chain at the given mission and the player's hearts as given, and reloads the client.
+    public static void AtMission(int index, int hearts = 5, int heartMinutesAgo = 0)
     {
         var missions = Server.Functions.MissionHandler.Instance;
         missions.ChangeMissionStatus(new JSONObject { { "missionProgress", index }, { "bonusMissionActive", false }, { "tournamentEnabled", false }, { "gameMode", 1 } });
         missions.rewardData = null;
         missions.SaveMissionStates();
-        Player.hearts = 5;
+        Player.hearts = hearts;
+        Player.heartTime = DateTime.Now.AddMinutes(-heartMinutesAgo).ToString();
         Player.SaveGameStates();
         Resync();
         Assert.Equal(index, State.CurrentWeeklyMissions.CurrentActiveMissionIndex);
