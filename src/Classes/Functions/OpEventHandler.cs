@@ -626,7 +626,7 @@ namespace Server.Functions
             JSONObject responseJson = new JSONObject();
             if (!eventElementsDict.ContainsKey(MONTH_CARD_ID))
             {
-                responseJson.Add("error", "NotYetBuyMonthCard");
+                responseJson.Add("error", new JSONObject { { "code", "NotYetBuyMonthCard" } });
             }
             else
             {
@@ -680,7 +680,7 @@ namespace Server.Functions
             JSONObject responseJson = new JSONObject();
             if (!eventElementsDict.ContainsKey(MONTH_CARD_ID))
             {
-                responseJson.Add("error", "NotYetBuyMonthCard");
+                responseJson.Add("error", new JSONObject { { "code", "NotYetBuyMonthCard" } });
             }
             else
             {
