@@ -50,6 +50,22 @@ public class MissionJobTests
     }
 
     [Fact]
+    public void BonusMissionAddsToTheBonusStreak()
+    {
+        AtMission(4);
+        Assert.True(Missions.CurrentActiveMission.IsBonusMission);
+        int streak = Missions.FinishedBonusMissionCount;
+        QQMissionReward reward = DorreRioConfigManager.Instance.qqConfigMissionRewards.missionRewardsDict["tutorial"].missionRewardsDict[4];
+        int cards = Copies(reward.CardID);
+
+        Run(GameController.GameMode.Mission, 10f, 0, 0, 3, Repeat(GameEvent.BuildingKilled, 3));
+
+        Assert.True(Game.MissionCompletedLastRun);
+        Assert.Equal(streak + 1, Missions.FinishedBonusMissionCount);
+        Assert.Equal(cards + 1, Copies(reward.CardID));
+    }
+
+    [Fact]
     public void MissionPackAfterTheTutorialPaysTheNormalReward()
     {
         AtMission(6);
