@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 using static JobSteps;
 
@@ -17,10 +18,21 @@ public class RunResultJobTests
         Player.score = 0;
         Player.hearts = 5;
         Player.SaveGameStates();
+        Server.Functions.CardStorage.Instance.AddCard("3", 1);
+        Server.Functions.CardStorage.Instance.SaveCardState();
+        Server.Functions.ConsumableStorage.Instance.AddConsumables(ResourceType.magnetBoostConsumable.ToString(), 2);
+        Server.Functions.ConsumableStorage.Instance.SaveConsumables();
         Resync();
         int coins = Coins;
+        int magnets = State.Consumables.GetConsumableCount(ConsumablesStorage.ConsumableType.MagnetBoost);
+        Assert.True(Game.SelectCard(CardDefinitions.GetDefinitionForCardId("3")));
+        Game.ConsumableManager.ActivateConsumable(ConsumablesStorage.ConsumableType.MagnetBoost);
 
         Run(GameController.GameMode.Classic, 1000f, 120, 7, 3);
+
+        Assert.Equal(new[] { "3" }, Game.CardsNotUsedPreviouslyIngame);
+        Assert.Equal(magnets - 1, State.Consumables.GetConsumableCount(ConsumablesStorage.ConsumableType.MagnetBoost));
+        Assert.Contains("3", Player.lastUsedCards.Select(c => c.Str));
 
         double score = ServerScore(1000f, 120, 10);
         int coinsWon = (int)Math.Min(score / DorreRioConfigConfig.diamondsPerCoin, 1000);
