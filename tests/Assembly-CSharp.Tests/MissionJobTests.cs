@@ -87,4 +87,25 @@ public class MissionJobTests
         Assert.Equal(coins + runCoins + (reward.Type == "COINS" ? (int)reward.Amount : 0), Coins);
         Assert.Equal(gems + (reward.Type == "GEMS" ? (int)reward.Amount : 0), Gems);
     }
+
+    [Fact]
+    public void LockedMissionOpensWithTheClassicScoreItAsks()
+    {
+        Server.Functions.MissionHandler handler = Server.Functions.MissionHandler.Instance;
+        handler.missionLockIndex = 51;
+        handler.missionLastLockIndex = 75;
+        handler.missionUnlockValue = DorreRioConfigManager.Instance.qqConfigMissionLocks.GetUnlockValue(50);
+        AtMission(50);
+        Assert.Equal(50, Missions.NextLockMissionIndex);
+        Assert.Equal(60000, Missions.UnlockScoreNeed);
+
+        Run(GameController.GameMode.Classic, 5000f, 0, 0, 0);
+        Assert.Equal(50, Missions.NextLockMissionIndex);
+
+        Run(GameController.GameMode.Classic, 6000f, 0, 0, 0);
+        Assert.Equal(75, Missions.NextLockMissionIndex);
+        Assert.Equal(99, Missions.NextNextLockMissionIndex);
+        Assert.Equal(100000, Missions.UnlockScoreNeed);
+        Assert.Equal(50, Missions.CurrentActiveMissionIndex);
+    }
 }
