@@ -255,11 +255,11 @@ namespace Server.Functions {
 			} else {
 				DorreRioServerCardData qcard = new DorreRioServerCardData();
 				qcard.id = id;
-				qcard.level = 1;
-				qcard.amount = amount - 1; // for new card, level 1, amount 1
+				qcard.level = Math.Min(amount, 1);
+				qcard.amount = Math.Max(amount - 1, 0); // for new card, level 1, amount 1
 				qcard.unlocked = true;
 				qcard.upgradeProgress = 0;
-				this.ownedCards.Add(qcard.id, qcard);
+				this.ownedCards[qcard.id] = qcard;
 			}
 		}
 
@@ -277,7 +277,7 @@ namespace Server.Functions {
 				qcard.amount = 0; // for new card, amount 0
 				qcard.unlocked = true;
 				qcard.upgradeProgress = 0;
-				this.ownedCards.Add(qcard.id, qcard);
+				this.ownedCards[qcard.id] = qcard;
 			}
 		}
 		private bool RemoveCard(string id, int count = 1) {
