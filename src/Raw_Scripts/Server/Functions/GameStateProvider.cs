@@ -529,9 +529,9 @@ namespace Server.Functions
                 DorreRioConfigPurchaseDef pack = localPurchaseDefs[purchaseType];
                 if (pack != null)
                 {
-                    if (purchaseType.Equals("coinsSmall") || purchaseType.Equals("gemMedium") ||
-                        purchaseType.Equals("gemBig") ||
-                        purchaseType.Equals("gemHuge"))
+                    if (purchaseType.Equals("coinsSmall") || purchaseType.Equals("coinsMedium") ||
+                        purchaseType.Equals("coinsBig") ||
+                        purchaseType.Equals("coinsHuge"))
                     {
                         var localPricesData = DorreRioConfigManager.Instance.qqConfigPrices.pricesDict;
                         if (localPricesData.ContainsKey(purchaseType))
