@@ -128,7 +128,7 @@ namespace Server.Functions
 
             if (!currentSellMarketGoods.ContainsKey(goodId))
             {
-                response.Add("error", "havenotgood");
+                response.Add("error", new JSONObject { { "code", "havenotgood" } });
             }
             else
             {
