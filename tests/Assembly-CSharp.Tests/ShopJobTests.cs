@@ -71,8 +71,11 @@ public class ShopJobTests
         Jobs.SetBalance(3500, 0);
         GameController game = Singleton<GameController>.Instance;
 
-        Assert.True(Answer(cb => Jobs.Handler.UnlockCustomizationItem(3000, 0, "HandKnight", game.SelectedCustomizations, cb)));
-        Assert.Equal(500, Jobs.Coins);
+        GameConfigurationData.CustomizationItemDefinition item = Client.ConfigurationData.GetCustomizationItemDefinition("HandKnight");
+
+        Assert.True(Answer(cb => MainMenuController.Instance.DoNonIapBuySequence(item.currency, item.price, (c, g, h) =>
+            Jobs.Handler.UnlockCustomizationItem(c, g, "HandKnight", game.SelectedCustomizations, cb))));
+        Assert.Equal(3500 - item.price, Jobs.Coins);
         Assert.Contains("HandKnight", Client.OwnedCustomizationItems);
         Assert.Equal("HandKnight", game.SelectedCustomizations["arms"]);
 
