@@ -7,7 +7,7 @@ using Xunit;
 [Collection("Game")]
 public class CardJobTests
 {
-    private static GameState Client { get { return Jobs.Client; } }
+    private static GameState Client { get { return JobSteps.State; } }
 
     // Copies owned: a card's level plus its spare count.
     private static int Copies(string id)
@@ -28,13 +28,13 @@ public class CardJobTests
     [Fact]
     public void PacksBoughtWithCoinsOrGemsTakeThePriceAndAddTheCards()
     {
-        Jobs.SetBalance(2500, 40);
+        JobSteps.SetBalance(2500, 40);
         Dictionary<string, int> before = Client.OwnedCards.GetOwnedCardIds().ToDictionary(id => id, Copies);
 
         List<string> received = BuyPack(CardShop.CardPackType.Common).Concat(BuyPack(CardShop.CardPackType.Rare)).ToList();
 
-        Assert.Equal(500, Jobs.Coins);
-        Assert.Equal(10, Jobs.Gems);
+        Assert.Equal(500, JobSteps.Coins);
+        Assert.Equal(10, JobSteps.Gems);
         Assert.Equal(500, (int)GameStateProvider.Instance.COINS);
         Assert.Equal(10, (int)GameStateProvider.Instance.GEMS);
         Assert.Equal(6, received.Count);
@@ -47,7 +47,7 @@ public class CardJobTests
     [Fact]
     public void PackWithoutEnoughGemsSendsNothing()
     {
-        Jobs.SetBalance(0, 20);
+        JobSteps.SetBalance(0, 20);
         int cards = Client.OwnedCards.GetOwnedCardIds().Sum(Copies);
         bool answered = false;
 
@@ -55,7 +55,7 @@ public class CardJobTests
         PlayerLoopSteps(30);
 
         Assert.False(answered);
-        Assert.Equal(20, Jobs.Gems);
+        Assert.Equal(20, JobSteps.Gems);
         Assert.Equal(20, (int)GameStateProvider.Instance.GEMS);
         Assert.Equal(cards, Client.OwnedCards.GetOwnedCardIds().Sum(Copies));
     }
@@ -63,14 +63,14 @@ public class CardJobTests
     [Fact]
     public void BuyCardTakesTheGemsAndAddsTheCard()
     {
-        Jobs.SetBalance(0, 30);
+        JobSteps.SetBalance(0, 30);
         int copies = Copies("12");
         bool? success = null;
 
-        Jobs.Handler.BuyCard(0, 20, "12", ok => success = ok);
+        JobSteps.Client.BuyCard(0, 20, "12", ok => success = ok);
 
         Assert.True(GameFixture.RunUntil(() => success.HasValue) && success.Value);
-        Assert.Equal(10, Jobs.Gems);
+        Assert.Equal(10, JobSteps.Gems);
         Assert.Equal(copies + 1, Copies("12"));
     }
 
@@ -79,7 +79,7 @@ public class CardJobTests
     {
         bool? success = null;
 
-        Jobs.Handler.ChangeAndRefreshHero("1004", ok => success = ok);
+        JobSteps.Client.ChangeAndRefreshHero("1004", ok => success = ok);
 
         Assert.True(GameFixture.RunUntil(() => success.HasValue) && success.Value);
         Assert.Equal("1004", Client.EquippedCard);
@@ -91,20 +91,20 @@ public class CardJobTests
     {
         CardStorage.Instance.AddCard("14", 3.0);
         CardStorage.Instance.SaveCardState();
-        Jobs.Resync();
+        JobSteps.Resync();
         int level = Client.GetCardLevel("14");
         int cost = Client.ConfigurationData.GetUpgradeCostForCard(level, CardDefinition.CardType.Common);
         int count = Client.GetCardCount("14");
         Assert.True(count >= cost);
 
         bool? success = null;
-        Jobs.Handler.UpgradeCard(cost, "14", ok => success = ok);
+        JobSteps.Client.UpgradeCard(cost, "14", ok => success = ok);
         Assert.True(GameFixture.RunUntil(() => success.HasValue) && success.Value);
         Assert.Equal(level + 1, Client.GetCardLevel("14"));
         Assert.Equal(count - cost, Client.GetCardCount("14"));
 
         success = null;
-        Jobs.Handler.UpgradeCard(Client.GetCardCount("14") + 1, "14", ok => success = ok);
+        JobSteps.Client.UpgradeCard(Client.GetCardCount("14") + 1, "14", ok => success = ok);
         Assert.True(GameFixture.RunUntil(() => success.HasValue));
         Assert.Equal(level + 1, Client.GetCardLevel("14"));
         Assert.Equal(count - cost, Client.GetCardCount("14"));
@@ -115,18 +115,18 @@ public class CardJobTests
     {
         CardStorage.Instance.AddCard("25", 40.0);
         CardStorage.Instance.SaveCardState();
-        Jobs.Resync();
+        JobSteps.Resync();
         int cost = Client.GetCostToUpgradeCardToMaxLevel("25");
         int count = Client.GetCardCount("25");
 
         bool? success = null;
-        Jobs.Handler.UpgradeCardToMaxLevel(cost, "25", ok => success = ok);
+        JobSteps.Client.UpgradeCardToMaxLevel(cost, "25", ok => success = ok);
         Assert.True(GameFixture.RunUntil(() => success.HasValue) && success.Value);
         Assert.Equal(Client.GetCardsMaxLevel(), Client.GetCardLevel("25"));
         Assert.Equal(count - cost, Client.GetCardCount("25"));
 
         success = null;
-        Jobs.Handler.UpgradeCardToMaxLevel(cost, "25", ok => success = ok);
+        JobSteps.Client.UpgradeCardToMaxLevel(cost, "25", ok => success = ok);
         Assert.True(GameFixture.RunUntil(() => success.HasValue));
         Assert.Equal(Client.GetCardsMaxLevel(), Client.GetUncappedCardLevel("25"));
         Assert.Equal(count - cost, Client.GetCardCount("25"));
@@ -135,13 +135,13 @@ public class CardJobTests
     [Fact]
     public void SlotBoughtWithGemsOpensTheSlotAndEvolveMakesTheCard()
     {
-        Jobs.SetBalance(0, 60);
+        JobSteps.SetBalance(0, 60);
         EvolvableCardDefinition def = (EvolvableCardDefinition)CardDefinitions.GetDefinitionForCardId("42");
 
         bool? success = null;
-        Jobs.Handler.GetSlotUnlocksWithGems("42", ok => success = ok);
+        JobSteps.Client.GetSlotUnlocksWithGems("42", ok => success = ok);
         Assert.True(GameFixture.RunUntil(() => success.HasValue) && success.Value);
-        Assert.Equal(10, Jobs.Gems);
+        Assert.Equal(10, JobSteps.Gems);
         Assert.True(Client.CardSlotManager.IsSlotOpenedForCard("42"));
         Assert.Equal(0, Client.GetCardLevel("42"));
         Assert.False(Client.CanCardBeMerged(def));
@@ -151,11 +151,11 @@ public class CardJobTests
             CardStorage.Instance.CardLevelUp(required, 5);
         }
         CardStorage.Instance.SaveCardState();
-        Jobs.Resync();
+        JobSteps.Resync();
         Assert.True(Client.CanCardBeMerged(def));
 
         string evolved = null;
-        Jobs.Handler.EvolveCard(def, (ok, id) => evolved = ok ? id : string.Empty);
+        JobSteps.Client.EvolveCard(def, (ok, id) => evolved = ok ? id : string.Empty);
         Assert.True(GameFixture.RunUntil(() => evolved != null));
         Assert.Equal("42", evolved);
         Assert.Equal(1, Client.GetCardLevel("42"));
@@ -174,22 +174,22 @@ public class CardJobTests
         }
         CardStorage.Instance.AddCard("11", 3.0);
         CardStorage.Instance.SaveCardState();
-        Jobs.Resync();
+        JobSteps.Resync();
         int level = Client.GetCardLevel("41");
         int epics = Client.GetCardCount("11");
         Assert.True(level < Client.GetCardsMaxLevel());
 
         bool? levelled = null;
-        Jobs.Handler.UpgradeLegendaryOrUltimateCard("41", new Dictionary<string, int> { { "11", 1 } }, (ok, newLevel, id) => levelled = ok && newLevel);
+        JobSteps.Client.UpgradeLegendaryOrUltimateCard("41", new Dictionary<string, int> { { "11", 1 } }, (ok, newLevel, id) => levelled = ok && newLevel);
         Assert.True(GameFixture.RunUntil(() => levelled.HasValue) && levelled.Value);
         Assert.Equal(level + 1, Client.GetCardLevel("41"));
         Assert.Equal(epics - 1, Client.GetCardCount("11"));
 
         CardStorage.Instance.CardLevelUp("41", Client.GetCardsMaxLevel() - level - 1);
         CardStorage.Instance.SaveCardState();
-        Jobs.Resync();
+        JobSteps.Resync();
         levelled = null;
-        Jobs.Handler.UpgradeLegendaryOrUltimateCard("41", new Dictionary<string, int> { { "11", 1 } }, (ok, newLevel, id) => levelled = ok);
+        JobSteps.Client.UpgradeLegendaryOrUltimateCard("41", new Dictionary<string, int> { { "11", 1 } }, (ok, newLevel, id) => levelled = ok);
         Assert.True(GameFixture.RunUntil(() => levelled.HasValue));
         Assert.Equal(Client.GetCardsMaxLevel(), Client.GetUncappedCardLevel("41"));
         Assert.Equal(epics - 1, Client.GetCardCount("11"));
@@ -201,7 +201,7 @@ public class CardJobTests
         Client.CardSlotManager.SetUnlocks("43", new List<string> { "a", "b", "c" });
         bool answered = false;
 
-        Jobs.Handler.UpdateSlotUnlockStatus(() => answered = true);
+        JobSteps.Client.UpdateSlotUnlockStatus(() => answered = true);
 
         Assert.True(GameFixture.RunUntil(() => answered));
         Assert.False(Client.CardSlotManager.DoesCardSlotHaveEnoughUnlocks("43"));

@@ -8,7 +8,7 @@ using Xunit;
 [Collection("Game")]
 public class IapJobTests
 {
-    private static GameState Client { get { return Jobs.Client; } }
+    private static GameState Client { get { return JobSteps.State; } }
 
     private static int Amount(string purchase)
     {
@@ -30,16 +30,16 @@ public class IapJobTests
     [Fact]
     public void GemPackPaidAddsItsAmountTwiceOnTheFirstCharge()
     {
-        Jobs.SetBalance(0, 0);
+        JobSteps.SetBalance(0, 0);
         bool first = Client.isFirstChargeDict["gemMedium"];
 
         Assert.True(ShopPurchase(shop => shop.DoPurchase(PurchaseType.gemMedium)));
-        Assert.Equal(Amount("gemMedium") * (first ? 2 : 1), Jobs.Gems);
+        Assert.Equal(Amount("gemMedium") * (first ? 2 : 1), JobSteps.Gems);
         Assert.False(Client.isFirstChargeDict["gemMedium"]);
 
         Assert.True(ShopPurchase(shop => shop.DoPurchase(PurchaseType.gemMedium)));
-        Assert.Equal(Amount("gemMedium") * (first ? 3 : 2), Jobs.Gems);
-        Assert.Equal(Jobs.Gems, (int)GameStateProvider.Instance.GEMS);
+        Assert.Equal(Amount("gemMedium") * (first ? 3 : 2), JobSteps.Gems);
+        Assert.Equal(JobSteps.Gems, (int)GameStateProvider.Instance.GEMS);
     }
 
     [Fact]
@@ -56,9 +56,9 @@ public class IapJobTests
     [Fact]
     public void SaleGoodPaidDeliversItsHeroAndAGoodNotOnSaleIsRefused()
     {
-        Jobs.SetBalance(100, 10);
+        JobSteps.SetBalance(100, 10);
         bool? loaded = null;
-        Jobs.Handler.UpdateOnSale(Singleton<GameController>.Instance.UserID, ok => loaded = ok);
+        JobSteps.Client.UpdateOnSale(Singleton<GameController>.Instance.UserID, ok => loaded = ok);
         Assert.True(GameFixture.RunUntil(() => loaded.HasValue) && loaded.Value);
         GameConfigurationData.onSaleItem good = Client.ConfigurationData.GetOnSaleItems().First(i => i.currency == "RMBS");
         string hero = DorreRioConfigManager.Instance.qqConfigSellMarket.GetDataById(good.itemID).items.Single(i => i.Type == "hero").Id;
@@ -66,12 +66,12 @@ public class IapJobTests
 
         Assert.True(ShopPurchase(shop => shop.PurchaseOnSaleGoods("goods" + good.itemID)));
         Assert.Equal(copies + 1, Client.GetCardCount(hero) + Client.GetCardLevel(hero));
-        Assert.Equal(100, Jobs.Coins);
-        Assert.Equal(10, Jobs.Gems);
+        Assert.Equal(100, JobSteps.Coins);
+        Assert.Equal(10, JobSteps.Gems);
 
         string absent = new[] { "goods2", "goods6", "goods10" }.First(g => Client.ConfigurationData.GetOnSaleItems().All(i => "goods" + i.itemID != g));
         bool? success = null;
-        Jobs.Handler.DoIapGoods((PurchaseType)System.Enum.Parse(typeof(PurchaseType), absent), (ok, t) => success = ok);
+        JobSteps.Client.DoIapGoods((PurchaseType)System.Enum.Parse(typeof(PurchaseType), absent), (ok, t) => success = ok);
         Assert.True(GameFixture.RunUntil(() => success.HasValue), "no answer");
         Assert.False(success.Value);
         Assert.Equal(100, (int)GameStateProvider.Instance.COINS);
@@ -81,30 +81,30 @@ public class IapJobTests
     [Fact]
     public void CardPackPaidAddsItsCardsAndCostsNoCurrency()
     {
-        Jobs.SetBalance(100, 10);
+        JobSteps.SetBalance(100, 10);
         bool? success = null;
         List<string> received = null;
 
-        Jobs.Handler.DoIapCards(PurchaseType.cardPackEpic, (ok, t, cards) => { success = ok; received = cards; });
+        JobSteps.Client.DoIapCards(PurchaseType.cardPackEpic, (ok, t, cards) => { success = ok; received = cards; });
 
         Assert.True(GameFixture.RunUntil(() => success.HasValue) && success.Value);
         Assert.Equal(Amount("cardPackEpic"), received.Count);
         Assert.All(received, id => Assert.True(Client.GetCardLevel(id) > 0, id));
-        Assert.Equal(100, Jobs.Coins);
-        Assert.Equal(10, Jobs.Gems);
+        Assert.Equal(100, JobSteps.Coins);
+        Assert.Equal(10, JobSteps.Gems);
     }
 
     [Fact]
     public void MissingOrderDeliversWhatWasPaid()
     {
-        Jobs.SetBalance(0, 0);
+        JobSteps.SetBalance(0, 0);
         bool first = Client.isFirstChargeDict["gemSmall"];
         bool done = false;
 
-        Jobs.Handler.HandleMissingOrder("gemSmall", () => done = true);
+        JobSteps.Client.HandleMissingOrder("gemSmall", () => done = true);
 
         Assert.True(GameFixture.RunUntil(() => done));
-        Assert.Equal(Amount("gemSmall") * (first ? 2 : 1), Jobs.Gems);
-        Assert.Equal(Jobs.Gems, (int)GameStateProvider.Instance.GEMS);
+        Assert.Equal(Amount("gemSmall") * (first ? 2 : 1), JobSteps.Gems);
+        Assert.Equal(JobSteps.Gems, (int)GameStateProvider.Instance.GEMS);
     }
 }

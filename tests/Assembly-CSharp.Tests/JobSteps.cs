@@ -16,10 +16,22 @@ public static class JobSteps
     public static int Gems { get { return State.Wallet.GetBalanceForCurrency(Wallet.Currency.GEMS); } }
     public static int Coins { get { return State.Wallet.GetBalanceForCurrency(Wallet.Currency.COINS); } }
 
+    // Gives the server player these balances, then reloads the client.
+    public static void SetBalance(double coins, double gems)
+    {
+        Player.COINS = coins;
+        Player.GEMS = gems;
+        Player.SaveGameStates();
+        Resync();
+        Assert.Equal((int)coins, Coins);
+        Assert.Equal((int)gems, Gems);
+    }
+
     // Reloads the client from the server's saved state, as the game does when it is out of sync.
     public static void Resync()
     {
         Game.ClientIsOutOfSync(false, true, true);
+        GameFixture.RunUntil(() => SceneTable.LoadedLevelName != "main_menu", 50);
         Assert.True(GameFixture.RunUntil(() => !Game.IsResyncing && SceneTable.LoadedLevelName == "main_menu" && MainMenuController.DoesInstanceExist, 3000), "resync did not return to the main menu");
     }
 

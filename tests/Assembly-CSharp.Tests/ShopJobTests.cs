@@ -8,7 +8,7 @@ using Xunit;
 [Collection("Game")]
 public class ShopJobTests
 {
-    private static GameState Client { get { return Jobs.Client; } }
+    private static GameState Client { get { return JobSteps.State; } }
 
     // Buys in the currency shop as its buttons do; answers whether the purchase went through and whether the shop said "not enough".
     private static bool ShopPurchase(PurchaseType type, out bool notEnough)
@@ -36,15 +36,15 @@ public class ShopJobTests
     [Fact]
     public void CoinPacksTurnGemsIntoCoinsAndNeedEnoughGems()
     {
-        Jobs.SetBalance(0, 40);
+        JobSteps.SetBalance(0, 40);
         bool notEnough;
 
         Assert.True(ShopPurchase(PurchaseType.coinsSmall, out notEnough));
-        Assert.Equal(2000, Jobs.Coins);
-        Assert.Equal(30, Jobs.Gems);
+        Assert.Equal(2000, JobSteps.Coins);
+        Assert.Equal(30, JobSteps.Gems);
         Assert.True(ShopPurchase(PurchaseType.coinsMedium, out notEnough));
-        Assert.Equal(7500, Jobs.Coins);
-        Assert.Equal(5, Jobs.Gems);
+        Assert.Equal(7500, JobSteps.Coins);
+        Assert.Equal(5, JobSteps.Gems);
 
         Assert.False(ShopPurchase(PurchaseType.coinsSmall, out notEnough));
         Assert.True(notEnough);
@@ -55,33 +55,33 @@ public class ShopJobTests
     [Fact]
     public void ConsumableBoughtWithGemsIsAdded()
     {
-        Jobs.SetBalance(0, 20);
+        JobSteps.SetBalance(0, 20);
         int owned = Client.Consumables.GetConsumableCount(ConsumablesStorage.ConsumableType.MagnetBoost);
         bool notEnough;
 
         Assert.True(ShopPurchase(PurchaseType.magnetBoostConsumable3, out notEnough));
 
-        Assert.Equal(8, Jobs.Gems);
+        Assert.Equal(8, JobSteps.Gems);
         Assert.Equal(owned + 3, Client.Consumables.GetConsumableCount(ConsumablesStorage.ConsumableType.MagnetBoost));
     }
 
     [Fact]
     public void CustomizationPurchasedIsOwnedAndWornAndSetIsKeptAcrossASession()
     {
-        Jobs.SetBalance(3500, 0);
+        JobSteps.SetBalance(3500, 0);
         GameController game = Singleton<GameController>.Instance;
 
         GameConfigurationData.CustomizationItemDefinition item = Client.ConfigurationData.GetCustomizationItemDefinition("HandKnight");
 
         Assert.True(Answer(cb => MainMenuController.Instance.DoNonIapBuySequence(item.currency, item.price, (c, g, h) =>
-            Jobs.Handler.UnlockCustomizationItem(c, g, "HandKnight", game.SelectedCustomizations, cb))));
-        Assert.Equal(3500 - item.price, Jobs.Coins);
+            JobSteps.Client.UnlockCustomizationItem(c, g, "HandKnight", game.SelectedCustomizations, cb))));
+        Assert.Equal(3500 - item.price, JobSteps.Coins);
         Assert.Contains("HandKnight", Client.OwnedCustomizationItems);
         Assert.Equal("HandKnight", game.SelectedCustomizations["arms"]);
 
         game.SelectedCustomizations["head"] = "HatTeddy";
-        Assert.True(Answer(cb => Jobs.Handler.SetActiveCustomizationItems(game.SelectedCustomizations, cb)));
-        Jobs.Resync();
+        Assert.True(Answer(cb => JobSteps.Client.SetActiveCustomizationItems(game.SelectedCustomizations, cb)));
+        JobSteps.Resync();
         Assert.Equal("HatTeddy", game.SelectedCustomizations["head"]);
         Assert.Equal("HandKnight", game.SelectedCustomizations["arms"]);
     }
@@ -89,51 +89,51 @@ public class ShopJobTests
     [Fact]
     public void BlackMarketGoodBoughtIsPaidDeliveredAndMarkedBought()
     {
-        Jobs.SetBalance(5000, 100);
-        Assert.True(Answer(cb => Jobs.Handler.UpdateBlackMarketItem(Singleton<GameController>.Instance.UserID, cb)));
+        JobSteps.SetBalance(5000, 100);
+        Assert.True(Answer(cb => JobSteps.Client.UpdateBlackMarketItem(Singleton<GameController>.Instance.UserID, cb)));
         GameConfigurationData.BlackMarketItem good = Client.ConfigurationData.GetBlackMarketItems().First(i => i.HasBought != 1 && new[] { "coin", "heart", "rareCard", "epicCard" }.Contains(i.Type));
-        int coins = Jobs.Coins + (good.Type == "coin" ? good.Amount : 0) - (good.CurrencyType == Wallet.Currency.COINS ? good.Price : 0);
-        int gems = Jobs.Gems - (good.CurrencyType == Wallet.Currency.GEMS ? good.Price : 0);
+        int coins = JobSteps.Coins + (good.Type == "coin" ? good.Amount : 0) - (good.CurrencyType == Wallet.Currency.COINS ? good.Price : 0);
+        int gems = JobSteps.Gems - (good.CurrencyType == Wallet.Currency.GEMS ? good.Price : 0);
         int hearts = Client.GameTickets.CurrentAmountInStorage + (good.Type == "heart" ? good.Amount : 0);
         bool? success = null;
         List<string> cards = null;
 
         MainMenuController.Instance.DoNonIapBuySequence(good.CurrencyType, good.Price, (c, g, h) =>
-            Jobs.Handler.BlackMarketPurchase(c, g, good.Id, good.Type, good.Amount, good.HasBought, (ok, received) => { success = ok; cards = received; }));
+            JobSteps.Client.BlackMarketPurchase(c, g, good.Id, good.Type, good.Amount, good.HasBought, (ok, received) => { success = ok; cards = received; }));
 
         Assert.True(GameFixture.RunUntil(() => success.HasValue) && success.Value);
-        Assert.Equal(coins, Jobs.Coins);
-        Assert.Equal(gems, Jobs.Gems);
+        Assert.Equal(coins, JobSteps.Coins);
+        Assert.Equal(gems, JobSteps.Gems);
         Assert.Equal(hearts, Client.GameTickets.CurrentAmountInStorage);
         Assert.Equal(good.Type.EndsWith("Card") ? 1 : 0, cards == null ? 0 : cards.Count);
-        Assert.True(Answer(cb => Jobs.Handler.UpdateBlackMarketItem(Singleton<GameController>.Instance.UserID, cb)));
+        Assert.True(Answer(cb => JobSteps.Client.UpdateBlackMarketItem(Singleton<GameController>.Instance.UserID, cb)));
         Assert.Equal(1, Client.ConfigurationData.GetBlackMarketItems().First(i => i.Id == good.Id && i.Amount == good.Amount).HasBought);
     }
 
     [Fact]
     public void BlackMarketRefreshesCostGemsUntilNoneAreLeft()
     {
-        Jobs.SetBalance(0, 100);
-        Assert.True(Answer(cb => Jobs.Handler.UpdateBlackMarketItem(Singleton<GameController>.Instance.UserID, cb)));
+        JobSteps.SetBalance(0, 100);
+        Assert.True(Answer(cb => JobSteps.Client.UpdateBlackMarketItem(Singleton<GameController>.Instance.UserID, cb)));
         GameConfigurationData data = Client.ConfigurationData;
         if (data.RefreshTimes > 0)
         {
             int times = data.RefreshTimes;
             int cost = data.RefreshCost;
-            MainMenuController.Instance.DoNonIapBuySequence(Wallet.Currency.GEMS, cost, (c, g, h) => Jobs.Handler.RefreshBlackMarket(c, g, ok => { }));
+            MainMenuController.Instance.DoNonIapBuySequence(Wallet.Currency.GEMS, cost, (c, g, h) => JobSteps.Client.RefreshBlackMarket(c, g, ok => { }));
             Assert.True(GameFixture.RunUntil(() => data.RefreshTimes == times - 1));
-            Assert.Equal(100 - cost, Jobs.Gems);
+            Assert.Equal(100 - cost, JobSteps.Gems);
         }
         while (data.RefreshTimes > 0)
         {
             int times = data.RefreshTimes;
-            Jobs.Handler.RefreshBlackMarketForFree(null);
+            JobSteps.Client.RefreshBlackMarketForFree(null);
             Assert.True(GameFixture.RunUntil(() => data.RefreshTimes == times - 1));
         }
         string[] goods = data.GetBlackMarketItems().Select(i => i.Id + i.Amount).ToArray();
         bool refreshed = false;
 
-        Jobs.Handler.RefreshBlackMarketForFree(() => refreshed = true);
+        JobSteps.Client.RefreshBlackMarketForFree(() => refreshed = true);
 
         Assert.True(GameFixture.RunUntil(() => refreshed));
         Assert.Equal(0, data.RefreshTimes);
@@ -143,21 +143,21 @@ public class ShopJobTests
     [Fact]
     public void SellMarketGoodBoughtWithGemsGivesTheSetAndAGoodNotOnSaleIsRefused()
     {
-        Jobs.SetBalance(0, 50);
-        Assert.True(Answer(cb => Jobs.Handler.UpdateOnSale(Singleton<GameController>.Instance.UserID, cb)));
+        JobSteps.SetBalance(0, 50);
+        Assert.True(Answer(cb => JobSteps.Client.UpdateOnSale(Singleton<GameController>.Instance.UserID, cb)));
         GameConfigurationData.onSaleItem good = Client.ConfigurationData.GetOnSaleItems().First(i => i.currency == "GEMS" && !i.hasBought);
 
-        Assert.True(Answer(cb => Jobs.Handler.OnSalePurchase(0, good.price, good.itemID, good.hasBought, cb)));
-        Assert.Equal(50 - good.price, Jobs.Gems);
+        Assert.True(Answer(cb => JobSteps.Client.OnSalePurchase(0, good.price, good.itemID, good.hasBought, cb)));
+        Assert.Equal(50 - good.price, JobSteps.Gems);
         foreach (string part in good.customizations.Values)
         {
             Assert.Contains(part, Client.OwnedCustomizationItems);
         }
-        Assert.True(Answer(cb => Jobs.Handler.UpdateOnSale(Singleton<GameController>.Instance.UserID, cb)));
+        Assert.True(Answer(cb => JobSteps.Client.UpdateOnSale(Singleton<GameController>.Instance.UserID, cb)));
         Assert.True(Client.ConfigurationData.GetOnSaleItems().First(i => i.itemID == good.itemID).hasBought);
 
-        Assert.False(Answer(cb => Jobs.Handler.OnSalePurchase(0, 10, "no-such-good", false, cb)));
-        Assert.Equal(50 - good.price, Jobs.Gems);
+        Assert.False(Answer(cb => JobSteps.Client.OnSalePurchase(0, 10, "no-such-good", false, cb)));
+        Assert.Equal(50 - good.price, JobSteps.Gems);
         Assert.Equal(50 - good.price, (int)GameStateProvider.Instance.GEMS);
     }
 }
