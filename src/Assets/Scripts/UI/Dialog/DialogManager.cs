@@ -71,6 +71,14 @@ public class DialogManager : BasicInputReceiver
 		}
 
 		dialogs.Add(dialog);
+
+		// a dialog further down the stack comes back to the top
+		if (shownDialogs.Contains(dialog))
+		{
+			dialog.InputEnabled = true;
+			return;
+		}
+
 		StartCoroutine(PushDialogSequence(dialog, firstDialog));
 	}
 
