@@ -79,6 +79,20 @@ public class MenuTests
         Assert.True(second.InputEnabled);
 
         SceneSingleton<BackButtonManager>.Instance.BackButtonDisabled = false;
+
+        // a dialog that does not allow going back keeps the back button from the dialogs below it
+        AbortRunDialog abort = new GameObject("menu_test_abort_dialog").AddComponent<AbortRunDialog>();
+        abort.controller = manager;
+        manager.PushDialog(abort);
+        PlayerLoop.Run(3);
+        PressBack();
+        Assert.True(abort.gameObject.activeSelf);
+        Assert.True(second.gameObject.activeSelf);
+        manager.PopDialog();
+        PlayerLoop.Run(3);
+        Assert.False(abort.gameObject.activeSelf);
+        Assert.True(second.InputEnabled);
+
         PressBack();
 
         Assert.False(second.gameObject.activeSelf);
@@ -101,6 +115,7 @@ public class MenuTests
         Object.Destroy(first.gameObject);
         Object.Destroy(second.gameObject);
         Object.Destroy(queued.gameObject);
+        Object.Destroy(abort.gameObject);
     }
 
     private static BasicPausedDialog MakeDialog(string name, DialogManager manager)

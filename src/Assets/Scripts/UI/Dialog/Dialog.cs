@@ -36,7 +36,8 @@ public class Dialog : BasicInputReceiver
 	}
 
 	/// <summary>
-	/// Whether the back button may close this dialog and go back to what is below it.
+	/// Whether the back button may close this dialog and go back to what is below it. If not, the dialog still takes
+	/// the back button while it is on top, so that the press does not close what is below it.
 	/// </summary>
 	public virtual bool AllowParentSwitch()
 	{
@@ -68,24 +69,23 @@ public class Dialog : BasicInputReceiver
 			return;
 		}
 
+		registeredForBackButton = register;
+
 		if (register)
 		{
-			if (!AllowParentSwitch())
-			{
-				return;
-			}
-
-			SceneSingleton<BackButtonManager>.Instance.SetBackButtonAction(BackButtonClicked);
-			registeredForBackButton = true;
+			SceneSingleton<BackButtonManager>.Instance.SetBackButtonAction(BackButtonPressed);
 		}
-		else
+		else if (SceneSingleton<BackButtonManager>.DoesInstanceExist)
 		{
-			registeredForBackButton = false;
+			SceneSingleton<BackButtonManager>.Instance.RemoveBackButtonAction(BackButtonPressed);
+		}
+	}
 
-			if (SceneSingleton<BackButtonManager>.DoesInstanceExist)
-			{
-				SceneSingleton<BackButtonManager>.Instance.RemoveBackButtonAction(BackButtonClicked);
-			}
+	private void BackButtonPressed()
+	{
+		if (AllowParentSwitch())
+		{
+			BackButtonClicked();
 		}
 	}
 
