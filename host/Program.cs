@@ -60,7 +60,7 @@ public static class Program
             scene.GetComponent<SplashSceneInitialize>().dontDestroyNode = Make("dont_destroy", typeof(Boomlagoon.Localization.Localization), typeof(ScreenLogger));
         });
         SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
-        SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController)));
+        SceneTable.Register("main_menu", MainMenuScene.Build);
         SceneTable.Register("runner_view", () => Make("runner_view", typeof(InitializeIngame)));
     }
 
@@ -70,6 +70,7 @@ public static class Program
         Resources.Prefabs["achievement_notification"] = () => Make("achievement_notification", typeof(AchievementsNotification));
         Resources.Prefabs["loading_screen"] = () => Make("loading_screen", typeof(LoadingScreen));
         Resources.Prefabs["loading_screen_light"] = () => Make("loading_screen_light", typeof(LoadingScreen));
+        MainMenuScene.RegisterPrefabs();
     }
 
     // A root object carrying the given components.

@@ -104,6 +104,7 @@ namespace Server.Functions
                 GEMS = DorreRioConfigConfig.initialGems;
 
                 highScoreEquipments = new JSONArray();
+                equippedCard = string.Empty;
                 lastUsedCards = new JSONArray();
                 firstCards = new JSONArray();
 
