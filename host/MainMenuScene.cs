@@ -1,6 +1,8 @@
 // The main_menu scene as its scene data lays it out: the controller, the views of viewOrder, the dialogs the code
 // looks up, and the buttons (named as the player's taps name them); and the prefabs that menu code loads.
 using System;
+using System.Linq;
+using Boomlagoon.JSON;
 using UnityEngine;
 
 public static class MainMenuScene
@@ -13,6 +15,10 @@ public static class MainMenuScene
         GameObject root = Program.Make("main_menu", typeof(MainMenuController), typeof(ViewController));
         MainMenuController menu = root.GetComponent<MainMenuController>();
         menu.viewController = root.GetComponent<ViewController>();
+        Camera camera = Child<Camera>(root, "menu_camera");
+        camera.tag = "MainCamera";
+        camera.orthographic = true;
+        camera.orthographicSize = 5f;
         // what the menu's objects point at only in the run: kept out of the menu, never woken
         GameObject unused = Child(root, "not_in_menu", false);
         Child<IngameController>(unused, "ingame_controller");
@@ -36,10 +42,175 @@ public static class MainMenuScene
         heroes.allOutfitStores = store;
         heroes.customizationView = store;
         store.heroPreview = visuals.mainHero.GetComponent<CustomizationItemHandler>();
+        GameObject items = Child(root, "customization_items", false);
+        Child<CustomizationItemList>(root, "customization_item_list").items = Array.ConvertAll(Customizations(), name => Child<CustomizationItem>(items, name));
+
+        BuildCardView(root, cards);
+        BuildMainView(root, menu, main);
+        BuildShops(root, menu, main);
     }
 
+    // The main view's buttons and the dialogs they open; the dialogs that the controller opens.
+    static void BuildMainView(GameObject root, MainMenuController menu, MainView main)
+    {
+        GameObject view = main.gameObject;
+        main.cardShopButton = Child<BasicUIButton>(view, "card_shop_button");
+        main.cardMatrixLayoutButton = Child<BasicUIButton>(view, "card_collection_button");
+        main.settingsButton = Child<ToggleAnimationsAndIndicatorsButton>(view, "animations_button");
+        Child<ToggleAudioButton>(view, "audio_button");
+        main.ClassicPlay = Child<MenuPlayButton>(view, "classic_play_button");
+        main.MissionPlay = Child<MenuPlayButton>(view, "mission_play_button");
+        main.ExercisePlay = Child<MenuPlayButton>(view, "exercise_play_button");
+        main.OfflinePlay = Child<MenuPlayButton>(view, "offline_play_button");
+        main.heroChooseButton = Child<BasicUIButton>(view, "hero_choose_button");
+        main.heroChooseDialog = Dialog<BasicDialog>(root, "hero_choose_dialog");
+        main.BlackMarketButton = Child<BasicUIButton>(view, "black_market_button");
+        main.SigninButton = Child<GrayOnDisableButton>(view, "signin_button");
+        Child(Child(main.SigninButton.gameObject, "anime_parent"), "notification_indicator_2");
+        main.SigninDialog = Dialog<BasicDialog>(root, "signin_dialog");
+        main.MonthCardButton = Child<GrayOnDisableButton>(view, "month_card_button");
+        main.MonthCardDialog = Dialog<BasicDialog>(root, "month_card_dialog");
+        main.OnSaleButton = Child<GrayOnDisableButton>(view, "on_sale_button");
+        main.AboutButton = Child<BasicUIButton>(view, "about_button");
+        main.AboutDialog = Dialog<BasicDialog>(root, "about_dialog");
+        main.MoreGameButton = Child<BasicUIButton>(view, "more_games_button");
+
+        menu.consumablesDialog = Dialog<ConsumablesDialog>(root, "consumables_dialog");
+        menu.classicConsumablesDialog = Dialog<ConsumablesDialog>(root, "classic_consumables_dialog");
+        menu.closeDialog = "close_dialog";
+        Dialog<GenericChoiceDialog>(root, menu.closeDialog);
+        menu.facebookBindChoiceDialog = Dialog<GenericChoiceDialog>(root, "bind_choice_dialog");
+        menu.NoticeDialog = Dialog<BasicDialog>(root, "notice_dialog");
+        menu.unlockClassicModeDialog = Dialog<BasicDialog>(root, "unlock_classic_dialog");
+        menu.notEnoughHeartsDialog = Dialog<NotEnoughHeartsDialog>(root, "not_enough_hearts_dialog");
+        Dialog<AskHeartsDialog>(root, "ask_hearts_dialog");
+    }
+
+    // The shops: card packs, currencies, the black market and the sell market, and the not enough gems dialogs.
+    static void BuildShops(GameObject root, MainMenuController menu, MainView main)
+    {
+        CardShop cardShop = Dialog<CardShop>(root, "card_shop");
+        foreach (CardShop.CardPackType pack in Enum.GetValues(typeof(CardShop.CardPackType)))
+        {
+            BuyCardPackButton button = Child<BuyCardPackButton>(cardShop.gameObject, "buy_pack_" + pack.ToString().ToLower());
+            button.cardPack = pack;
+            button.type = CardBuyLogic.CardPackToPurchaseType(pack);
+        }
+
+        menu.currencyShop = Dialog<CurrencyShop>(root, "currency_shop");
+        menu.currencyShop.shopLogic = Child<CurrencyShopLogic>(menu.currencyShop.gameObject, "shop_logic");
+        menu.currencyShop.buyButtons = Array.ConvertAll(new[] { PurchaseType.coinsSmall, PurchaseType.coinsMedium, PurchaseType.coinsBig, PurchaseType.coinsHuge,
+            PurchaseType.gemSmall, PurchaseType.gemMedium, PurchaseType.gemBig, PurchaseType.gemHuge }, type =>
+        {
+            ShopBuyButton button = Child<ShopBuyButton>(menu.currencyShop.gameObject, "buy_" + type);
+            button.type = type;
+            return button;
+        });
+        menu.newNotEnoughGems = Dialog<NewNotEnoughGemDialog>(root, "new_not_enough_gems_dialog");
+        menu.notEnoughGems = Dialog<NotEnoughGemsDialog>(root, "not_enough_gems_dialog");
+        menu.genericErrorDialog = Dialog<GenericOkButtonDialog>(root, "error_dialog");
+
+        BlackMarketDialog blackMarket = Dialog<BlackMarketDialog>(root, "black_market_dialog");
+        main.BlackMarketdialog = blackMarket;
+        blackMarket.RefreshButton = Child<GrayOnDisableButton>(blackMarket.gameObject, "black_market_refresh_button");
+        blackMarket.refreshPrompt = "black_market_refresh_prompt";
+        RefreshPrompt prompt = Dialog<RefreshPrompt>(root, blackMarket.refreshPrompt);
+        prompt.acceptButton = Child<GrayOnDisableButton>(prompt.gameObject, "black_market_refresh_accept_button");
+        BlackMarketListManager goods = Child<BlackMarketListManager>(blackMarket.gameObject, "black_market_list");
+        goods.entryPrototype = ListEntry<BlackMarketObjectEntry>(goods.gameObject, "black_market_good");
+        goods.entryPrototype.buyButton = Child<GrayOnDisableButton>(goods.entryPrototype.gameObject, "black_market_buy_button");
+
+        main.OnSaleDialog = "on_sale_dialog";
+        BasicDialog onSale = Dialog<BasicDialog>(root, main.OnSaleDialog);
+        onSaleListManager sale = Child<onSaleListManager>(onSale.gameObject, "on_sale_list");
+        sale.entryPrototype = ListEntry<onSaleObjectEntry>(sale.gameObject, "on_sale_good");
+        sale.entryPrototype.buyButton = Child<GrayOnDisableButton>(sale.entryPrototype.gameObject, "on_sale_buy_button");
+    }
+
+    // The prototype of a list's entries: the list copies it for each entry and drags it.
+    static T ListEntry<T>(GameObject list, string name) where T : Component
+    {
+        T entry = Child<T>(list, name, false);
+        entry.gameObject.AddComponent<SpringyListDraggableObject>();
+        return entry;
+    }
+
+    // A dialog waits, inactive, until it is pushed.
+    static T Dialog<T>(GameObject root, string name) where T : Component
+    {
+        return Child<T>(root, name, false);
+    }
+
+    // The card collection: its two layouts and the card prefabs it copies, one front and back per card type.
+    static void BuildCardView(GameObject root, CardView view)
+    {
+        GameObject prefabs = Child(root, "card_prefabs", false);
+        CardPrefabsList list = Child<CardPrefabsList>(root, "card_prefab_list");
+        list.prefabs = Array.ConvertAll((CardDefinition.CardType[])Enum.GetValues(typeof(CardDefinition.CardType)), type => new CardPrefabsList.CardPrefab
+        {
+            type = type,
+            cardFrontSide = Card(prefabs, "card_" + type, type >= CardDefinition.CardType.Legendary).gameObject,
+            cardBackSide = Child<UnopenedCard>(prefabs, "card_back_" + type).gameObject,
+        });
+        view.cardPrefabList = list;
+        Child<CardMaterialList>(root, "card_materials");
+        view.zoomedLayout = Child<CardViewListCardLayout>(view.gameObject, "list_layout", false);
+        view.collectionLayout = Child<CardViewMatrixCardLayout>(view.gameObject, "matrix_layout", false);
+        view.notFoundUseless = Card(prefabs, "not_found_useless", false);
+        view.notFoundCommon = Card(prefabs, "not_found_common", false);
+        view.notFoundRare = Card(prefabs, "not_found_rare", false);
+        view.notFoundEpic = Card(prefabs, "not_found_epic", false);
+        view.inUseCard = Card(prefabs, "card_in_use", false);
+        view.legendarySlotClosed = Card(prefabs, "legendary_slot_closed", true);
+        view.legendarySlotOpen = Card(prefabs, "legendary_slot_open", true);
+        view.legendarySlotHidden = Card(prefabs, "legendary_slot_hidden", true);
+        view.ultimateSlotClosed = Card(prefabs, "ultimate_slot_closed", true);
+        view.ultimateSlotOpen = Card(prefabs, "ultimate_slot_open", true);
+        view.ultimateSlotHidden = Card(prefabs, "ultimate_slot_hidden", true);
+    }
+
+    // A card as the layouts show it: its info and the input receiver that reports taps on it.
+    static CardUIEntry Card(GameObject parent, string name, bool evolvable)
+    {
+        GameObject card = Child(parent, name);
+        if (evolvable) card.AddComponent<EvolvableCardInfo>();
+        else card.AddComponent<BasicCardInfo>();
+        return card.AddComponent<CardUIEntry>();
+    }
+
+    // The Resources prefabs of the menu: the black market's and sell market's slots and icons, and the
+    // customization items, one for each good and customization that the game's configuration names.
     public static void RegisterPrefabs()
     {
+        foreach (string path in new[] { "BlackMarket/BlackMarketSlot", "BlackMarket/BlackMarketHeroSlot", "BlackMarket/COINS", "BlackMarket/GEMS",
+            "OnSale/bottom_suit", "OnSale/DiscountSlotDes", "OnSale/HalfPriceSlotDes" })
+        {
+            Prefab(path);
+        }
+        foreach (JSONValue good in Config().GetObject("blackMarket").GetArray("items"))
+        {
+            Prefab("BlackMarket/" + good.Obj.GetString("icon"));
+        }
+        foreach (string name in Customizations())
+        {
+            Prefab("BlackMarket/" + name);
+            Resources.Prefabs["HeroParticles/" + name] = () => Program.Make(name, typeof(CustomizationItem));
+        }
+    }
+
+    static JSONObject Config()
+    {
+        return JSONObject.Parse(Resources.Load<TextAsset>("DorreRioConfig").text);
+    }
+
+    static string[] Customizations()
+    {
+        return Config().GetArray("customizations").Select(item => item.Obj.GetString("name")).ToArray();
+    }
+
+    static void Prefab(string path)
+    {
+        Resources.Prefabs[path] = () => new GameObject(path.Substring(path.IndexOf('/') + 1));
     }
 
     // A hero model as the menu shows it.
