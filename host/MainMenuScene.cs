@@ -84,6 +84,10 @@ public static class MainMenuScene
         menu.unlockClassicModeDialog = Dialog<BasicDialog>(root, "unlock_classic_dialog");
         menu.notEnoughHeartsDialog = Dialog<NotEnoughHeartsDialog>(root, "not_enough_hearts_dialog");
         Dialog<AskHeartsDialog>(root, "ask_hearts_dialog");
+        menu.compensateDialog = Dialog<CompensateCoinsWithGemsDialog>(root, "compensate_dialog");
+        menu.tournamentEndScreen = Dialog<WeeklyTournamentEndDialog>(root, "tournament_end_dialog");
+        menu.scoreScreen = Dialog<ScoreScreen>(root, "score_screen");
+        menu.tipDialog = Dialog<TipDialog>(root, "tip_dialog");
     }
 
     // The shops: card packs, currencies, the black market and the sell market, and the not enough gems dialogs.
@@ -96,6 +100,8 @@ public static class MainMenuScene
             button.cardPack = pack;
             button.type = CardBuyLogic.CardPackToPurchaseType(pack);
         }
+        CardPackBoughtSequence bought = Child<CardPackBoughtSequence>(cardShop.gameObject, "card_pack_sequence");
+        bought.packPurchasedNode = Child(bought.gameObject, "pack_purchased", false);
 
         menu.currencyShop = Dialog<CurrencyShop>(root, "currency_shop");
         menu.currencyShop.shopLogic = Child<CurrencyShopLogic>(menu.currencyShop.gameObject, "shop_logic");

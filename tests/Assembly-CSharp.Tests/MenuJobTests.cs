@@ -1,0 +1,176 @@
+using System.Linq;
+using Server.Functions;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Menu jobs started at their buttons in the main_menu scene: the tap reaches the request, and the view shows the answer.
+[Collection("Game")]
+public class MenuJobTests
+{
+    private static MainMenuController Menu { get { return MainMenuController.Instance; } }
+
+    // Taps the named button as the player does.
+    internal static void Tap(string button)
+    {
+        Assert.True(Program.Tap(button), "no button " + button);
+    }
+
+    // Waits until the named object is shown.
+    internal static GameObject Shown(string name)
+    {
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find(name) != null), name + " is not shown");
+        PlayerLoop.Step();
+        return GameObject.Find(name);
+    }
+
+    // A fresh main menu on a player with these balances, its objects started.
+    internal static void Fresh(double coins = 0, double gems = 0)
+    {
+        Jobs.SetBalance(coins, gems);
+        PlayerLoop.Run(5);
+    }
+
+    internal static bool IsOpen(string dialog)
+    {
+        return Menu.viewController.IsDialogAlreadyInStack(dialog);
+    }
+
+    [Fact]
+    public void CardPackButtonBuysThePackAndShowsItsCards()
+    {
+        Fresh(2000, 0);
+        int owned = Jobs.Client.OwnedCards.GetOwnedCardIds().Sum(id => Jobs.Client.GetCardCount(id) + Jobs.Client.GetCardLevel(id));
+
+        Tap("card_shop_button");
+        Shown("card_shop");
+        Tap("buy_pack_common");
+
+        Assert.True(GameFixture.RunUntil(() => Jobs.Coins == 0));
+        Assert.Equal(owned + 3, Jobs.Client.OwnedCards.GetOwnedCardIds().Sum(id => Jobs.Client.GetCardCount(id) + Jobs.Client.GetCardLevel(id)));
+        Shown("pack_purchased");
+    }
+
+    [Fact]
+    public void CoinsButtonBuysCoinsWithGems()
+    {
+        Fresh(0, 10);
+        Menu.viewController.PushDialog(Menu.currencyShop);
+        Shown("buy_coinsSmall");
+
+        Tap("buy_coinsSmall");
+
+        Assert.True(GameFixture.RunUntil(() => Jobs.Coins == 2000));
+        Assert.Equal(0, Jobs.Gems);
+    }
+
+    [Fact]
+    public void PurchaseWithoutEnoughGemsOpensTheNotEnoughGemsDialog()
+    {
+        Fresh(0, 0);
+        Menu.viewController.PushDialog(Menu.currencyShop);
+        Shown("buy_coinsSmall");
+
+        Tap("buy_coinsSmall");
+
+        Assert.True(GameFixture.RunUntil(() => IsOpen(Menu.newNotEnoughGems.name) || IsOpen(Menu.notEnoughGems.name)));
+        Assert.Equal(0, Jobs.Coins);
+    }
+
+    [Fact]
+    public void BlackMarketButtonShowsTheGoodsAndItsBuyButtonBuysOne()
+    {
+        Fresh(100000, 1000);
+        Tap("black_market_button");
+        Shown("black_market_dialog");
+        int coins = Jobs.Coins, gems = Jobs.Gems;
+
+        Tap("black_market_buy_button");
+
+        Assert.True(GameFixture.RunUntil(() => Jobs.Coins != coins || Jobs.Gems != gems));
+        Assert.False(GameObject.Find("black_market_buy_button").GetComponent<GrayOnDisableButton>().InputEnabled);
+    }
+
+    [Fact]
+    public void BlackMarketRefreshButtonRefreshesForGems()
+    {
+        Fresh(0, 100);
+        Tap("black_market_button");
+        Shown("black_market_dialog");
+        int times = Jobs.Client.ConfigurationData.RefreshTimes;
+        int cost = Jobs.Client.ConfigurationData.RefreshCost;
+
+        Tap("black_market_refresh_button");
+        Shown("black_market_refresh_prompt");
+        Tap("black_market_refresh_accept_button");
+
+        Assert.True(GameFixture.RunUntil(() => !IsOpen("black_market_refresh_prompt")));
+        Assert.Equal(times - 1, Jobs.Client.ConfigurationData.RefreshTimes);
+        Assert.Equal(100 - cost, Jobs.Gems);
+    }
+
+    [Fact]
+    public void SellMarketButtonShowsTheGoodsAndItsBuyButtonBuysOne()
+    {
+        Fresh(0, 100);
+        Tap("on_sale_button");
+        Shown("on_sale_dialog");
+
+        int index = Jobs.Client.ConfigurationData.GetOnSaleItems().FindIndex(i => i.currency == "GEMS" && !i.hasBought);
+        GameObject good = Shown("main_menu/on_sale_dialog/on_sale_list").GetComponentsInChildren<onSaleObjectEntry>()[index].buyButton.gameObject;
+        good.name = "on_sale_buy_button_gems";
+        Tap(good.name);
+
+        Assert.True(GameFixture.RunUntil(() => Jobs.Gems < 100));
+        Assert.False(good.GetComponent<GrayOnDisableButton>().InputEnabled);
+    }
+
+    [Fact]
+    public void SigninAndMonthCardButtonsFetchTheProgressAndOpenTheirDialogs()
+    {
+        Fresh();
+
+        Tap("signin_button");
+        Assert.True(GameFixture.RunUntil(() => IsOpen("signin_dialog")));
+        Menu.viewController.PopDialog(true);
+
+        Tap("month_card_button");
+        Assert.True(GameFixture.RunUntil(() => IsOpen("month_card_dialog")));
+    }
+
+    [Fact]
+    public void BackButtonClosesTheTopDialog()
+    {
+        Fresh();
+        Tap("card_shop_button");
+        Shown("card_shop");
+
+        Input.KeysDown.Add(KeyCode.Escape);
+        PlayerLoop.Step();
+        Input.KeysDown.Remove(KeyCode.Escape);
+
+        Assert.True(GameFixture.RunUntil(() => !IsOpen("card_shop") && GameObject.Find("card_shop") == null));
+    }
+
+    [Fact]
+    public void AudioButtonTogglesTheVolume()
+    {
+        Fresh();
+        float volume = AudioListener.volume;
+
+        Tap("audio_button");
+        Assert.Equal(volume == 0f ? 1f : 0f, AudioListener.volume);
+        Tap("audio_button");
+        Assert.Equal(volume == 0f ? 0f : 1f, AudioListener.volume);
+    }
+
+    [Fact]
+    public void PlayButtonStartsTheRun()
+    {
+        Fresh(0, 0);
+        Tap("exercise_play_button");
+
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "runner_view", 1000), "the run did not load");
+        Jobs.Resync();
+    }
+}
