@@ -95,6 +95,8 @@ public class MenuJobTests
     public void BlackMarketRefreshButtonRefreshesForGems()
     {
         Fresh(0, 100);
+        // a new day: the day's refreshes are back
+        typeof(BlackMarketManager).GetField("lastRefreshTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(BlackMarketManager.Instance, System.DateTime.MinValue);
         Tap("black_market_button");
         Shown("black_market_dialog");
         int times = Jobs.Client.ConfigurationData.RefreshTimes;
