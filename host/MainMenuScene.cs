@@ -173,6 +173,24 @@ public static class MainMenuScene
         view.ultimateSlotClosed = Card(prefabs, "ultimate_slot_closed", true);
         view.ultimateSlotOpen = Card(prefabs, "ultimate_slot_open", true);
         view.ultimateSlotHidden = Card(prefabs, "ultimate_slot_hidden", true);
+
+        // the dialogs of the card slots: unlock, evolve (with the upgrade of the cards it needs) and level up
+        view.cardSlotLocked = Dialog<CardSlotLockedDialog>(root, "card_slot_locked_dialog");
+        view.cardSlotLocked.lockedContent = Child<CardSlotLockedDialogContent>(view.cardSlotLocked.gameObject, "slot_locked_content");
+        view.cardSlotLocked.lockedContent.openInstantly = Child<BasicUIButton>(view.cardSlotLocked.lockedContent.gameObject, "slot_open_instantly_button");
+        view.cardSlotLocked.readyToOpenContent = Child<CardSlotReadyToBeOpenedContent>(view.cardSlotLocked.gameObject, "slot_ready_content");
+        view.cardSlotLocked.readyToOpenContent.openSlotButton = Child<BasicUIButton>(view.cardSlotLocked.readyToOpenContent.gameObject, "slot_open_button");
+        view.cardEvolveDialog = Dialog<CardEvolveDialog>(root, "card_evolve_dialog");
+        view.cardEvolveDialog.evolveButton = Child<BasicUIButton>(view.cardEvolveDialog.gameObject, "evolve_button");
+        view.cardEvolveDialog.evolveAnimation = new AnimationClip { name = "evolve" };
+        view.cardEvolveDialog.prequisites = new CardEvolvePrequisiteUI[3];
+        for (int i = 0; i < view.cardEvolveDialog.prequisites.Length; i++)
+        {
+            CardEvolvePrequisiteUI prerequisite = Child<CardEvolvePrequisiteUI>(view.cardEvolveDialog.gameObject, "evolve_prerequisite_" + i);
+            prerequisite.upgradeButton = Child<BasicUIButton>(prerequisite.gameObject, "evolve_upgrade_button_" + i);
+            view.cardEvolveDialog.prequisites[i] = prerequisite;
+        }
+        view.legendaryUltimateUpgradeDialog = Dialog<LegendaryAndUltimateUpgradeDialog>(root, "card_level_up_dialog");
     }
 
     // A card as the layouts show it: its info and the input receiver that reports taps on it.
