@@ -23,14 +23,11 @@ public static class MainMenuScene
         GameObject unused = Child(root, "not_in_menu", false);
         Child<IngameController>(unused, "ingame_controller");
 
-        // views, in the order of viewOrder: main view, card collection, hero view with the mission map
-        MainView main = Child<MainView>(root, "main_view");
-        CardView cards = Child<CardView>(root, "card_view", false);
-        HeroView hero = Child<HeroView>(root, "hero_view", false);
-        menu.viewOrder = new SwitchableView[] { main, cards, hero };
-        main.Controller = menu.viewController;
+        // the customization items that the heroes wear, ready before anything shows a hero
+        GameObject items = Child(root, "customization_items", false);
+        Child<CustomizationItemList>(root, "customization_item_list").items = Array.ConvertAll(Customizations(), name => Child<CustomizationItem>(items, name));
 
-        // the hero shown in the menu and the heroes to switch to
+        // the hero shown in the menu and the heroes to switch to, also ready before a view shows the hero
         HeroVisualsHandler visuals = Child<HeroVisualsHandler>(root, "hero_visuals");
         visuals.mainHero = HeroModel(visuals.gameObject, "hero");
         MultiHeroHandler heroes = Child<MultiHeroHandler>(root, "multi_hero_handler");
@@ -38,12 +35,31 @@ public static class MainMenuScene
         GameObject prototypes = Child(root, "hero_prototypes", false);
         heroes.allHerosPrefabs = Array.ConvertAll(Heroes, id => HeroModel(prototypes, "hero_" + id).gameObject);
         heroes.allHeroIngamePrefabs = new GameObject[0];
-        CustomizationView store = Child<CustomizationView>(hero.gameObject, "customization_view");
+
+        // views, in the order of viewOrder: main view, card collection, hero view with the mission map
+        MainView main = Child<MainView>(root, "main_view");
+        CardView cards = Child<CardView>(root, "card_view", false);
+        HeroView hero = Child<HeroView>(root, "hero_view", false);
+        menu.viewOrder = new SwitchableView[] { main, cards, hero };
+        main.Controller = menu.viewController;
+
+        // the outfit store: opened from the main view, its item buttons, and the view that buys an item
+        CustomizationView store = Child<CustomizationView>(main.gameObject, "customization_view", false);
         heroes.allOutfitStores = store;
         heroes.customizationView = store;
         store.heroPreview = visuals.mainHero.GetComponent<CustomizationItemHandler>();
-        GameObject items = Child(root, "customization_items", false);
-        Child<CustomizationItemList>(root, "customization_item_list").items = Array.ConvertAll(Customizations(), name => Child<CustomizationItem>(items, name));
+        heroes.storeButton = Child<ChangeVisibleObjectsWithAnimation>(main.gameObject, "customization_button");
+        heroes.storeButton.showWithoutAnimationObjects = new[] { store.gameObject };
+        store.backButton = Child<ChangeVisibleObjectsWithAnimation>(store.gameObject, "customization_back_button");
+        store.backButton.hideWithoutAnimationObjects = new[] { store.gameObject };
+        store.itemPanel = Child<RadioButtonGroup>(store.gameObject, "customization_items_panel");
+        for (int i = 0; i < 4; i++)
+        {
+            store.itemButtons.Add(Child<CustomizationItemButton>(store.itemPanel.gameObject, "customization_item_" + i));
+        }
+        store.itemPanel.buttonsInRadioGroup = store.itemButtons.ToArray();
+        store.customItemView = Child<CustomizationItemView>(store.gameObject, "customization_item_view", false);
+        store.customItemView.buyButton = Child<BasicUIButton>(store.customItemView.gameObject, "customization_buy_button");
 
         BuildCardView(root, cards);
         BuildMainView(root, menu, main);
@@ -57,6 +73,8 @@ public static class MainMenuScene
         main.cardShopButton = Child<BasicUIButton>(view, "card_shop_button");
         main.cardMatrixLayoutButton = Child<BasicUIButton>(view, "card_collection_button");
         main.settingsButton = Child<ToggleAnimationsAndIndicatorsButton>(view, "animations_button");
+        main.settingsButton.onEnableAnimation = new AnimationClip { name = "settings_open" };
+        main.settingsButton.onDisableAnimation = new AnimationClip { name = "settings_close" };
         Child<ToggleAudioButton>(view, "audio_button");
         main.ClassicPlay = Child<MenuPlayButton>(view, "classic_play_button");
         main.MissionPlay = Child<MenuPlayButton>(view, "mission_play_button");
@@ -83,7 +101,15 @@ public static class MainMenuScene
         menu.NoticeDialog = Dialog<BasicDialog>(root, "notice_dialog");
         menu.unlockClassicModeDialog = Dialog<BasicDialog>(root, "unlock_classic_dialog");
         menu.notEnoughHeartsDialog = Dialog<NotEnoughHeartsDialog>(root, "not_enough_hearts_dialog");
-        Dialog<AskHeartsDialog>(root, "ask_hearts_dialog");
+        NotEnoughHeartsDialog hearts = menu.notEnoughHeartsDialog;
+        hearts.buyHeartsButton = Child<ShopBuyButton>(hearts.gameObject, "buy_hearts_button");
+        hearts.buyHeartsButton.shop = Child<CurrencyShopLogic>(hearts.gameObject, "hearts_shop_logic");
+        hearts.watchAdButton = Child<BasicUIButton>(hearts.gameObject, "heart_ad_button");
+        hearts.heartDragButtons = Array.ConvertAll(new[] { "small", "medium", "big" }, size => Child<BasicUIButton>(hearts.gameObject, "heart_drag_" + size + "_button"));
+        AskHeartsDialog ask = Dialog<AskHeartsDialog>(root, "ask_hearts_dialog");
+        Child<RequestHeartsButton>(hearts.gameObject, "ask_hearts_button").askHeartsDialog = ask;
+        ask.friendList = Child<AskForHeartsFriendList>(ask.gameObject, "ask_hearts_friends");
+        ask.friendList.entryPrototype = ListEntry<PlayerListEntry>(ask.friendList.gameObject, "ask_hearts_friend");
         menu.compensateDialog = Dialog<CompensateCoinsWithGemsDialog>(root, "compensate_dialog");
         menu.tournamentEndScreen = Dialog<WeeklyTournamentEndDialog>(root, "tournament_end_dialog");
         menu.scoreScreen = Dialog<ScoreScreen>(root, "score_screen");

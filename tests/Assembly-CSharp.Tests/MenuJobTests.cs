@@ -114,6 +114,9 @@ public class MenuJobTests
     [Fact]
     public void SellMarketButtonShowsTheGoodsAndItsBuyButtonBuysOne()
     {
+        // a new week: the week's goods are on sale
+        typeof(SellMarketManager).GetField("lastRefreshTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(SellMarketManager.Instance, new System.DateTime(2000, 1, 1));
+        SellMarketManager.Instance.CheckRefreshTimesRefreshTime();
         Fresh(0, 100);
         Tap("on_sale_button");
         Shown("on_sale_dialog");
@@ -174,5 +177,62 @@ public class MenuJobTests
 
         Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "runner_view", 1000), "the run did not load");
         Jobs.Resync();
+    }
+}
+
+// Menu jobs of the outfit store, the hearts and the settings, started at their buttons.
+[Collection("Game")]
+public class MenuStoreAndSettingsTests
+{
+    [Fact]
+    public void CustomizationBuyButtonBuysTheItemAndWearsIt()
+    {
+        MenuJobTests.Fresh(5000, 0);
+        MenuJobTests.Tap("customization_button");
+        CustomizationView store = MenuJobTests.Shown("customization_view").GetComponent<CustomizationView>();
+        CustomizationItemButton button = store.itemButtons.First(b => !string.IsNullOrEmpty(b.customizationItem) && !Jobs.Client.OwnedCustomizationItems.Contains(b.customizationItem));
+        string id = button.customizationItem;
+        GameConfigurationData.CustomizationItemDefinition item = Jobs.Client.ConfigurationData.GetCustomizationItemDefinition(id);
+
+        MenuJobTests.Tap(button.name);
+        MenuJobTests.Shown("customization_item_view");
+        MenuJobTests.Tap("customization_buy_button");
+
+        Assert.True(GameFixture.RunUntil(() => Jobs.Client.OwnedCustomizationItems.Contains(id)));
+        Assert.Equal(5000 - item.price, Jobs.Coins);
+        Assert.Equal(id, Singleton<GameController>.Instance.SelectedCustomizations[item.category]);
+        Assert.False(button.lockedVisuals.activeSelf);
+        Assert.Null(GameObject.Find("customization_item_view"));
+    }
+
+    [Fact]
+    public void HeartDragButtonGivesHeartsAndAskButtonOpensTheAskDialog()
+    {
+        GameStateProvider.Instance.hearts = 0;
+        GameStateProvider.Instance.heartDragSmallCount = 1;
+        MenuJobTests.Fresh();
+        MainMenuController.Instance.NotEnoughEnergy();
+        MenuJobTests.Shown("not_enough_hearts_dialog");
+
+        MenuJobTests.Tap("ask_hearts_button");
+        Assert.True(GameFixture.RunUntil(() => MenuJobTests.IsOpen("ask_hearts_dialog")));
+        MainMenuController.Instance.viewController.PopDialog(true);
+
+        MenuJobTests.Tap("heart_drag_small_button");
+        Assert.True(GameFixture.RunUntil(() => Jobs.Client.GameTickets.CurrentAmountInStorage > 0));
+        Assert.True(GameFixture.RunUntil(() => !MenuJobTests.IsOpen("not_enough_hearts_dialog")));
+    }
+
+    [Fact]
+    public void AnimationsButtonTogglesTheSettings()
+    {
+        MenuJobTests.Fresh();
+        AnimationToggleButton button = GameObject.Find("animations_button").GetComponent<AnimationToggleButton>();
+
+        MenuJobTests.Tap("animations_button");
+        Assert.True(button.animationTarget[button.onEnableAnimation.name].enabled);
+        MenuJobTests.Tap("animations_button");
+        Assert.True(button.animationTarget[button.onDisableAnimation.name].enabled);
+        Assert.False(button.animationTarget[button.onEnableAnimation.name].enabled);
     }
 }
