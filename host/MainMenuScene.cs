@@ -128,6 +128,12 @@ public static class MainMenuScene
         }
         CardPackBoughtSequence bought = Child<CardPackBoughtSequence>(cardShop.gameObject, "card_pack_sequence");
         bought.packPurchasedNode = Child(bought.gameObject, "pack_purchased", false);
+        bought.showpackTextAnimation = Child<Animation>(bought.packPurchasedNode, "pack_text_animation");
+        bought.showpackTextAnimation.clip = new AnimationClip { name = "pack_text" };
+        // the cards coming out of a pack, a black market good or an evolve: spots for up to five cards
+        NewCardsSequence newCards = Child<NewCardsSequence>(root, "new_cards_sequence");
+        newCards.cardPositionOneOrThreeCards = Array.ConvertAll(new int[5], i => Child(newCards.gameObject, "card_spot").transform);
+        newCards.cardPositionTwoCards = Array.ConvertAll(new int[2], i => Child(newCards.gameObject, "card_spot_of_two").transform);
 
         menu.currencyShop = Dialog<CurrencyShop>(root, "currency_shop");
         menu.currencyShop.shopLogic = Child<CurrencyShopLogic>(menu.currencyShop.gameObject, "shop_logic");
