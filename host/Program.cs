@@ -62,7 +62,7 @@ public static partial class Program
             scene.GetComponent<SplashSceneInitialize>().dontDestroyNode = Make("dont_destroy", typeof(Boomlagoon.Localization.Localization), typeof(ScreenLogger));
         });
         SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
-        SceneTable.Register("main_menu", () => Make("main_menu", typeof(MainMenuController), typeof(ViewController), typeof(ShowScoreScreenListener)).GetComponent<MainMenuController>().viewOrder = new SwitchableView[] { Make("MainView", typeof(MainView)).GetComponent<MainView>() });
+        SceneTable.Register("main_menu", MainMenuScene.Build);
         SceneTable.Register("runner_view", BuildRunnerView);
     }
 
@@ -73,6 +73,7 @@ public static partial class Program
         Resources.Prefabs["loading_screen"] = () => Make("loading_screen", typeof(LoadingScreen));
         Resources.Prefabs["loading_screen_light"] = () => Make("loading_screen_light", typeof(LoadingScreen));
         RegisterIngamePrefabs();
+        MainMenuScene.RegisterPrefabs();
     }
 
     // A root object carrying the given components.
