@@ -53,7 +53,7 @@ public static class Program
 
     public static void RegisterScenes()
     {
-        SceneTable.Register(FirstScene, () => Make("splash", typeof(Splash)));
+        SceneTable.Register(FirstScene, () => { Make("splash", typeof(Splash)); Make("local_notifications", typeof(Boomlagoon.Monsu.Notifications.LocalNotificationScheduler)); });
         SceneTable.Register("splash_scene", () =>
         {
             GameObject scene = Make("splash_scene", typeof(SplashSceneInitialize));

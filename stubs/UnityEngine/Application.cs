@@ -14,8 +14,8 @@ namespace UnityEngine
         // Where the game keeps its files.
         public static string persistentDataPath { get; set; } = System.Environment.CurrentDirectory;
 
-        // Set when the game asked to quit; the host decides what to do with it.
-        public static bool QuitRequested { get; internal set; }
+        // Set when the game asked to quit; the host decides what to do with it (a test that made the game quit may clear it).
+        public static bool QuitRequested { get; set; }
 
         public static void LoadLevel(string name) { SceneTable.Request(name, false); }
 

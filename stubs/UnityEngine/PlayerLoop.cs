@@ -212,6 +212,29 @@ namespace UnityEngine
                 if (b.m_Live) Call(b, message);
         }
 
+        // The same with one argument, e.g. OnApplicationPause(true) when the app goes to the background and (false) when it comes back.
+        public static void SendToAll(string message, object argument)
+        {
+            foreach (MonoBehaviour b in Behaviours())
+            {
+                if (!b.m_Live) continue;
+                for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    MethodInfo m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { argument.GetType() }, null);
+                    if (m == null) continue;
+                    try
+                    {
+                        m.Invoke(b, new[] { argument });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        Debug.LogException(e.InnerException ?? e, b);
+                    }
+                    break;
+                }
+            }
+        }
+
         static void RunStarts()
         {
             foreach (MonoBehaviour b in Behaviours())

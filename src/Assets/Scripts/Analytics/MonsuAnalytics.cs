@@ -26,6 +26,9 @@ namespace Boomlagoon.Monsu.Analytics
 
             DontDestroyOnLoad(gameObject);
             analyticsController = new AnalyticsController("1.0.0.0", gameObject.AddComponent<AnalyticsRequestDispatcher>());
+            analyticsController.EnableAnalytics(new Boomlagoon.Analytics.GameAnalytics.GameAnalytics(
+                Environment.GetEnvironmentVariable("MONSU_ANALYTICS_GAME_KEY") ?? string.Empty,
+                Environment.GetEnvironmentVariable("MONSU_ANALYTICS_SECRET_KEY") ?? string.Empty));
         }
 
         void Start()
