@@ -271,15 +271,15 @@ public static partial class Program
     // Notes the player's hearts before a run and as it starts.
     static void IngameSceneLoaded(string sceneName)
     {
-        GameState state = Singleton<GameState>.Instance;
+        // the game state exists once the game has started; the first scenes come before it
         if (sceneName == "runner_view")
         {
-            s_HeartsAtStart = state.GameTickets.CurrentAmountInStorage;
+            s_HeartsAtStart = Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage;
             Debug.Log("Run started: hearts " + s_HeartsBeforeRun + " -> " + s_HeartsAtStart + ", mission " + MissionText());
         }
-        else
+        else if (sceneName == "main_menu")
         {
-            s_HeartsBeforeRun = state.GameTickets.CurrentAmountInStorage;
+            s_HeartsBeforeRun = Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage;
         }
     }
 
