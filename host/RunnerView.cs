@@ -68,9 +68,18 @@ public static partial class Program
         Make("PowerupController", typeof(PowerupController));
         Make("SpawnObjectList", typeof(SpawnObjectList)).GetComponent<SpawnObjectList>().prototypes = Array.ConvertAll(SpawnPrototypes, name => Resources.Load<GameObject>(name));
         Make("IngameDialogManager", typeof(IngameDialogManager));
-        GameObject camera = Make("MainCamera", typeof(Camera), typeof(IngameCameraController));
+        GameObject camera = Make("MainCamera", typeof(Camera), typeof(IngameCameraController), typeof(GeneralInput));
         camera.tag = "MainCamera";
         camera.GetComponent<IngameCameraController>().moveTransform = camera.transform;
+
+        // the input: screen touches go from the camera's input to the world selection, which hands them to the
+        // world's receivers (the hero's PlayerController registers with the world input controller)
+        WorldInputHandler worldInput = Make("WorldInputController", typeof(WorldInputHandler)).GetComponent<WorldInputHandler>();
+        worldInput.tag = "WorldInputController";
+        worldInput.worldCamera = camera.GetComponent<Camera>();
+        SimpleWorldSelectionController selection = Make("WorldSelection", typeof(SimpleWorldSelectionController)).GetComponent<SimpleWorldSelectionController>();
+        selection.inputParent = camera.GetComponent<GeneralInput>();
+        selection.worldObjectInputHandler = worldInput;
         Make("SpeedupTransitionController", typeof(SpeedupTransitionController));
         Make("GapFillController", typeof(GapFillController));
         Make("CarrierController", typeof(CarrierController));
