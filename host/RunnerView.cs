@@ -87,7 +87,12 @@ public static partial class Program
         cutscene.clipToWaitFor = Clip("castle_doors");
         cutscene.diamondAmount = 5;
         cutscene.resourceToSpawn = Resources.Load<Collectable>("diamond");
-        Make("IngameTutorialManager", typeof(IngameTutorialManager));
+        // the first run's tutorial: its platform, its log man, and the checkpoint it takes the hero back to
+        IngameTutorialManager tutorial = Make("IngameTutorialManager", typeof(IngameTutorialManager)).GetComponent<IngameTutorialManager>();
+        tutorial.tutorialPlatform = Resources.Load<WorldPart>("platforms/" + WorldParts[0]);
+        tutorial.tutorialLogMan = Resources.Load<Respawnable>("enemy_goblin");
+        tutorial.backtracktSpeed = 50f;
+        tutorial.input = camera.GetComponent<GeneralInput>();
 
         // the customization items the heroes wear, one per item of the configuration, on the slot of its part
         GameObject itemList = Make("CustomizationItemList");

@@ -266,4 +266,59 @@ public class RunJobTests
         Assert.Equal(coins, server.COINS);
         Assert.Equal(1f, Time.timeScale);
     }
+
+    [Fact]
+    public void TheFirstRunTutorialBringsTheFallenHeroBackUntilTheMissionIsDone()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        GameState state = Singleton<GameState>.Instance;
+        CustomSequenceManager sequences = Singleton<CustomSequenceManager>.Instance;
+        Server.Functions.MissionHandler missions = Server.Functions.MissionHandler.Instance;
+        missions.missionIndex = 1;
+        missions.SaveMissionStates();
+        game.ClientIsOutOfSync(false, true);
+        Assert.True(GameFixture.RunUntil(() => MainMenuController.DoesInstanceExist && state.CurrentWeeklyMissions.CurrentActiveMissionIndex == 1, 1200), "the client did not load the stomp mission");
+        Mission mission = state.CurrentWeeklyMissions.CurrentActiveMission;
+        IngameTutorialSequence tutorial = new GameObject("ingame_tutorial").AddComponent<IngameTutorialSequence>();
+        sequences.RegisterCustomSequences(new CustomSequence[] { tutorial });
+        try
+        {
+            // the game's start takes a new player straight into the tutorial run
+            sequences.CustomSequenceEventOccurred(CustomSequenceManager.TutorialEventGameStarted);
+            Assert.True(sequences.IsCustomSequenceActive(typeof(IngameTutorialSequence).ToString()));
+            Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "runner_view" && IngameController.DoesInstanceExist, 300), "runner_view did not load");
+            IngameController run = IngameController.Instance;
+            bool respawned = false;
+            IngameTutorialManager.Instance.PlayerResurrectedListeners += () => respawned = true;
+
+            // its notes come first, then the run; the fall does not end it, the hero comes back behind where it fell
+            Assert.True(GameFixture.RunUntil(() => run.DistanceTravelled > 0, 600), "the tutorial run did not start");
+            Assert.True(GameFixture.RunUntil(() => run.Player.VitalityStatus != BattleEntity.EntityVitalityStatus.Alive, 300), "the hero did not fall");
+            float fellAt = run.playerTarget.transform.position.x;
+            Assert.True(GameFixture.RunUntil(() => respawned, 900), "the hero did not come back");
+            Assert.Equal(BattleEntity.EntityVitalityStatus.Alive, run.Player.VitalityStatus);
+            Assert.True(run.Player.transform.position.x > fellAt + 50f);
+            Assert.Null(game.LastRunResults);
+
+            // completing the mission ends the tutorial, and the run ends as a mission run
+            Assert.True(GameFixture.RunUntil(() =>
+            {
+                foreach (ActiveBattleEntity enemy in run.worldGenerator.GetComponentsInChildren<ActiveBattleEntity>())
+                {
+                    if (enemy.entityType == ActiveBattleEntity.EntityType.Enemy && !mission.IsCompleted) enemy.TakeDamage(run.Player.damage, run.Player, BattleEntity.DamageSourceType.EnemyDefault);
+                }
+                return mission.IsCompleted;
+            }, 600), "the stomps did not complete the mission");
+            Assert.True(sequences.IsCustomSequenceDone(typeof(IngameTutorialSequence).ToString()));
+            Assert.False(sequences.IsCustomSequenceActive());
+            Assert.True(GameFixture.RunUntil(() => GameObject.Find("continueButton") != null, 60), "the mission completed menu did not show");
+            Assert.True(Program.Tap("continueButton"));
+            Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && game.LastRunResults != null, 600), "the run did not end");
+            Assert.True(game.MissionCompletedLastRun);
+        }
+        finally
+        {
+            sequences.UnRegisterCustomSequences(new CustomSequence[] { tutorial });
+        }
+    }
 }
