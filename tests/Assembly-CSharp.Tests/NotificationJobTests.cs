@@ -11,7 +11,11 @@ public class NotificationJobTests
 {
     private static AndroidLocalNotifications Device
     {
-        get { return (AndroidLocalNotifications)typeof(LocalNotificationScheduler).GetField("localNotifications", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(LocalNotificationScheduler.Instance); }
+        get
+        {
+            LocalNotificationScheduler scheduler = GameObject.Find("local_notifications").GetComponent<LocalNotificationScheduler>();
+            return (AndroidLocalNotifications)typeof(LocalNotificationScheduler).GetField("localNotifications", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(scheduler);
+        }
     }
 
     private static DateTime FireDate(string id)
@@ -48,7 +52,6 @@ public class NotificationJobTests
     [Fact]
     public void GoingToTheBackgroundSchedulesRetentionAndHeartsFullAndComingBackCancelsThem()
     {
-        Assert.True(LocalNotificationScheduler.DoesInstanceExist);
         Hearts(3);
         RegeneratingStorage hearts = JobSteps.State.GameTickets;
 
