@@ -271,6 +271,8 @@ public static partial class Program
     // Notes the player's hearts before a run and as it starts.
     static void IngameSceneLoaded(string sceneName)
     {
+        // the game makes its state only once the start has loaded the localization
+        if (sceneName != "runner_view" && sceneName != "main_menu") return;
         GameState state = Singleton<GameState>.Instance;
         if (sceneName == "runner_view")
         {

@@ -60,9 +60,10 @@ public class HeartJobTests
     public void WatchedAdGivesAHeartUpToTheMaximum()
     {
         AtMission(0, 0);
+        PlayerLoop.Run(5);
         MainMenuController menu = SceneSingletonRequireExisting<MainMenuController>.Instance;
         menu.NotEnoughEnergy();
-        PlayerLoop.Run(5);
+        MenuJobTests.Shown("not_enough_hearts_dialog");
         IInputReceiver watchAd = menu.notEnoughHeartsDialog.watchAdButton;
         try
         {
@@ -87,7 +88,7 @@ public class HeartJobTests
 
     private static void Tap(IInputReceiver button)
     {
-        Ray ray = new Ray(Vector3.back * 10f, Vector3.forward);
+        Ray ray = new Ray(((Component)button).transform.position + Vector3.back * 10f, Vector3.forward);
         button.OnStartClick(true, Vector2.zero, ray);
         button.OnEndClick(true, Vector2.zero, ray);
     }

@@ -12,7 +12,7 @@ public class RunJobTests
         Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && MainMenuController.DoesInstanceExist, 900));
         PlayerLoop.Run(10);
         GameController.CurrentGameMode = GameController.GameMode.Mission;
-        Assert.True(Program.Tap("MissionPlay"));
+        Assert.True(Program.Tap("mission_play_button"));
         PlayerLoop.Run(10);
         Assert.True(Program.Tap("playButton"));
         Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "runner_view" && IngameController.DoesInstanceExist, 300), "runner_view did not load");
