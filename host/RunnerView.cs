@@ -107,6 +107,13 @@ public static partial class Program
         itemList.AddComponent<CustomizationItemList>().items = items.ToArray();
         itemList.SetActive(true);
 
+        // the objects that consumables attach to the hero as the run starts
+        GameObject modifiers = Make("IngameModifiersList");
+        GameObject magnet = Child(modifiers, "persistent_magnet", typeof(AttractCollectable), typeof(PersistentMagnet));
+        magnet.GetComponent<PersistentMagnet>().attractor = magnet.GetComponent<AttractCollectable>();
+        magnet.SetActive(false);
+        modifiers.AddComponent<IngameModifiersList>().modifiers = new[] { magnet };
+
         // the menu shown when the mission gets completed in the run, hidden until then
         GameObject missionCompleted = Make("MissionCompletedMenu", typeof(MissionCompletedMenu));
         missionCompleted.GetComponent<MissionCompletedMenu>().continueButton = Child(missionCompleted, "continueButton", typeof(BasicUIButton)).GetComponent<BasicUIButton>();

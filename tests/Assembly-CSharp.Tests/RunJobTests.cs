@@ -321,4 +321,26 @@ public class RunJobTests
             sequences.UnRegisterCustomSequences(new CustomSequence[] { tutorial });
         }
     }
+
+    [Fact]
+    public void ThePowerupConsumableLengthensPowerupsAndMakesThemMoreFrequentInTheRun()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        game.ConsumableManager.ActivateConsumable(ConsumablesStorage.ConsumableType.PowerupBoost);
+        try
+        {
+            TapPlay();
+            IngameController run = IngameController.Instance;
+            float interval = PowerupController.Instance.timeInterval;
+            Assert.True(GameFixture.RunUntil(() => run.DistanceTravelled > 0, 300), "the run did not start");
+            Assert.Equal(2f, run.PowerupDurationExtra);
+            Assert.Equal(interval * 0.5f, PowerupController.Instance.timeInterval);
+            Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && game.LastRunResults != null, 1800), "the run did not end");
+            Assert.False(game.ConsumableManager.IsConsumableActive(ConsumablesStorage.ConsumableType.PowerupBoost));
+        }
+        finally
+        {
+            game.ConsumableManager.Clear();
+        }
+    }
 }
