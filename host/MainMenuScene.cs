@@ -64,6 +64,15 @@ public static class MainMenuScene
         BuildCardView(root, cards);
         BuildMainView(root, menu, main);
         BuildShops(root, menu, main);
+
+        // the menu's tutorial sequences; the manager starts each when the one before it is done
+        GameObject tutorials = Child(root, "tutorial_sequences");
+        tutorials.AddComponent<CustomSequenceRegister>().sequences = Array.ConvertAll(new[] {
+            typeof(FirstRunDoneResultSequence), typeof(WeeklyMissionTutorialStart), typeof(OpenWeeklyTournamentCardRewardsTutorialSequence),
+            typeof(TutorialSequenceEquipCard), typeof(TutorialSequenceBuyCards), typeof(TutorialSequenceEquipCard2), typeof(TutorialSequenceConsumables),
+            typeof(TutorialSequenceUpgradeResult), typeof(TutorialSequenceFirstBonusMissionBegin), typeof(TutorialSequenceFirstBonusMissionCompleted),
+            typeof(TutorialSequenceIntroduceEvolve), typeof(TutorialSequenceEvolvePossible), typeof(TutorialSequenceUpgradeCard), typeof(TutorialSequenceUpgradeEvolveCard) },
+            type => (CustomSequence)Child(tutorials, type.Name).AddComponent(type));
     }
 
     // The main view's buttons and the dialogs they open; the dialogs that the controller opens.
@@ -114,6 +123,7 @@ public static class MainMenuScene
         menu.tournamentEndScreen = Dialog<WeeklyTournamentEndDialog>(root, "tournament_end_dialog");
         menu.scoreScreen = Dialog<ScoreScreen>(root, "score_screen");
         menu.tipDialog = Dialog<TipDialog>(root, "tip_dialog");
+        menu.tutorialLayer = Dialog<TutorialLayerUI>(root, "tutorial_layer");
     }
 
     // The shops: card packs, currencies, the black market and the sell market, and the not enough gems dialogs.

@@ -170,6 +170,23 @@ public class MenuJobTests
     }
 
     [Fact]
+    public void MenuTutorialsWaitForTheRunTutorialAndStartAfterItsScoreScreen()
+    {
+        Fresh();
+        CustomSequenceManager tutorials = Singleton<CustomSequenceManager>.Instance;
+        string first = typeof(FirstRunDoneResultSequence).ToString();
+        Assert.False(tutorials.IsCustomSequenceActive());
+
+        tutorials.MarkCustomSequenceDone(typeof(IngameTutorialSequence).ToString());
+        tutorials.CustomSequenceEventOccurred(CustomSequenceManager.TutorialEventScoreScreenDone);
+
+        Assert.True(tutorials.IsCustomSequenceActive(first));
+        Shown("tutorial_layer");
+        Tap("tutorial_layer");
+        Assert.True(tutorials.IsCustomSequenceDone(first));
+    }
+
+    [Fact]
     public void PlayButtonStartsTheRun()
     {
         Fresh(0, 0);
