@@ -104,6 +104,8 @@ public static class MainMenuScene
 
         menu.consumablesDialog = Dialog<ConsumablesDialog>(root, "consumables_dialog");
         menu.classicConsumablesDialog = Dialog<ConsumablesDialog>(root, "classic_consumables_dialog");
+        menu.consumablesDialog.playButton = Child<BasicUIButton>(menu.consumablesDialog.gameObject, "consumables_play_button");
+        menu.classicConsumablesDialog.playButton = Child<BasicUIButton>(menu.classicConsumablesDialog.gameObject, "classic_consumables_play_button");
         menu.closeDialog = "close_dialog";
         Dialog<GenericChoiceDialog>(root, menu.closeDialog);
         menu.facebookBindChoiceDialog = Dialog<GenericChoiceDialog>(root, "bind_choice_dialog");

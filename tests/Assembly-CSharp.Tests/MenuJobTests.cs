@@ -187,12 +187,17 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void PlayButtonStartsTheRun()
+    public void PlayButtonsStartTheRunWithAHeart()
     {
-        Fresh(0, 0);
-        Tap("exercise_play_button");
+        Fresh();
+        int hearts = Jobs.Client.GameTickets.CurrentAmountInStorage;
+
+        Tap("classic_play_button");
+        Shown("classic_consumables_dialog");
+        Tap("classic_consumables_play_button");
 
         Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "runner_view", 1000), "the run did not load");
+        Assert.Equal(hearts - 1, Jobs.Client.GameTickets.CurrentAmountInStorage);
         Jobs.Resync();
     }
 }
