@@ -12,7 +12,7 @@ public static class MainMenuScene
 
     public static void Build()
     {
-        GameObject root = Program.Make("main_menu", typeof(MainMenuController), typeof(ViewController));
+        GameObject root = Program.Make("main_menu", typeof(MainMenuController), typeof(ViewController), typeof(ShowScoreScreenListener));
         MainMenuController menu = root.GetComponent<MainMenuController>();
         menu.viewController = root.GetComponent<ViewController>();
         Camera camera = Child<Camera>(root, "menu_camera");

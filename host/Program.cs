@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Program
+public static partial class Program
 {
     public const string FirstScene = "Splash";
 
@@ -48,12 +48,14 @@ public static class Program
         RegisterPrefabs();
         SceneTable.Loaded -= SceneLoaded;
         SceneTable.Loaded += SceneLoaded;
+        SceneTable.Loaded -= IngameSceneLoaded;
+        SceneTable.Loaded += IngameSceneLoaded;
         SceneTable.Load(FirstScene);
     }
 
     public static void RegisterScenes()
     {
-        SceneTable.Register(FirstScene, () => Make("splash", typeof(Splash)));
+        SceneTable.Register(FirstScene, () => { Make("splash", typeof(Splash)); Make("local_notifications", typeof(Boomlagoon.Monsu.Notifications.LocalNotificationScheduler)); });
         SceneTable.Register("splash_scene", () =>
         {
             GameObject scene = Make("splash_scene", typeof(SplashSceneInitialize));
@@ -61,7 +63,7 @@ public static class Program
         });
         SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
         SceneTable.Register("main_menu", MainMenuScene.Build);
-        SceneTable.Register("runner_view", () => Make("runner_view", typeof(InitializeIngame)));
+        SceneTable.Register("runner_view", BuildRunnerView);
     }
 
     public static void RegisterPrefabs()
@@ -70,6 +72,7 @@ public static class Program
         Resources.Prefabs["achievement_notification"] = () => Make("achievement_notification", typeof(AchievementsNotification));
         Resources.Prefabs["loading_screen"] = () => Make("loading_screen", typeof(LoadingScreen));
         Resources.Prefabs["loading_screen_light"] = () => Make("loading_screen_light", typeof(LoadingScreen));
+        RegisterIngamePrefabs();
         MainMenuScene.RegisterPrefabs();
     }
 
@@ -118,5 +121,6 @@ public static class Program
             + ", hearts: " + state.GameTickets.CurrentAmountInStorage);
         Debug.Log("Owned cards: " + string.Join(", ", state.OwnedCards.GetOwnedCardIds().Where(id => state.GetCardLevel(id) > 0).Select(id => id + " x" + state.GetCardCount(id) + " L" + state.GetCardLevel(id))));
         Debug.Log("Equipped cards: " + string.Join(", ", Singleton<GameController>.Instance.SelectedCards.Select(card => card.ID)));
+        ReportRun();
     }
 }
