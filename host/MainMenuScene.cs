@@ -85,10 +85,10 @@ public static class MainMenuScene
         main.settingsButton.onEnableAnimation = new AnimationClip { name = "settings_open" };
         main.settingsButton.onDisableAnimation = new AnimationClip { name = "settings_close" };
         Child<ToggleAudioButton>(view, "audio_button");
-        main.ClassicPlay = Child<MenuPlayButton>(view, "classic_play_button");
-        main.MissionPlay = Child<MenuPlayButton>(view, "mission_play_button");
-        main.ExercisePlay = Child<MenuPlayButton>(view, "exercise_play_button");
-        main.OfflinePlay = Child<MenuPlayButton>(view, "offline_play_button");
+        main.ClassicPlay = Child<MenuPlayButton>(view, "ClassicPlay");
+        main.MissionPlay = Child<MenuPlayButton>(view, "MissionPlay");
+        main.ExercisePlay = Child<MenuPlayButton>(view, "ExercisePlay");
+        main.OfflinePlay = Child<MenuPlayButton>(view, "OfflinePlay");
         main.heroChooseButton = Child<BasicUIButton>(view, "hero_choose_button");
         main.heroChooseDialog = Dialog<BasicDialog>(root, "hero_choose_dialog");
         main.BlackMarketButton = Child<BasicUIButton>(view, "black_market_button");
@@ -104,8 +104,8 @@ public static class MainMenuScene
 
         menu.consumablesDialog = Dialog<ConsumablesDialog>(root, "consumables_dialog");
         menu.classicConsumablesDialog = Dialog<ConsumablesDialog>(root, "classic_consumables_dialog");
-        menu.consumablesDialog.playButton = Child<BasicUIButton>(menu.consumablesDialog.gameObject, "consumables_play_button");
-        menu.classicConsumablesDialog.playButton = Child<BasicUIButton>(menu.classicConsumablesDialog.gameObject, "classic_consumables_play_button");
+        menu.consumablesDialog.playButton = Child<BasicUIButton>(menu.consumablesDialog.gameObject, "playButton");
+        menu.classicConsumablesDialog.playButton = Child<BasicUIButton>(menu.classicConsumablesDialog.gameObject, "playButton");
         menu.closeDialog = "close_dialog";
         Dialog<GenericChoiceDialog>(root, menu.closeDialog);
         menu.facebookBindChoiceDialog = Dialog<GenericChoiceDialog>(root, "bind_choice_dialog");

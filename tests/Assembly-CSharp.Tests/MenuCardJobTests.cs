@@ -10,7 +10,7 @@ public class MenuCardJobTests : System.IDisposable
 {
     private const string Evolvable = "42";
 
-    private static GameState Client { get { return Jobs.Client; } }
+    private static GameState Client { get { return JobSteps.State; } }
 
     // The server player's cards as its card storage keeps them.
     private static IDictionary<string, DorreRioServerCardData> ServerCards
@@ -56,7 +56,7 @@ public class MenuCardJobTests : System.IDisposable
 
         Assert.True(GameFixture.RunUntil(() => MenuJobTests.IsOpen("card_evolve_dialog")));
         Assert.True(Client.CardSlotManager.IsSlotOpenedForCard(Evolvable));
-        Assert.Equal(10, Jobs.Gems);
+        Assert.Equal(10, JobSteps.Gems);
     }
 
     [Fact]

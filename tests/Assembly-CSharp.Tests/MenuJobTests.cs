@@ -27,7 +27,7 @@ public class MenuJobTests
     // A fresh main menu on a player with these balances, its objects started.
     internal static void Fresh(double coins = 0, double gems = 0)
     {
-        Jobs.SetBalance(coins, gems);
+        JobSteps.SetBalance(coins, gems);
         PlayerLoop.Run(5);
     }
 
@@ -40,14 +40,14 @@ public class MenuJobTests
     public void CardPackButtonBuysThePackAndShowsItsCards()
     {
         Fresh(2000, 0);
-        int owned = Jobs.Client.OwnedCards.GetOwnedCardIds().Sum(id => Jobs.Client.GetCardCount(id) + Jobs.Client.GetCardLevel(id));
+        int owned = JobSteps.State.OwnedCards.GetOwnedCardIds().Sum(id => JobSteps.State.GetCardCount(id) + JobSteps.State.GetCardLevel(id));
 
         Tap("card_shop_button");
         Shown("card_shop");
         Tap("buy_pack_common");
 
-        Assert.True(GameFixture.RunUntil(() => Jobs.Coins == 0));
-        Assert.Equal(owned + 3, Jobs.Client.OwnedCards.GetOwnedCardIds().Sum(id => Jobs.Client.GetCardCount(id) + Jobs.Client.GetCardLevel(id)));
+        Assert.True(GameFixture.RunUntil(() => JobSteps.Coins == 0));
+        Assert.Equal(owned + 3, JobSteps.State.OwnedCards.GetOwnedCardIds().Sum(id => JobSteps.State.GetCardCount(id) + JobSteps.State.GetCardLevel(id)));
         Shown("pack_purchased");
     }
 
@@ -60,8 +60,8 @@ public class MenuJobTests
 
         Tap("buy_coinsSmall");
 
-        Assert.True(GameFixture.RunUntil(() => Jobs.Coins == 2000));
-        Assert.Equal(0, Jobs.Gems);
+        Assert.True(GameFixture.RunUntil(() => JobSteps.Coins == 2000));
+        Assert.Equal(0, JobSteps.Gems);
     }
 
     [Fact]
@@ -74,7 +74,7 @@ public class MenuJobTests
         Tap("buy_coinsSmall");
 
         Assert.True(GameFixture.RunUntil(() => IsOpen(Menu.newNotEnoughGems.name) || IsOpen(Menu.notEnoughGems.name)));
-        Assert.Equal(0, Jobs.Coins);
+        Assert.Equal(0, JobSteps.Coins);
     }
 
     [Fact]
@@ -83,11 +83,11 @@ public class MenuJobTests
         Fresh(100000, 1000);
         Tap("black_market_button");
         Shown("black_market_dialog");
-        int coins = Jobs.Coins, gems = Jobs.Gems;
+        int coins = JobSteps.Coins, gems = JobSteps.Gems;
 
         Tap("black_market_buy_button");
 
-        Assert.True(GameFixture.RunUntil(() => Jobs.Coins != coins || Jobs.Gems != gems));
+        Assert.True(GameFixture.RunUntil(() => JobSteps.Coins != coins || JobSteps.Gems != gems));
         Assert.False(GameObject.Find("black_market_buy_button").GetComponent<GrayOnDisableButton>().InputEnabled);
     }
 
@@ -99,16 +99,16 @@ public class MenuJobTests
         typeof(BlackMarketManager).GetField("lastRefreshTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(BlackMarketManager.Instance, System.DateTime.MinValue);
         Tap("black_market_button");
         Shown("black_market_dialog");
-        int times = Jobs.Client.ConfigurationData.RefreshTimes;
-        int cost = Jobs.Client.ConfigurationData.RefreshCost;
+        int times = JobSteps.State.ConfigurationData.RefreshTimes;
+        int cost = JobSteps.State.ConfigurationData.RefreshCost;
 
         Tap("black_market_refresh_button");
         Shown("black_market_refresh_prompt");
         Tap("black_market_refresh_accept_button");
 
         Assert.True(GameFixture.RunUntil(() => !IsOpen("black_market_refresh_prompt")));
-        Assert.Equal(times - 1, Jobs.Client.ConfigurationData.RefreshTimes);
-        Assert.Equal(100 - cost, Jobs.Gems);
+        Assert.Equal(times - 1, JobSteps.State.ConfigurationData.RefreshTimes);
+        Assert.Equal(100 - cost, JobSteps.Gems);
     }
 
     [Fact]
@@ -121,12 +121,12 @@ public class MenuJobTests
         Tap("on_sale_button");
         Shown("on_sale_dialog");
 
-        int index = Jobs.Client.ConfigurationData.GetOnSaleItems().FindIndex(i => i.currency == "GEMS" && !i.hasBought);
+        int index = JobSteps.State.ConfigurationData.GetOnSaleItems().FindIndex(i => i.currency == "GEMS" && !i.hasBought);
         GameObject good = Shown("main_menu/on_sale_dialog/on_sale_list").GetComponentsInChildren<onSaleObjectEntry>()[index].buyButton.gameObject;
         good.name = "on_sale_buy_button_gems";
         Tap(good.name);
 
-        Assert.True(GameFixture.RunUntil(() => Jobs.Gems < 100));
+        Assert.True(GameFixture.RunUntil(() => JobSteps.Gems < 100));
         Assert.False(good.GetComponent<GrayOnDisableButton>().InputEnabled);
     }
 
@@ -174,31 +174,43 @@ public class MenuJobTests
     {
         Fresh();
         CustomSequenceManager tutorials = Singleton<CustomSequenceManager>.Instance;
+        string run = typeof(IngameTutorialSequence).ToString();
         string first = typeof(FirstRunDoneResultSequence).ToString();
         Assert.False(tutorials.IsCustomSequenceActive());
+        try
+        {
+            tutorials.MarkCustomSequenceDone(run);
+            tutorials.CustomSequenceEventOccurred(CustomSequenceManager.TutorialEventScoreScreenDone);
 
-        tutorials.MarkCustomSequenceDone(typeof(IngameTutorialSequence).ToString());
-        tutorials.CustomSequenceEventOccurred(CustomSequenceManager.TutorialEventScoreScreenDone);
-
-        Assert.True(tutorials.IsCustomSequenceActive(first));
-        Shown("tutorial_layer");
-        Tap("tutorial_layer");
-        Assert.True(tutorials.IsCustomSequenceDone(first));
+            Assert.True(tutorials.IsCustomSequenceActive(first));
+            Shown("tutorial_layer");
+            Tap("tutorial_layer");
+            Assert.True(tutorials.IsCustomSequenceDone(first));
+        }
+        finally
+        {
+            // the player has not played the run's tutorial: the other tests' menu stays free of tutorials
+            PlayerLoop.Run(5);
+            CustomIdentifierStorage.Instance.customIdentifiersDict.Remove(run);
+            CustomIdentifierStorage.Instance.customIdentifiersDict.Remove(first);
+            CustomIdentifierStorage.Instance.SaveCustomIdentifiers();
+            JobSteps.Resync();
+        }
     }
 
     [Fact]
     public void PlayButtonsStartTheRunWithAHeart()
     {
         Fresh();
-        int hearts = Jobs.Client.GameTickets.CurrentAmountInStorage;
+        int hearts = JobSteps.State.GameTickets.CurrentAmountInStorage;
 
-        Tap("classic_play_button");
+        Tap("ClassicPlay");
         Shown("classic_consumables_dialog");
-        Tap("classic_consumables_play_button");
+        Tap("playButton");
 
         Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "runner_view", 1000), "the run did not load");
-        Assert.Equal(hearts - 1, Jobs.Client.GameTickets.CurrentAmountInStorage);
-        Jobs.Resync();
+        Assert.Equal(hearts - 1, JobSteps.State.GameTickets.CurrentAmountInStorage);
+        JobSteps.Resync();
     }
 }
 
@@ -212,16 +224,16 @@ public class MenuStoreAndSettingsTests
         MenuJobTests.Fresh(5000, 0);
         MenuJobTests.Tap("customization_button");
         CustomizationView store = MenuJobTests.Shown("customization_view").GetComponent<CustomizationView>();
-        CustomizationItemButton button = store.itemButtons.First(b => !string.IsNullOrEmpty(b.customizationItem) && !Jobs.Client.OwnedCustomizationItems.Contains(b.customizationItem));
+        CustomizationItemButton button = store.itemButtons.First(b => !string.IsNullOrEmpty(b.customizationItem) && !JobSteps.State.OwnedCustomizationItems.Contains(b.customizationItem));
         string id = button.customizationItem;
-        GameConfigurationData.CustomizationItemDefinition item = Jobs.Client.ConfigurationData.GetCustomizationItemDefinition(id);
+        GameConfigurationData.CustomizationItemDefinition item = JobSteps.State.ConfigurationData.GetCustomizationItemDefinition(id);
 
         MenuJobTests.Tap(button.name);
         MenuJobTests.Shown("customization_item_view");
         MenuJobTests.Tap("customization_buy_button");
 
-        Assert.True(GameFixture.RunUntil(() => Jobs.Client.OwnedCustomizationItems.Contains(id)));
-        Assert.Equal(5000 - item.price, Jobs.Coins);
+        Assert.True(GameFixture.RunUntil(() => JobSteps.State.OwnedCustomizationItems.Contains(id)));
+        Assert.Equal(5000 - item.price, JobSteps.Coins);
         Assert.Equal(id, Singleton<GameController>.Instance.SelectedCustomizations[item.category]);
         Assert.False(button.lockedVisuals.activeSelf);
         Assert.Null(GameObject.Find("customization_item_view"));
@@ -241,7 +253,7 @@ public class MenuStoreAndSettingsTests
         MainMenuController.Instance.viewController.PopDialog(true);
 
         MenuJobTests.Tap("heart_drag_small_button");
-        Assert.True(GameFixture.RunUntil(() => Jobs.Client.GameTickets.CurrentAmountInStorage > 0));
+        Assert.True(GameFixture.RunUntil(() => JobSteps.State.GameTickets.CurrentAmountInStorage > 0));
         Assert.True(GameFixture.RunUntil(() => !MenuJobTests.IsOpen("not_enough_hearts_dialog")));
     }
 

@@ -99,5 +99,10 @@ public class TutorialJobTests
 
         Assert.True(Singleton<CustomSequenceManager>.Instance.IsCustomSequenceDone(step));
         Assert.True(State.AchievementsManager.EnableAchievementsUpdate);
+
+        // the other tests' player has not done the step: the menu's tutorials after it stay waiting
+        Server.Functions.CustomIdentifierStorage.Instance.customIdentifiersDict.Remove(step);
+        Server.Functions.CustomIdentifierStorage.Instance.SaveCustomIdentifiers();
+        Resync();
     }
 }
