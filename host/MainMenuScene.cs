@@ -85,10 +85,10 @@ public static class MainMenuScene
         main.settingsButton.onEnableAnimation = new AnimationClip { name = "settings_open" };
         main.settingsButton.onDisableAnimation = new AnimationClip { name = "settings_close" };
         Child<ToggleAudioButton>(view, "audio_button");
-        main.ClassicPlay = Child<MenuPlayButton>(view, "ClassicPlay");
-        main.MissionPlay = Child<MenuPlayButton>(view, "MissionPlay");
-        main.ExercisePlay = Child<MenuPlayButton>(view, "ExercisePlay");
-        main.OfflinePlay = Child<MenuPlayButton>(view, "OfflinePlay");
+        main.ClassicPlay = Child<MenuPlayButton>(view, "classic_play_button");
+        main.MissionPlay = Child<MenuPlayButton>(view, "mission_play_button");
+        main.ExercisePlay = Child<MenuPlayButton>(view, "exercise_play_button");
+        main.OfflinePlay = Child<MenuPlayButton>(view, "offline_play_button");
         main.heroChooseButton = Child<BasicUIButton>(view, "hero_choose_button");
         main.heroChooseDialog = Dialog<BasicDialog>(root, "hero_choose_dialog");
         main.BlackMarketButton = Child<BasicUIButton>(view, "black_market_button");
@@ -124,6 +124,8 @@ public static class MainMenuScene
         menu.compensateDialog = Dialog<CompensateCoinsWithGemsDialog>(root, "compensate_dialog");
         menu.tournamentEndScreen = Dialog<WeeklyTournamentEndDialog>(root, "tournament_end_dialog");
         menu.scoreScreen = Dialog<ScoreScreen>(root, "score_screen");
+        Child<ScoreScreenUpgradeView>(menu.scoreScreen.gameObject, "score_screen_upgrade_view");
+        Child<ScoreScreenWeeklyMissionView>(menu.scoreScreen.gameObject, "score_screen_mission_view");
         menu.tipDialog = Dialog<TipDialog>(root, "tip_dialog");
         menu.tutorialLayer = Dialog<TutorialLayerUI>(root, "tutorial_layer");
     }

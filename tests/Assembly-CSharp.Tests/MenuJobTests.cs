@@ -204,7 +204,7 @@ public class MenuJobTests
         Fresh();
         int hearts = JobSteps.State.GameTickets.CurrentAmountInStorage;
 
-        Tap("ClassicPlay");
+        Tap("classic_play_button");
         Shown("classic_consumables_dialog");
         Tap("playButton");
 
