@@ -170,12 +170,46 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void PlayButtonStartsTheRun()
+    public void MenuTutorialsWaitForTheRunTutorialAndStartAfterItsScoreScreen()
     {
-        Fresh(0, 0);
-        Tap("exercise_play_button");
+        Fresh();
+        CustomSequenceManager tutorials = Singleton<CustomSequenceManager>.Instance;
+        string run = typeof(IngameTutorialSequence).ToString();
+        string first = typeof(FirstRunDoneResultSequence).ToString();
+        Assert.False(tutorials.IsCustomSequenceActive());
+        try
+        {
+            tutorials.MarkCustomSequenceDone(run);
+            tutorials.CustomSequenceEventOccurred(CustomSequenceManager.TutorialEventScoreScreenDone);
+
+            Assert.True(tutorials.IsCustomSequenceActive(first));
+            Shown("tutorial_layer");
+            Tap("tutorial_layer");
+            Assert.True(tutorials.IsCustomSequenceDone(first));
+        }
+        finally
+        {
+            // the player has not played the run's tutorial: the other tests' menu stays free of tutorials
+            PlayerLoop.Run(5);
+            CustomIdentifierStorage.Instance.customIdentifiersDict.Remove(run);
+            CustomIdentifierStorage.Instance.customIdentifiersDict.Remove(first);
+            CustomIdentifierStorage.Instance.SaveCustomIdentifiers();
+            JobSteps.Resync();
+        }
+    }
+
+    [Fact]
+    public void PlayButtonsStartTheRunWithAHeart()
+    {
+        Fresh();
+        int hearts = JobSteps.State.GameTickets.CurrentAmountInStorage;
+
+        Tap("classic_play_button");
+        Shown("classic_consumables_dialog");
+        Tap("playButton");
 
         Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "runner_view", 1000), "the run did not load");
+        Assert.Equal(hearts - 1, JobSteps.State.GameTickets.CurrentAmountInStorage);
         JobSteps.Resync();
     }
 }
