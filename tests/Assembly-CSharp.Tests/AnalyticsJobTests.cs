@@ -88,8 +88,18 @@ public class AnalyticsJobTests
                 PlayerLoop.SendToAll("OnApplicationPause", false);
                 JobSteps.Run(GameController.GameMode.Classic, 100f, 3, 1, 0);
 
+                // the posts go out over the network while the game runs on
+                Func<bool> arrived = () =>
+                {
+                    JSONObject run = Sent(service, "design").LastOrDefault(e => e.GetString("event_id") == "runStarted:heartsLeft");
+                    return run != null && Sent(service, "user").Any(u => u.GetString("session_id") == run.GetString("session_id"));
+                };
                 Stopwatch clock = Stopwatch.StartNew();
-                while (Sent(service, "design").All(e => e.GetString("event_id") != "runStarted:heartsLeft") && clock.ElapsedMilliseconds < 10000) Thread.Sleep(50);
+                while (!arrived() && clock.ElapsedMilliseconds < 20000)
+                {
+                    PlayerLoop.Step();
+                    Thread.Sleep(20);
+                }
                 JSONObject runStarted = Sent(service, "design").Last(e => e.GetString("event_id") == "runStarted:heartsLeft");
                 Assert.Equal(4, runStarted.GetNumber("value"));
                 Assert.Equal("1.0.0.0" + Singleton<GameController>.Instance.TestingGroup, runStarted.GetString("build"));
