@@ -14,15 +14,46 @@ public static partial class Program
     // The hero prefabs that the scene's MultiHeroHandler holds, one per hero.
     public static readonly string[] HeroIngamePrefabs = { "hero_ogre_ingame", "hero_jugg_ingame", "hero_sf_ingame", "hero_panda_ingame", "hero_tiny_ingame", "hero_windranger_ingame" };
 
-    // Boosters of the cards, by the card's prefab name, as BoosterController loads them from Boosters/.
-    public static readonly Dictionary<string, Type> BoosterPrefabs = new Dictionary<string, Type>
+    // Boosters of the cards, by the card's prefab name, as BoosterController loads them from Boosters/: the booster's
+    // component, then for a companion spawner its companion's components (prefab "<card>Companion"), for a combiner its sub-boosters.
+    public static readonly Dictionary<string, Type[]> BoosterPrefabs = new Dictionary<string, Type[]>
     {
-        { "AirDash", typeof(AirDash) },
-        { "DiamondBug", typeof(DiamondMultiplierBooster) },
-        { "PowerBug", typeof(PowerupDurationBooster) },
-        { "SpearAttack", typeof(ThrowWeaponBooster) },
-        { "FatChicken", typeof(FollowingCharacterSpawner) },
-        { "Monfire", typeof(FireTinySkill) },
+        { "LadyBug", new[] { typeof(FollowingCharacterSpawner), typeof(LadyBug) } },
+        { "Llama", new[] { typeof(SpawnInvincibilityFlyerOnEnemyKill) } },
+        { "FatChicken", new[] { typeof(FollowingCharacterSpawner), typeof(FatChickenCompanion) } },
+        { "UselessDuck", new[] { typeof(FollowingCharacterSpawner), typeof(UselessRunningCompanion) } },
+        { "BubbleBob", new[] { typeof(FollowingCharacterSpawner), typeof(FlyingCompanion), typeof(FlyerSpawnerAction) } },
+        { "AirDash", new[] { typeof(AirDash) } },
+        { "Tornado", new[] { typeof(FollowingCharacterSpawner), typeof(Tornado) } },
+        { "Dinoshi", new[] { typeof(SpawnInvincibilityFlyerOnEnemyKill) } },
+        { "SpearAttack", new[] { typeof(ThrowWeaponBooster) } },
+        { "HotDog", new[] { typeof(FollowingCharacterSpawner), typeof(RunningCompanion), typeof(ThrowAttackAction) } },
+        { "FireDragon", new[] { typeof(SpawnInvincibilityFlyerOnEnemyKill) } },
+        { "MightyMammoth", new[] { typeof(SpawnInvincibilityFlyerOnEnemyKill) } },
+        { "Rocket", new[] { typeof(ThrowWeaponBooster) } },
+        { "FragsBunny", new[] { typeof(FollowingCharacterSpawner), typeof(RunningCompanion), typeof(ThrowAttackAction) } },
+        { "DiamondBug", new[] { typeof(DiamondMultiplierBooster) } },
+        { "HeadStartBat", new[] { typeof(CarrierBoost) } },
+        { "PowerBug", new[] { typeof(PowerupDurationBooster) } },
+        { "DoubleDragon", new[] { typeof(CarrierBoost) } },
+        { "InsaneEngineer", new[] { typeof(FollowingCharacterSpawner), typeof(BFGPinky) } },
+        { "FlameSword", new[] { typeof(BoosterCombiner), typeof(FireballProtector), typeof(WallBubble) } },
+        { "Monfire", new[] { typeof(FireTinySkill) } },
+    };
+
+    // The weapon or the flyer that a card's booster or companion throws or spawns, the weapons' classes and the flyers' collectables.
+    static readonly Dictionary<string, string> CardSpawns = new Dictionary<string, string>
+    {
+        { "SpearAttack", "spear" }, { "Rocket", "rocket" }, { "HotDog", "fireball" }, { "FragsBunny", "carrot" }, { "FlameSword", "fireball" },
+        { "BubbleBob", "lightning_bubble" }, { "Llama", "magic_berry" }, { "Dinoshi", "magic_berry" }, { "MightyMammoth", "magic_berry" }, { "FireDragon", "legendary_gem" },
+    };
+    static readonly Dictionary<string, Type> Weapons = new Dictionary<string, Type>
+    {
+        { "spear", typeof(FlyingWeapon) }, { "rocket", typeof(FlyingAoeWeapon) }, { "fireball", typeof(FlyingAoeWeapon) }, { "carrot", typeof(Carrot) },
+    };
+    static readonly Dictionary<string, Type> Flyers = new Dictionary<string, Type>
+    {
+        { "lightning_bubble", typeof(CollectableLightningSpawner) }, { "magic_berry", typeof(Collectable) }, { "legendary_gem", typeof(Collectable) },
     };
 
     // The hero card of each hero prefab (the default hero has none).
@@ -138,8 +169,21 @@ public static partial class Program
         Resources.Prefabs["diamond"] = MakeDiamond;
         Resources.Prefabs["enemy_goblin"] = () => MakeBattleEntity("enemy_goblin", ActiveBattleEntity.EntityType.Enemy, 10, GameEvent.StompableKilled);
         Resources.Prefabs["building_hut"] = () => MakeBattleEntity("building_hut", ActiveBattleEntity.EntityType.Building, 25, GameEvent.BuildingKilled);
-        Resources.Prefabs["FatChickenCompanion"] = () => MakeCompanion("FatChickenCompanion");
-        Resources.Prefabs["spear"] = MakeSpear;
+        foreach (KeyValuePair<string, Type> weapon in Weapons)
+        {
+            KeyValuePair<string, Type> w = weapon;
+            Resources.Prefabs[w.Key] = () => MakeWeapon(w.Key, w.Value);
+        }
+        foreach (KeyValuePair<string, Type> flyer in Flyers)
+        {
+            KeyValuePair<string, Type> f = flyer;
+            Resources.Prefabs[f.Key] = () =>
+            {
+                GameObject go = Make(f.Key, typeof(Rigidbody), typeof(SphereCollider), typeof(Animation), typeof(Flyer));
+                go.GetComponent<Flyer>().collectable = (Collectable)Child(go, "collectable", typeof(SphereCollider), f.Value).GetComponent(f.Value);
+                return go;
+            };
+        }
         Resources.Prefabs["CustomeSkills/tiny_throwspear"] = () =>
         {
             GameObject skill = Make("tiny_throwspear", typeof(tiny_spear));
@@ -149,10 +193,19 @@ public static partial class Program
             spear.weaponPrototypes = new[] { Resources.Load<FlyingWeapon>("spear") };
             return skill;
         };
-        foreach (KeyValuePair<string, Type> booster in BoosterPrefabs)
+        foreach (KeyValuePair<string, Type[]> booster in BoosterPrefabs)
         {
-            KeyValuePair<string, Type> b = booster;
+            KeyValuePair<string, Type[]> b = booster;
             Resources.Prefabs["Boosters/" + b.Key] = () => MakeBooster(b.Key, b.Value);
+            if (b.Value[0] == typeof(FollowingCharacterSpawner))
+                Resources.Prefabs[b.Key + "Companion"] = () => MakeCompanion(b.Key, b.Value);
+            if (b.Value[0] == typeof(CarrierBoost))
+                Resources.Prefabs[b.Key + "Carrier"] = () =>
+                {
+                    GameObject carrier = Make(b.Key + "Carrier", typeof(Animation), typeof(Carrier));
+                    carrier.GetComponent<Carrier>().playerCarryAnimation = Clip("carried");
+                    return carrier;
+                };
         }
         foreach (string hero in HeroIngamePrefabs)
         {
@@ -181,10 +234,13 @@ public static partial class Program
         return part;
     }
 
-    // A booster: the card's booster component; a companion spawner carries its companion.
-    static GameObject MakeBooster(string name, Type type)
+    // A booster: the card's booster component; a companion spawner carries its companion, a thrower its weapon,
+    // a carrier boost its carrier (the head start, and for the dragon also the end boost), a combiner its sub-boosters.
+    static GameObject MakeBooster(string name, Type[] types)
     {
-        GameObject booster = Make(name, type);
+        GameObject booster = Make(name, types[0]);
+        string weapon; // or flyer
+        CardSpawns.TryGetValue(name, out weapon);
         FollowingCharacterSpawner spawner = booster.GetComponent<FollowingCharacterSpawner>();
         if (spawner != null)
         {
@@ -193,24 +249,78 @@ public static partial class Program
         ThrowWeaponBooster thrower = booster.GetComponent<ThrowWeaponBooster>();
         if (thrower != null)
         {
-            thrower.weaponPrototypes = new[] { Resources.Load<FlyingWeapon>("spear") };
+            thrower.weaponPrototypes = new[] { Resources.Load<FlyingWeapon>(weapon) };
+        }
+        CarrierBoost carrier = booster.GetComponent<CarrierBoost>();
+        if (carrier != null)
+        {
+            carrier.startBoost = true;
+            carrier.endBoost = name == "DoubleDragon";
+            carrier.carrier = Resources.Load<Carrier>(name + "Carrier");
+        }
+        SpawnInvincibilityFlyerOnEnemyKill flyers = booster.GetComponent<SpawnInvincibilityFlyerOnEnemyKill>();
+        if (flyers != null)
+        {
+            flyers.flyerPrototype = Resources.Load<Flyer>(weapon);
+        }
+        BoosterCombiner combiner = booster.GetComponent<BoosterCombiner>();
+        if (combiner != null)
+        {
+            Type[] subTypes = Array.FindAll(types, t => t != types[0]);
+            combiner.boostersToInstantiate = Array.ConvertAll(subTypes, t => (Booster)Child(booster, t.Name, t).GetComponent(t));
+            foreach (FireballProtector protector in booster.GetComponentsInChildren<FireballProtector>())
+                protector.weapon = Resources.Load<FlyingWeapon>(weapon);
         }
         return booster;
     }
 
-    // A companion that a booster spawns: a running character with its controller, body and clips.
-    static GameObject MakeCompanion(string name)
+    // A companion that a booster spawns: a running or flying character with its controller, body and clips, and its action.
+    static GameObject MakeCompanion(string card, Type[] types)
     {
-        GameObject companion = Make(name, typeof(CharacterController), typeof(Rigidbody), typeof(Animation), typeof(FatChickenCompanion));
+        Type[] components = new Type[types.Length + 2];
+        components[0] = typeof(CharacterController);
+        components[1] = typeof(Rigidbody);
+        components[2] = typeof(Animation);
+        Array.Copy(types, 1, components, 3, types.Length - 1);
+        GameObject companion = Make(card + "Companion", components);
+        RunningCharacter runner = companion.GetComponent<RunningCharacter>();
+        if (runner != null)
+        {
+            runner.walkAnimation = Clip("walk");
+            runner.landingAnimation = Clip("land");
+            runner.firstJumpAnimation = Clip("jump");
+            runner.secondJumpAnimation = Clip("double_jump");
+            runner.attackAnimation = Clip("attack");
+        }
+        companion.GetComponent<BattleEntity>().dyingAnimation = Clip("die");
         FatChickenCompanion chicken = companion.GetComponent<FatChickenCompanion>();
-        chicken.walkAnimation = Clip("walk");
-        chicken.landingAnimation = Clip("land");
-        chicken.firstJumpAnimation = Clip("jump");
-        chicken.secondJumpAnimation = Clip("double_jump");
-        chicken.attackAnimation = Clip("attack");
-        chicken.dyingAnimation = Clip("die");
-        chicken.fallAnimation = Clip("fall");
-        chicken.impactAnimation = Clip("impact");
+        if (chicken != null)
+        {
+            chicken.fallAnimation = Clip("fall");
+            chicken.impactAnimation = Clip("impact");
+        }
+        CompanionAction action = companion.GetComponent<CompanionAction>();
+        if (companion.GetComponent<FlyingCompanion>() != null)
+        {
+            companion.GetComponent<FlyingCompanion>().flyingAnimation = Clip("fly");
+            companion.GetComponent<FlyingCompanion>().companionAction = action;
+        }
+        if (companion.GetComponent<RunningCompanion>() != null)
+        {
+            companion.GetComponent<RunningCompanion>().companionAction = action;
+        }
+        if (action is AttackAction)
+        {
+            ((AttackAction)action).attackAnimation = Clip("attack");
+        }
+        if (action is ThrowAttackAction)
+        {
+            ((ThrowAttackAction)action).weapon = Resources.Load<FlyingWeapon>(CardSpawns[card]);
+        }
+        if (action is FlyerSpawnerAction)
+        {
+            ((FlyerSpawnerAction)action).flyerToSpawn = Resources.Load<Flyer>(CardSpawns[card]);
+        }
         return companion;
     }
 
@@ -226,12 +336,12 @@ public static partial class Program
         return go;
     }
 
-    // A spear: a weapon thrown by the hero, flying until it hits something.
-    static GameObject MakeSpear()
+    // A weapon thrown by the hero or a companion, flying until it hits something.
+    static GameObject MakeWeapon(string name, Type type)
     {
-        GameObject spear = Make("spear", typeof(Rigidbody), typeof(SphereCollider), typeof(FlyingWeapon));
-        spear.GetComponent<FlyingWeapon>().sidedWith = BattleEntity.Side.Player;
-        return spear;
+        GameObject weapon = Make(name, typeof(Rigidbody), typeof(ConstantForce), typeof(SphereCollider), type);
+        weapon.GetComponent<FlyingWeapon>().sidedWith = BattleEntity.Side.Player;
+        return weapon;
     }
 
     // A copper diamond: a collectable resource worth one diamond, thrown by its body.

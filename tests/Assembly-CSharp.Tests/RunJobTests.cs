@@ -343,4 +343,48 @@ public class RunJobTests
             game.ConsumableManager.Clear();
         }
     }
+
+    [Fact]
+    public void EveryCardsBoosterGoesOnTheRunsHeroAndTheRunGoesOn()
+    {
+        TapPlay();
+        IngameController run = IngameController.Instance;
+        Assert.True(GameFixture.RunUntil(() => run.Player != null && run.DistanceTravelled > 0, 300), "the run did not start");
+        Dictionary<string, Booster> prototypes = new Dictionary<string, Booster>();
+        foreach (CardDefinition card in CardDefinitions.CardDefinitionsList)
+        {
+            if (card.Type != CardDefinition.CardType.Hero && card.Type != CardDefinition.CardType.Jugg)
+                prototypes[card.ID] = run.boosters.GetPrototypeBooster(card.PrefabID);
+        }
+        Assert.DoesNotContain(null, prototypes.Values);
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        try
+        {
+            // as the run's start does: instantiate to the hero, then activate, then run on
+            List<Booster> boosters = run.boosters.InstantiateBoostersToHero(run.Player.gameObject, prototypes);
+            foreach (Booster booster in boosters) booster.Activate();
+            float distance = run.DistanceTravelled;
+            PlayerLoop.Run(600);
+            Assert.True(run.DistanceTravelled > distance + 10, "the run did not go on");
+            foreach (Booster booster in boosters)
+            {
+                Assert.Same(run.Player.transform, booster.transform.parent);
+                Assert.Equal(Program.BoosterPrefabs[prototypes[booster.BoosterCardId].name][0], booster.GetType());
+            }
+            Assert.Equal(prototypes.Count, boosters.Count);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.False(log.ToString().Contains("Exception"), log.ToString());
+        // the boosters keep the hero going: leave the run through the pause dialog
+        Assert.True(Program.Tap("PauseButton"));
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("abortButton") != null, 30), "the abort dialog did not show");
+        PlayerLoop.Run(2);
+        Assert.True(Program.Tap("abortButton"));
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && MainMenuController.DoesInstanceExist && !Singleton<GameController>.Instance.IsResyncing, 1200), "the run did not end");
+    }
 }
