@@ -181,9 +181,14 @@ public static partial class Program
             {
                 GameObject go = Make(f.Key, typeof(Rigidbody), typeof(SphereCollider), typeof(Animation), typeof(Flyer));
                 go.GetComponent<Flyer>().collectable = (Collectable)Child(go, "collectable", typeof(SphereCollider), f.Value).GetComponent(f.Value);
+                CollectableLightningSpawner lightning = go.GetComponentInChildren<CollectableLightningSpawner>();
+                if (lightning != null) lightning.lightningVisuals = Resources.Load<DestroyObjectAfterTimeHasPassed>("lightning_visuals");
                 return go;
             };
         }
+        // visuals that the pool spawns and that go away after their time
+        Resources.Prefabs["lightning_visuals"] = () => Make("lightning_visuals", typeof(DestroyObjectAfterTimeHasPassed));
+        Resources.Prefabs["kill_visuals"] = () => Make("kill_visuals", typeof(DestroyObjectAfterTimeHasPassed));
         Resources.Prefabs["CustomeSkills/tiny_throwspear"] = () =>
         {
             GameObject skill = Make("tiny_throwspear", typeof(tiny_spear));
@@ -262,6 +267,7 @@ public static partial class Program
         if (flyers != null)
         {
             flyers.flyerPrototype = Resources.Load<Flyer>(weapon);
+            flyers.damageVisuals = Resources.Load<DestroyObjectAfterTimeHasPassed>("kill_visuals");
         }
         BoosterCombiner combiner = booster.GetComponent<BoosterCombiner>();
         if (combiner != null)

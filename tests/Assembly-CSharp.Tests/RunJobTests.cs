@@ -362,8 +362,9 @@ public class RunJobTests
         System.Console.SetOut(log);
         try
         {
-            // as the run's start does: instantiate to the hero, then activate, then run on
+            // as the run's start does: instantiate to the hero, later (after the start cutscene) activate, then run on
             List<Booster> boosters = run.boosters.InstantiateBoostersToHero(run.Player.gameObject, prototypes);
+            PlayerLoop.Run(120);
             foreach (Booster booster in boosters) booster.Activate();
             float distance = run.DistanceTravelled;
             PlayerLoop.Run(600);
