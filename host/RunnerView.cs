@@ -189,6 +189,8 @@ public static partial class Program
         // visuals that the pool spawns and that go away after their time
         Resources.Prefabs["lightning_visuals"] = () => Make("lightning_visuals", typeof(DestroyObjectAfterTimeHasPassed));
         Resources.Prefabs["kill_visuals"] = () => Make("kill_visuals", typeof(DestroyObjectAfterTimeHasPassed));
+        // the boost cannon that the engineer builds, a trigger that shoots the hero forward
+        Resources.Prefabs["cannon"] = () => Make("cannon", typeof(Animation), typeof(SphereCollider), typeof(Cannon));
         Resources.Prefabs["CustomeSkills/tiny_throwspear"] = () =>
         {
             GameObject skill = Make("tiny_throwspear", typeof(tiny_spear));
@@ -314,6 +316,10 @@ public static partial class Program
         if (companion.GetComponent<RunningCompanion>() != null)
         {
             companion.GetComponent<RunningCompanion>().companionAction = action;
+        }
+        if (companion.GetComponent<BFGPinky>() != null)
+        {
+            companion.GetComponent<BFGPinky>().cannon = Resources.Load<Cannon>("cannon");
         }
         if (action is AttackAction)
         {

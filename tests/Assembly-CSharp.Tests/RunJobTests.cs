@@ -365,7 +365,11 @@ public class RunJobTests
             // as the run's start does: instantiate to the hero, later (after the start cutscene) activate, then run on
             List<Booster> boosters = run.boosters.InstantiateBoostersToHero(run.Player.gameObject, prototypes);
             PlayerLoop.Run(120);
-            foreach (Booster booster in boosters) booster.Activate();
+            foreach (Booster booster in boosters)
+            {
+                booster.Activate();
+                if (booster is FollowingCharacterSpawner) Assert.NotNull(GameObject.Find(booster.name + "Companion(Clone)"));
+            }
             float distance = run.DistanceTravelled;
             PlayerLoop.Run(600);
             Assert.True(run.DistanceTravelled > distance + 10, "the run did not go on");
