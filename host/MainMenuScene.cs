@@ -23,6 +23,13 @@ public static class MainMenuScene
         GameObject unused = Child(root, "not_in_menu", false);
         Child<IngameController>(unused, "ingame_controller");
 
+        // the icons the menu shows: missions, currencies and card slots, by the names the configuration gives them
+        JSONObject client = Config().GetObject("client");
+        GameObject icons = Child(root, "icon_prototypes", false);
+        Child<IconsList>(root, "icons_list").icons = client.GetObject("missionIcons").Concat(client.GetObject("walletIcons")).Select(icon => icon.Value.Str)
+            .Concat(Enum.GetNames(typeof(CardDefinition.CardSlot)).Select(slot => "card_type_icon_" + slot))
+            .Select(name => Child<Icon>(icons, name)).ToArray();
+
         // the customization items that the heroes wear, ready before anything shows a hero
         GameObject items = Child(root, "customization_items", false);
         Child<CustomizationItemList>(root, "customization_item_list").items = Array.ConvertAll(Customizations(), name => Child<CustomizationItem>(items, name));
@@ -73,6 +80,8 @@ public static class MainMenuScene
             typeof(TutorialSequenceUpgradeResult), typeof(TutorialSequenceFirstBonusMissionBegin), typeof(TutorialSequenceFirstBonusMissionCompleted),
             typeof(TutorialSequenceIntroduceEvolve), typeof(TutorialSequenceEvolvePossible), typeof(TutorialSequenceUpgradeCard), typeof(TutorialSequenceUpgradeEvolveCard) },
             type => (CustomSequence)Child(tutorials, type.Name).AddComponent(type));
+        menu.scoreScreen.continueButton = Child<BasicUIButton>(menu.scoreScreen.gameObject, "score_screen_continue_button");
+        tutorials.GetComponentInChildren<FirstRunDoneResultSequence>().continueButton = menu.scoreScreen.continueButton;
     }
 
     // The main view's buttons and the dialogs they open; the dialogs that the controller opens.
@@ -125,9 +134,28 @@ public static class MainMenuScene
         menu.tournamentEndScreen = Dialog<WeeklyTournamentEndDialog>(root, "tournament_end_dialog");
         menu.scoreScreen = Dialog<ScoreScreen>(root, "score_screen");
         Child<ScoreScreenUpgradeView>(menu.scoreScreen.gameObject, "score_screen_upgrade_view");
-        Child<ScoreScreenWeeklyMissionView>(menu.scoreScreen.gameObject, "score_screen_mission_view");
+        BuildMissionMap(root, menu.scoreScreen);
         menu.tipDialog = Dialog<TipDialog>(root, "tip_dialog");
         menu.tutorialLayer = Dialog<TutorialLayerUI>(root, "tutorial_layer");
+    }
+
+    // The score screen's mission part: the map of the missions, with its pieces of five missions, and the claim button.
+    static void BuildMissionMap(GameObject root, ScoreScreen score)
+    {
+        score.weeklyMissionUI = Child<WeeklyMissionDoneUI>(score.gameObject, "score_screen_mission_done", false);
+        ScoreScreenWeeklyMissionView view = Child<ScoreScreenWeeklyMissionView>(score.weeklyMissionUI.gameObject, "score_screen_mission_view", false);
+        score.weeklyMissionUI.scoreScreenMissionView = view;
+        view.claimButton = Child<ScoreScreenClaimRewardButton>(view.gameObject, "mission_claim_button");
+        view.missionMap = Child<MissionMap>(view.gameObject, "mission_map");
+        view.missionMap.mapBackground = Child(view.missionMap.gameObject, "mission_map_background");
+        view.missionMap.mapBackground.AddComponent<MeshRenderer>();
+        GameObject prototypes = Child(root, "mission_map_prototypes", false);
+        MissionMapPiece piece = Child<MissionMapPiece>(prototypes, "mission_map_piece");
+        piece.missionIndicatorPositions = Array.ConvertAll(new int[5], i => Child(piece.gameObject, "mission_spot").transform);
+        piece.greenRoadPieces = Array.ConvertAll(new int[5], i => Child(piece.gameObject, "road_done"));
+        piece.brownRoadPieces = Array.ConvertAll(new int[5], i => Child(piece.gameObject, "road_ahead"));
+        piece.entryPrototype = Child<MissionMapEntry>(prototypes, "mission_map_entry");
+        view.missionMap.mapPiecePrototypes = new[] { piece };
     }
 
     // The shops: card packs, currencies, the black market and the sell market, and the not enough gems dialogs.
@@ -148,6 +176,11 @@ public static class MainMenuScene
         NewCardsSequence newCards = Child<NewCardsSequence>(root, "new_cards_sequence");
         newCards.cardPositionOneOrThreeCards = Array.ConvertAll(new int[5], i => Child(newCards.gameObject, "card_spot").transform);
         newCards.cardPositionTwoCards = Array.ConvertAll(new int[2], i => Child(newCards.gameObject, "card_spot_of_two").transform);
+        // an unopened card: a layer to tap open for each rarity step up to epic
+        GameObject unopened = Child(root, "unopened_card_prototypes", false);
+        newCards.unopenedCardPrototypeCommonRareEpic = UnopenedCard(unopened, "unopened_card");
+        newCards.unopenedCardPrototypeLegendary = UnopenedCard(unopened, "unopened_card_legendary");
+        newCards.unopenedCardPrototypeUltimate = UnopenedCard(unopened, "unopened_card_ultimate");
 
         menu.currencyShop = Dialog<CurrencyShop>(root, "currency_shop");
         menu.currencyShop.shopLogic = Child<CurrencyShopLogic>(menu.currencyShop.gameObject, "shop_logic");
@@ -177,6 +210,13 @@ public static class MainMenuScene
         onSaleListManager sale = Child<onSaleListManager>(onSale.gameObject, "on_sale_list");
         sale.entryPrototype = ListEntry<onSaleObjectEntry>(sale.gameObject, "on_sale_good");
         sale.entryPrototype.buyButton = Child<GrayOnDisableButton>(sale.entryPrototype.gameObject, "on_sale_buy_button");
+    }
+
+    static UnopenedCard UnopenedCard(GameObject parent, string name)
+    {
+        UnopenedCard card = Child<UnopenedCard>(parent, name);
+        card.states = Array.ConvertAll(new int[3], i => Child<UnopenedCardState>(card.gameObject, "layer_" + i));
+        return card;
     }
 
     // The prototype of a list's entries: the list copies it for each entry and drags it.

@@ -270,3 +270,25 @@ public class MenuStoreAndSettingsTests
         Assert.False(button.animationTarget[button.onEnableAnimation.name].enabled);
     }
 }
+
+// The mission map of the score screen after a mission run, and its claim button.
+[Collection("Game")]
+public class MenuMissionMapTests
+{
+    [Fact]
+    public void CompletedMissionShowsTheMapAndItsClaimButtonClaimsTheReward()
+    {
+        JobSteps.AtMission(2);
+        JobSteps.Run(GameController.GameMode.Mission, 100f, 0, 0, 0, JobSteps.Repeat(GameEvent.CopperDiamondCollected, 50));
+        Assert.True(JobSteps.Game.MissionCompletedLastRun);
+
+        MissionMap map = MenuJobTests.Shown("mission_map").GetComponent<MissionMap>();
+        Assert.NotEmpty(map.MissionEntries);
+        MenuJobTests.Shown("mission_claim_button");
+        MenuJobTests.Tap("mission_claim_button");
+
+        // the map closes and the reward shows: its cards to open, or the way on
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("score_screen_mission_view") == null, 600));
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("score_screen_continue_button") != null || GameObject.Find("new_cards_sequence").GetComponentsInChildren<UnopenedCard>().Length > 0, 600));
+    }
+}
