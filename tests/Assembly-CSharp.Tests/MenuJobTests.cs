@@ -173,6 +173,7 @@ public class MenuJobTests
     public void MenuTutorialsWaitForTheRunTutorialAndStartAfterItsScoreScreen()
     {
         Fresh();
+        GameController.CurrentGameMode = GameController.GameMode.Classic;
         CustomSequenceManager tutorials = Singleton<CustomSequenceManager>.Instance;
         string run = typeof(IngameTutorialSequence).ToString();
         string first = typeof(FirstRunDoneResultSequence).ToString();
