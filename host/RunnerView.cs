@@ -68,9 +68,18 @@ public static partial class Program
         Make("PowerupController", typeof(PowerupController));
         Make("SpawnObjectList", typeof(SpawnObjectList)).GetComponent<SpawnObjectList>().prototypes = Array.ConvertAll(SpawnPrototypes, name => Resources.Load<GameObject>(name));
         Make("IngameDialogManager", typeof(IngameDialogManager));
-        GameObject camera = Make("MainCamera", typeof(Camera), typeof(IngameCameraController));
+        GameObject camera = Make("MainCamera", typeof(Camera), typeof(IngameCameraController), typeof(GeneralInput));
         camera.tag = "MainCamera";
         camera.GetComponent<IngameCameraController>().moveTransform = camera.transform;
+
+        // the input: screen touches go from the camera's input to the world selection, which hands them to the
+        // world's receivers (the hero's PlayerController registers with the world input controller)
+        WorldInputHandler worldInput = Make("WorldInputController", typeof(WorldInputHandler)).GetComponent<WorldInputHandler>();
+        worldInput.tag = "WorldInputController";
+        worldInput.worldCamera = camera.GetComponent<Camera>();
+        SimpleWorldSelectionController selection = Make("WorldSelection", typeof(SimpleWorldSelectionController)).GetComponent<SimpleWorldSelectionController>();
+        selection.inputParent = camera.GetComponent<GeneralInput>();
+        selection.worldObjectInputHandler = worldInput;
         Make("SpeedupTransitionController", typeof(SpeedupTransitionController));
         Make("GapFillController", typeof(GapFillController));
         Make("CarrierController", typeof(CarrierController));
@@ -78,7 +87,12 @@ public static partial class Program
         cutscene.clipToWaitFor = Clip("castle_doors");
         cutscene.diamondAmount = 5;
         cutscene.resourceToSpawn = Resources.Load<Collectable>("diamond");
-        Make("IngameTutorialManager", typeof(IngameTutorialManager));
+        // the first run's tutorial: its platform, its log man, and the checkpoint it takes the hero back to
+        IngameTutorialManager tutorial = Make("IngameTutorialManager", typeof(IngameTutorialManager)).GetComponent<IngameTutorialManager>();
+        tutorial.tutorialPlatform = Resources.Load<WorldPart>("platforms/" + WorldParts[0]);
+        tutorial.tutorialLogMan = Resources.Load<Respawnable>("enemy_goblin");
+        tutorial.backtracktSpeed = 50f;
+        tutorial.input = camera.GetComponent<GeneralInput>();
 
         // the customization items the heroes wear, one per item of the configuration, on the slot of its part
         GameObject itemList = Make("CustomizationItemList");
@@ -92,6 +106,13 @@ public static partial class Program
         }
         itemList.AddComponent<CustomizationItemList>().items = items.ToArray();
         itemList.SetActive(true);
+
+        // the objects that consumables attach to the hero as the run starts
+        GameObject modifiers = Make("IngameModifiersList");
+        GameObject magnet = Child(modifiers, "persistent_magnet", typeof(AttractCollectable), typeof(PersistentMagnet));
+        magnet.GetComponent<PersistentMagnet>().attractor = magnet.GetComponent<AttractCollectable>();
+        magnet.SetActive(false);
+        modifiers.AddComponent<IngameModifiersList>().modifiers = new[] { magnet };
 
         // the menu shown when the mission gets completed in the run, hidden until then
         GameObject missionCompleted = Make("MissionCompletedMenu", typeof(MissionCompletedMenu));
@@ -271,17 +292,15 @@ public static partial class Program
     // Notes the player's hearts before a run and as it starts.
     static void IngameSceneLoaded(string sceneName)
     {
-        // the game makes its state only once the start has loaded the localization
-        if (sceneName != "runner_view" && sceneName != "main_menu") return;
-        GameState state = Singleton<GameState>.Instance;
+        // the game state exists once the game has started; the first scenes come before it
         if (sceneName == "runner_view")
         {
-            s_HeartsAtStart = state.GameTickets.CurrentAmountInStorage;
+            s_HeartsAtStart = Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage;
             Debug.Log("Run started: hearts " + s_HeartsBeforeRun + " -> " + s_HeartsAtStart + ", mission " + MissionText());
         }
-        else
+        else if (sceneName == "main_menu")
         {
-            s_HeartsBeforeRun = state.GameTickets.CurrentAmountInStorage;
+            s_HeartsBeforeRun = Singleton<GameState>.Instance.GameTickets.CurrentAmountInStorage;
         }
     }
 
