@@ -185,7 +185,7 @@ public static class MainMenuScene
         menu.currencyShop = Dialog<CurrencyShop>(root, "currency_shop");
         menu.currencyShop.shopLogic = Child<CurrencyShopLogic>(menu.currencyShop.gameObject, "shop_logic");
         menu.currencyShop.buyButtons = Array.ConvertAll(new[] { PurchaseType.coinsSmall, PurchaseType.coinsMedium, PurchaseType.coinsBig, PurchaseType.coinsHuge,
-            PurchaseType.gemSmall, PurchaseType.gemMedium, PurchaseType.gemBig, PurchaseType.gemHuge }, type =>
+            PurchaseType.gemSmall, PurchaseType.gemMedium, PurchaseType.gemBig, PurchaseType.gemHuge, PurchaseType.MonthCard }, type =>
         {
             ShopBuyButton button = Child<ShopBuyButton>(menu.currencyShop.gameObject, "buy_" + type);
             button.type = type;

@@ -131,16 +131,40 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void SigninAndMonthCardButtonsFetchTheProgressAndOpenTheirDialogs()
+    public void SigninButtonFetchesTheProgressAndOpensItsDialog()
     {
         Fresh();
 
         Tap("signin_button");
-        Assert.True(GameFixture.RunUntil(() => IsOpen("signin_dialog")));
-        Menu.viewController.PopDialog(true);
 
-        Tap("month_card_button");
-        Assert.True(GameFixture.RunUntil(() => IsOpen("month_card_dialog")));
+        Assert.True(GameFixture.RunUntil(() => IsOpen("signin_dialog")));
+    }
+
+    [Fact]
+    public void MonthCardButtonsBuyTheCardWithGemsAndOpenItsDialog()
+    {
+        Fresh(0, 300);
+        Menu.viewController.PushDialog(Menu.currencyShop);
+        Shown("buy_MonthCard");
+        try
+        {
+            Tap("buy_MonthCard");
+
+            // the card costs 240 gems and brings 300 at once
+            Assert.True(GameFixture.RunUntil(() => JobSteps.Gems == 360));
+            Menu.viewController.PopDialog(true);
+            Shown("month_card_button");
+            Tap("month_card_button");
+            Assert.True(GameFixture.RunUntil(() => IsOpen("month_card_dialog")));
+        }
+        finally
+        {
+            // the other tests' player has no month card
+            System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Collections.IDictionary events = (System.Collections.IDictionary)typeof(OpEventHandler).GetField("eventElementsDict", field).GetValue(OpEventHandler.Instance);
+            events.Remove(typeof(OpEventHandler).GetField("MONTH_CARD_ID", field).GetValue(OpEventHandler.Instance));
+            OpEventHandler.Instance.SaveOpEvents();
+        }
     }
 
     [Fact]
