@@ -131,16 +131,40 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void SigninAndMonthCardButtonsFetchTheProgressAndOpenTheirDialogs()
+    public void SigninButtonFetchesTheProgressAndOpensItsDialog()
     {
         Fresh();
 
         Tap("signin_button");
-        Assert.True(GameFixture.RunUntil(() => IsOpen("signin_dialog")));
-        Menu.viewController.PopDialog(true);
 
-        Tap("month_card_button");
-        Assert.True(GameFixture.RunUntil(() => IsOpen("month_card_dialog")));
+        Assert.True(GameFixture.RunUntil(() => IsOpen("signin_dialog")));
+    }
+
+    [Fact]
+    public void MonthCardButtonsBuyTheCardWithGemsAndOpenItsDialog()
+    {
+        Fresh(0, 300);
+        Menu.viewController.PushDialog(Menu.currencyShop);
+        Shown("buy_MonthCard");
+        try
+        {
+            Tap("buy_MonthCard");
+
+            // the card costs 240 gems and brings 300 at once
+            Assert.True(GameFixture.RunUntil(() => JobSteps.Gems == 360));
+            Menu.viewController.PopDialog(true);
+            Shown("month_card_button");
+            Tap("month_card_button");
+            Assert.True(GameFixture.RunUntil(() => IsOpen("month_card_dialog")));
+        }
+        finally
+        {
+            // the other tests' player has no month card
+            System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Collections.IDictionary events = (System.Collections.IDictionary)typeof(OpEventHandler).GetField("eventElementsDict", field).GetValue(OpEventHandler.Instance);
+            events.Remove(typeof(OpEventHandler).GetField("MONTH_CARD_ID", field).GetValue(OpEventHandler.Instance));
+            OpEventHandler.Instance.SaveOpEvents();
+        }
     }
 
     [Fact]
@@ -173,6 +197,7 @@ public class MenuJobTests
     public void MenuTutorialsWaitForTheRunTutorialAndStartAfterItsScoreScreen()
     {
         Fresh();
+        GameController.CurrentGameMode = GameController.GameMode.Classic;
         CustomSequenceManager tutorials = Singleton<CustomSequenceManager>.Instance;
         string run = typeof(IngameTutorialSequence).ToString();
         string first = typeof(FirstRunDoneResultSequence).ToString();
@@ -268,5 +293,27 @@ public class MenuStoreAndSettingsTests
         MenuJobTests.Tap("animations_button");
         Assert.True(button.animationTarget[button.onDisableAnimation.name].enabled);
         Assert.False(button.animationTarget[button.onEnableAnimation.name].enabled);
+    }
+}
+
+// The mission map of the score screen after a mission run, and its claim button.
+[Collection("Game")]
+public class MenuMissionMapTests
+{
+    [Fact]
+    public void CompletedMissionShowsTheMapAndItsClaimButtonClaimsTheReward()
+    {
+        JobSteps.AtMission(2);
+        JobSteps.Run(GameController.GameMode.Mission, 100f, 0, 0, 0, JobSteps.Repeat(GameEvent.CopperDiamondCollected, 50));
+        Assert.True(JobSteps.Game.MissionCompletedLastRun);
+
+        MissionMap map = MenuJobTests.Shown("mission_map").GetComponent<MissionMap>();
+        Assert.NotEmpty(map.MissionEntries);
+        MenuJobTests.Shown("mission_claim_button");
+        MenuJobTests.Tap("mission_claim_button");
+
+        // the map closes and the reward shows: its cards to open, or the way on
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("score_screen_mission_view") == null, 600));
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("score_screen_continue_button") != null || GameObject.Find("new_cards_sequence").GetComponentsInChildren<UnopenedCard>().Length > 0, 600));
     }
 }
