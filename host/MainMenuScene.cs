@@ -323,11 +323,11 @@ public static class MainMenuScene
         Resources.Prefabs[path] = () => new GameObject(path.Substring(path.IndexOf('/') + 1));
     }
 
-    // A hero model as the menu shows it.
+    // A hero model as the menu shows it, with the slots that customization items and carried weapons attach to.
     static CharacterUIScript HeroModel(GameObject parent, string name)
     {
         CharacterUIScript model = Child<CharacterUIScript>(parent, name);
-        model.gameObject.AddComponent<CustomizationItemHandler>();
+        model.gameObject.AddComponent<CustomizationItemHandler>().customizationSlotsList = Array.ConvertAll(new[] { "head", "body", "arms", "feet" }, slot => Child(model.gameObject, slot));
         return model;
     }
 

@@ -56,6 +56,12 @@ public static partial class Program
         { "lightning_bubble", typeof(CollectableLightningSpawner) }, { "magic_berry", typeof(Collectable) }, { "legendary_gem", typeof(Collectable) },
     };
 
+    // The power-ups of the PowerupController (prefab "powerup_<name>") and the flyers that bring them (prefab
+    // "powerup_flyer_<name>"), whose collectable tells the power-up's event and starts the power-up on the hero.
+    static readonly string[] Powerups = { "magnet", "speed_boost", "invincible" };
+    static readonly Type[] PowerupTypes = { typeof(MagnetPowerup), typeof(CarrierPowerup), typeof(InvinciblePowerup) };
+    static readonly GameEvent[] PowerupEvents = { GameEvent.MagnetPowerupCollected, GameEvent.SpeedBoostPowerupCollected, GameEvent.InvinciblePowerupCollected };
+
     // The hero card of each hero prefab (the default hero has none).
     static readonly string[] HeroCardIds = { "", "1001", "1002", "1003", "1004", "1005" };
 
@@ -96,7 +102,9 @@ public static partial class Program
 
         Make("FeverController", typeof(FeverController));
         Make("BoosterController", typeof(BoosterController));
-        Make("PowerupController", typeof(PowerupController));
+        PowerupController powerups = Make("PowerupController", typeof(PowerupController)).GetComponent<PowerupController>();
+        powerups.powerups = Array.ConvertAll(Powerups, name => Resources.Load<Powerup>("powerup_" + name));
+        powerups.powerupFliers = Array.ConvertAll(Powerups, name => Resources.Load<Flyer>("powerup_flyer_" + name));
         Make("SpawnObjectList", typeof(SpawnObjectList)).GetComponent<SpawnObjectList>().prototypes = Array.ConvertAll(SpawnPrototypes, name => Resources.Load<GameObject>(name));
         Make("IngameDialogManager", typeof(IngameDialogManager));
         GameObject camera = Make("MainCamera", typeof(Camera), typeof(IngameCameraController), typeof(GeneralInput));
@@ -113,7 +121,10 @@ public static partial class Program
         selection.worldObjectInputHandler = worldInput;
         Make("SpeedupTransitionController", typeof(SpeedupTransitionController));
         Make("GapFillController", typeof(GapFillController));
-        Make("CarrierController", typeof(CarrierController));
+        // the carrier of the speed boost power-up, a bird that carries the hero forward
+        CarrierController carriers = Make("CarrierController", typeof(CarrierController)).GetComponent<CarrierController>();
+        carriers.defaultCarrier = Child(carriers.gameObject, "speed_boost_carrier", typeof(Animation), typeof(Carrier)).GetComponent<Carrier>();
+        carriers.defaultCarrier.playerCarryAnimation = Clip("carried");
         CutsceneSequence cutscene = Make("CutsceneSequence", typeof(CutsceneSequence)).GetComponent<CutsceneSequence>();
         cutscene.clipToWaitFor = Clip("castle_doors");
         cutscene.diamondAmount = 5;
@@ -183,6 +194,25 @@ public static partial class Program
                 go.GetComponent<Flyer>().collectable = (Collectable)Child(go, "collectable", typeof(SphereCollider), f.Value).GetComponent(f.Value);
                 CollectableLightningSpawner lightning = go.GetComponentInChildren<CollectableLightningSpawner>();
                 if (lightning != null) lightning.lightningVisuals = Resources.Load<DestroyObjectAfterTimeHasPassed>("lightning_visuals");
+                return go;
+            };
+        }
+        for (int i = 0; i < Powerups.Length; i++)
+        {
+            string name = "powerup_" + Powerups[i], flyerName = "powerup_flyer_" + Powerups[i];
+            Type type = PowerupTypes[i];
+            GameEvent collected = PowerupEvents[i];
+            Resources.Prefabs[name] = () => MakePowerup(name, type);
+            Resources.Prefabs[flyerName] = () =>
+            {
+                GameObject go = Make(flyerName, typeof(Rigidbody), typeof(SphereCollider), typeof(Animation), typeof(Flyer));
+                Flyer flyer = go.GetComponent<Flyer>();
+                flyer.minHeightInScreenSpace = 0.4f;
+                flyer.maxHeightInScreenSpace = 0.7f;
+                PowerupCollectable collectable = Child(go, "collectable", typeof(SphereCollider), typeof(PowerupCollectable)).GetComponent<PowerupCollectable>();
+                collectable.powerup = Resources.Load<Powerup>(name);
+                collectable.eventsToDispacthOnCollection = new[] { GameEvent.PowerupCollected, collected };
+                flyer.collectable = collectable;
                 return go;
             };
         }
@@ -280,6 +310,17 @@ public static partial class Program
                 protector.weapon = Resources.Load<FlyingWeapon>(weapon);
         }
         return booster;
+    }
+
+    // A power-up that goes on the hero: the magnet pulls with its attractor, the flickering ones flicker their visuals as they run out.
+    static GameObject MakePowerup(string name, Type type)
+    {
+        GameObject go = Make(name, type);
+        MagnetPowerup magnet = go.GetComponent<MagnetPowerup>();
+        if (magnet != null) magnet.attractor = go.AddComponent<AttractCollectable>();
+        FlickeringPowerup flickering = go.GetComponent<FlickeringPowerup>();
+        if (flickering != null) flickering.objectsToFlicker = new[] { Child(go, "visuals") };
+        return go;
     }
 
     // A companion that a booster spawns: a running or flying character with its controller, body and clips, and its action.

@@ -82,7 +82,8 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>();
 
-        public Material(Shader shader) { this.shader = shader; }
+        // A material made without a shader gets a blank one, as a renderer's material always has a shader.
+        public Material(Shader shader) { this.shader = shader ?? new Shader(); }
 
         public Material(Material source)
         {
