@@ -69,7 +69,13 @@ public static partial class Program
     public static void RegisterPrefabs()
     {
         SceneTable.Companions[typeof(ScalableText)] = new[] { typeof(BoundingBox) };
-        Resources.Prefabs["achievement_notification"] = () => Make("achievement_notification", typeof(AchievementsNotification));
+        Resources.Prefabs["achievement_notification"] = () =>
+        {
+            GameObject notification = Make("achievement_notification", typeof(Animation), typeof(AchievementsNotification));
+            notification.GetComponent<Animation>().clip = Clip("achievement_show");
+            notification.GetComponent<AchievementsNotification>().showAnimation = notification.GetComponent<Animation>();
+            return notification;
+        };
         Resources.Prefabs["loading_screen"] = () => Make("loading_screen", typeof(LoadingScreen));
         Resources.Prefabs["loading_screen_light"] = () => Make("loading_screen_light", typeof(LoadingScreen));
         RegisterIngamePrefabs();
