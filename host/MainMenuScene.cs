@@ -2,6 +2,7 @@
 // looks up, and the buttons (named as the player's taps name them); and the prefabs that menu code loads.
 using System;
 using System.Linq;
+using System.Reflection;
 using Boomlagoon.JSON;
 using UnityEngine;
 
@@ -191,6 +192,7 @@ public static class MainMenuScene
             button.type = type;
             return button;
         });
+        PurchaseParticles(root);
         menu.newNotEnoughGems = Dialog<NewNotEnoughGemDialog>(root, "new_not_enough_gems_dialog");
         menu.notEnoughGems = Dialog<NotEnoughGemsDialog>(root, "not_enough_gems_dialog");
         menu.genericErrorDialog = Dialog<GenericOkButtonDialog>(root, "error_dialog");
@@ -210,6 +212,24 @@ public static class MainMenuScene
         onSaleListManager sale = Child<onSaleListManager>(onSale.gameObject, "on_sale_list");
         sale.entryPrototype = ListEntry<onSaleObjectEntry>(sale.gameObject, "on_sale_good");
         sale.entryPrototype.buyButton = Child<GrayOnDisableButton>(sale.entryPrototype.gameObject, "on_sale_buy_button");
+    }
+
+    // The particles that the shops play on a purchase, with the count of particles of each purchase type.
+    static void PurchaseParticles(GameObject root)
+    {
+        PurchaseParticleLogic particles = Child<PurchaseParticleLogic>(root, "purchase_particles");
+        FieldInfo list = typeof(PurchaseParticleLogic).GetField("purchaseTypeParticleCountList", BindingFlags.Instance | BindingFlags.NonPublic);
+        Type pairType = list.FieldType.GetElementType();
+        PurchaseType[] types = (PurchaseType[])Enum.GetValues(typeof(PurchaseType));
+        Array pairs = Array.CreateInstance(pairType, types.Length);
+        for (int i = 0; i < types.Length; i++)
+        {
+            object pair = Activator.CreateInstance(pairType, true);
+            pairType.GetField("purchaseType").SetValue(pair, types[i]);
+            pairType.GetField("particleCount").SetValue(pair, 20);
+            pairs.SetValue(pair, i);
+        }
+        list.SetValue(particles, pairs);
     }
 
     static UnopenedCard UnopenedCard(GameObject parent, string name)
