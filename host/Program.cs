@@ -60,6 +60,10 @@ public static partial class Program
         {
             GameObject scene = Make("splash_scene", typeof(SplashSceneInitialize));
             scene.GetComponent<SplashSceneInitialize>().dontDestroyNode = Make("dont_destroy", typeof(Boomlagoon.Localization.Localization), typeof(ScreenLogger));
+            // the ambient music, kept across scenes: a clip for each ambient type
+            Make("ambient_audio", typeof(AmbientAudioHandler)).GetComponent<AmbientAudioHandler>().ambientSoundDefinitions = Array.ConvertAll(
+                (AmbientAudioHandler.AmbientAudioType[])Enum.GetValues(typeof(AmbientAudioHandler.AmbientAudioType)),
+                type => new AmbientAudioHandler.AmbientAudioDefinition { type = type, clip = new AudioClip { name = "ambient_" + type } });
         });
         SceneTable.Register("initialize", () => Make("initialize", typeof(Initializer)));
         SceneTable.Register("main_menu", MainMenuScene.Build);
