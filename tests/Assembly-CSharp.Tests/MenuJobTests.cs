@@ -265,6 +265,31 @@ public class MenuStoreAndSettingsTests
     }
 
     [Fact]
+    public void MainViewShowsTheEquippedCardsBoostersOnTheMenuHero()
+    {
+        GameController game = Singleton<GameController>.Instance;
+        CardDefinition[] cards = new[] { "SpearAttack", "Rocket", "DiamondBug" }.Select(prefab => CardDefinitions.CardDefinitionsList.First(c => c.PrefabID == prefab)).ToArray();
+        foreach (CardDefinition card in cards) CardStorage.Instance.AddCard(card.ID, 1);
+        CardStorage.Instance.SaveCardState();
+        JobSteps.Resync();
+        try
+        {
+            foreach (CardDefinition card in cards) Assert.True(game.SelectCard(card));
+            GameObject main = MenuJobTests.Shown("main_view");
+            main.SetActive(false);
+            main.SetActive(true);
+            CharacterUIScript hero = GameObject.Find("hero_visuals").GetComponent<HeroVisualsHandler>().mainHero;
+            Assert.Equal(cards.Select(c => c.PrefabID).OrderBy(n => n), hero.GetComponentsInChildren<Booster>().Select(b => b.name).OrderBy(n => n));
+            // the thrown weapons are carried on the hero's body
+            Assert.Equal(2, hero.transform.Find("body").childCount);
+        }
+        finally
+        {
+            game.SelectedCards.Clear();
+        }
+    }
+
+    [Fact]
     public void HeartDragButtonGivesHeartsAndAskButtonOpensTheAskDialog()
     {
         GameStateProvider.Instance.hearts = 0;

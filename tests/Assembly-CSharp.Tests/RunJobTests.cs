@@ -345,6 +345,24 @@ public class RunJobTests
     }
 
     [Fact]
+    public void PowerupFliersOfTheRunBringTheirPowerupsToTheHero()
+    {
+        TapPlay();
+        IngameController run = IngameController.Instance;
+        PowerupController powerups = PowerupController.Instance;
+        Assert.True(GameFixture.RunUntil(() => run.Player != null && run.DistanceTravelled > 0, 300), "the run did not start");
+        Assert.NotEmpty(powerups.powerupFliers);
+        foreach (Flyer prototype in powerups.powerupFliers)
+        {
+            Flyer flyer = powerups.SpawnPowerupFlyer(prototype, powerups.CalculateSpawnPositionForPowerup(prototype));
+            PowerupCollectable collectable = (PowerupCollectable)flyer.collectable;
+            Assert.True(collectable.Collect(run.Player));
+            Assert.Same(run.Player.transform, GameObject.Find(collectable.powerup.name).transform.parent);
+        }
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && Singleton<GameController>.Instance.LastRunResults != null, 1800), "the run did not end");
+    }
+
+    [Fact]
     public void EveryCardsBoosterGoesOnTheRunsHeroAndTheRunGoesOn()
     {
         TapPlay();
