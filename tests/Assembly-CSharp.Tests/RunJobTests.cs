@@ -132,8 +132,8 @@ public class RunJobTests
         cards.AddCard("25", 1);
         cards.AddCard("3", 1);
         cards.SaveCardState();
-        game.ClientIsOutOfSync(false, true);
-        Assert.True(GameFixture.RunUntil(() => MainMenuController.DoesInstanceExist && Singleton<GameState>.Instance.GetCardLevel("25") > 0, 1200), "the client did not reload the cards");
+        JobSteps.Resync();
+        Assert.True(Singleton<GameState>.Instance.GetCardLevel("25") > 0, "the client did not reload the cards");
         try
         {
             Assert.True(game.SelectCard(CardDefinitions.GetDefinitionForCardId("25")));
@@ -158,10 +158,7 @@ public class RunJobTests
         GameState state = Singleton<GameState>.Instance;
         Server.Functions.GameStateProvider server = Server.Functions.GameStateProvider.Instance;
         Server.Functions.MissionHandler missions = Server.Functions.MissionHandler.Instance;
-        missions.missionIndex = 1;
-        missions.SaveMissionStates();
-        game.ClientIsOutOfSync(false, true);
-        Assert.True(GameFixture.RunUntil(() => MainMenuController.DoesInstanceExist && state.CurrentWeeklyMissions.CurrentActiveMissionIndex == 1, 1200), "the client did not load the second mission");
+        JobSteps.AtMission(1);
         Mission mission = state.CurrentWeeklyMissions.CurrentActiveMission;
         Assert.Equal("MissionStompEnemies", mission.LocalizationId);
         double coins = server.COINS;
@@ -203,10 +200,7 @@ public class RunJobTests
         GameState state = Singleton<GameState>.Instance;
         Server.Functions.GameStateProvider server = Server.Functions.GameStateProvider.Instance;
         Server.Functions.MissionHandler missions = Server.Functions.MissionHandler.Instance;
-        missions.missionIndex = 2;
-        missions.SaveMissionStates();
-        game.ClientIsOutOfSync(false, true);
-        Assert.True(GameFixture.RunUntil(() => MainMenuController.DoesInstanceExist && state.CurrentWeeklyMissions.CurrentActiveMissionIndex == 2, 1200), "the client did not load the third mission");
+        JobSteps.AtMission(2);
         Mission mission = state.CurrentWeeklyMissions.CurrentActiveMission;
         Assert.Equal("MissionCollectDiamonds", mission.LocalizationId);
         double coins = server.COINS;
@@ -274,10 +268,7 @@ public class RunJobTests
         GameState state = Singleton<GameState>.Instance;
         CustomSequenceManager sequences = Singleton<CustomSequenceManager>.Instance;
         Server.Functions.MissionHandler missions = Server.Functions.MissionHandler.Instance;
-        missions.missionIndex = 1;
-        missions.SaveMissionStates();
-        game.ClientIsOutOfSync(false, true);
-        Assert.True(GameFixture.RunUntil(() => MainMenuController.DoesInstanceExist && state.CurrentWeeklyMissions.CurrentActiveMissionIndex == 1, 1200), "the client did not load the stomp mission");
+        JobSteps.AtMission(1);
         Mission mission = state.CurrentWeeklyMissions.CurrentActiveMission;
         IngameTutorialSequence tutorial = new GameObject("ingame_tutorial").AddComponent<IngameTutorialSequence>();
         sequences.RegisterCustomSequences(new CustomSequence[] { tutorial });
