@@ -101,6 +101,13 @@ public static class MainMenuScene
         main.OfflinePlay = Child<MenuPlayButton>(view, "offline_play_button");
         main.heroChooseButton = Child<BasicUIButton>(view, "hero_choose_button");
         main.heroChooseDialog = Dialog<BasicDialog>(root, "hero_choose_dialog");
+        // a button for each hero, wired as the scene wires a button's click: it changes to the hero of that name's card id
+        MultiHeroHandler heroes = root.GetComponentInChildren<MultiHeroHandler>();
+        foreach (string name in Heroes)
+        {
+            Child<BasicUIButton>(main.heroChooseDialog.gameObject, "hero_choose_" + name).InputReceiverClickedListeners +=
+                button => heroes.changeHero(heroes.heroIdToNameMap.First(hero => hero.Value == name).Key);
+        }
         main.BlackMarketButton = Child<BasicUIButton>(view, "black_market_button");
         main.SigninButton = Child<GrayOnDisableButton>(view, "signin_button");
         Child(Child(main.SigninButton.gameObject, "anime_parent"), "notification_indicator_2");
@@ -267,6 +274,22 @@ public static class MainMenuScene
         view.cardPrefabList = list;
         Child<CardMaterialList>(root, "card_materials");
         view.zoomedLayout = Child<CardViewListCardLayout>(view.gameObject, "list_layout", false);
+        view.zoomedLayout.swipeHelpers = new[] { view.zoomedLayout.gameObject.AddComponent<SwipeHelper>() };
+        GameObject indicator = Child(prefabs, "card_type_indicator");
+        Child(indicator, "type_icon_pos");
+        ((CardViewListCardLayout)view.zoomedLayout).cardTypeIndicator = indicator;
+        Child<SwitchLayoutButton>(view.gameObject, "switch_layout_button").cardView = view;
+        // a slot for each card slot type, swiped down to unequip its card
+        view.slots = Array.ConvertAll((CardDefinition.CardSlot[])Enum.GetValues(typeof(CardDefinition.CardSlot)), type =>
+        {
+            SelectedCardSlot slot = Child<SelectedCardSlot>(view.gameObject, "card_slot_" + type);
+            slot.view = view;
+            slot.slot = type;
+            slot.swipeHelper = slot.gameObject.AddComponent<SwipeHelper>();
+            slot.equippedCardSlot = Child(slot.gameObject, "slot_equipped", false);
+            slot.unequippedCardSlot = Child(slot.gameObject, "slot_empty");
+            return slot;
+        });
         view.collectionLayout = Child<CardViewMatrixCardLayout>(view.gameObject, "matrix_layout", false);
         view.notFoundUseless = Card(prefabs, "not_found_useless", false);
         view.notFoundCommon = Card(prefabs, "not_found_common", false);
@@ -303,6 +326,7 @@ public static class MainMenuScene
     static CardUIEntry Card(GameObject parent, string name, bool evolvable)
     {
         GameObject card = Child(parent, name);
+        card.AddComponent<BoundingBox>().bounds = new Bounds(Vector3.zero, new Vector3(2f, 3f, 0.1f));
         if (evolvable) card.AddComponent<EvolvableCardInfo>();
         else card.AddComponent<BasicCardInfo>();
         return card.AddComponent<CardUIEntry>();

@@ -9,31 +9,44 @@ public static partial class Program
 {
     public const string FirstScene = "Splash";
 
-    // dotnet run --project host -- FRAMES [tap=OBJECT@FRAME ...]
+    // dotnet run --project host -- FRAMES [tap=OBJECT@FRAME ...] [swipe=OBJECT@FRAME ...] [key=NAME@FRAME ...]
     public static int Main(string[] args)
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
-        List<KeyValuePair<int, string>> taps = new List<KeyValuePair<int, string>>();
+        List<KeyValuePair<int, Action>> inputs = new List<KeyValuePair<int, Action>>();
         foreach (string arg in args.Skip(1))
         {
-            if (!arg.StartsWith("tap=")) continue;
-            string[] parts = arg.Substring(4).Split('@');
-            taps.Add(new KeyValuePair<int, string>(int.Parse(parts[1]), parts[0]));
+            string[] parts = arg.Substring(arg.IndexOf('=') + 1).Split('@');
+            Action input = null;
+            if (arg.StartsWith("tap=")) input = () => Tap(parts[0]);
+            if (arg.StartsWith("swipe=")) input = () => Swipe(parts[0]);
+            if (arg.StartsWith("key=")) input = () => Key(parts[0]);
+            if (input != null) inputs.Add(new KeyValuePair<int, Action>(int.Parse(parts[1]), input));
         }
 
         Start();
-        for (int frame = 1; frame <= frames; frame++)
+        // a swipe or a key steps the frames that it lasts itself
+        for (int frame = Frame + 1; frame <= frames; frame = Frame + 1)
         {
-            foreach (KeyValuePair<int, string> tap in taps)
+            foreach (KeyValuePair<int, Action> input in inputs)
             {
-                if (tap.Key == frame) Tap(tap.Value);
+                if (input.Key == frame) input.Value();
             }
-            PlayerLoop.Step();
+            if (Frame < frame) Step();
             if (Application.QuitRequested) break;
         }
         PlayerPrefs.Save();
         Report();
         return 0;
+    }
+
+    // Frames stepped since the start.
+    static int Frame;
+
+    static void Step()
+    {
+        PlayerLoop.Step();
+        Frame++;
     }
 
     // Registers the scenes and prefabs and loads the first scene.
@@ -100,7 +113,7 @@ public static partial class Program
     // Hands a tap to the named object's input receiver, as the game's input code does after its raycast.
     public static bool Tap(string objectName)
     {
-        GameObject go = GameObject.Find(objectName);
+        GameObject go = Find(objectName);
         IInputReceiver receiver = go == null ? null : go.GetComponent(typeof(IInputReceiver)) as IInputReceiver;
         if (receiver == null)
         {
@@ -113,6 +126,56 @@ public static partial class Program
         receiver.OnStartClick(true, position, ray);
         receiver.OnEndClick(true, position, ray);
         return true;
+    }
+
+    // Drags from the named object in its swipe direction, over the frames of a swipe: the input goes to the
+    // input receiver that swipes the object, its own or the first one among its parents (a card's list layout).
+    public static bool Swipe(string objectName)
+    {
+        GameObject go = Find(objectName);
+        Transform holder = go == null ? null : go.transform;
+        while (holder != null && holder.GetComponent<SwipeHelper>() == null) holder = holder.parent;
+        IInputReceiver receiver = holder == null ? null : holder.GetComponent(typeof(IInputReceiver)) as IInputReceiver;
+        if (receiver == null)
+        {
+            Debug.LogWarning("Swipe: nothing swipes '" + objectName + "'");
+            return false;
+        }
+        Debug.Log("Swipe: " + objectName);
+        SwipeHelper swipe = holder.GetComponent<SwipeHelper>();
+        Ray ray = new Ray(go.transform.position + Vector3.back * 10f, Vector3.forward);
+        Vector3 step = swipe.swipeDir.normalized * (swipe.decisionLength + swipe.swipeLength) / 4f;
+        receiver.OnStartClick(true, ray.origin, ray);
+        for (int i = 0; i < 4; i++)
+        {
+            Step();
+            ray.origin += step;
+            receiver.OnHoldClick(ray.origin, ray);
+        }
+        Step();
+        receiver.OnEndClick(receiver.HitTest(ray), ray.origin, ray);
+        return true;
+    }
+
+    // Holds the named key (a KeyCode) down for one frame.
+    public static void Key(string keyName)
+    {
+        KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), keyName);
+        Debug.Log("Key: " + keyName);
+        Input.KeysDown.Add(key);
+        Step();
+        Input.KeysDown.Remove(key);
+    }
+
+    // The named active object; a card that a card layout shows is named card_ID by its card's id.
+    static GameObject Find(string objectName)
+    {
+        GameObject go = GameObject.Find(objectName);
+        GameObject view = GameObject.Find("card_view");
+        if (go != null || view == null || !objectName.StartsWith("card_")) return go;
+        CardUIEntry card = view.GetComponent<CardView>().GetCardEntriesInLayout().Values.FirstOrDefault(entry =>
+            entry.Info.Definition != null && "card_" + entry.Info.Definition.ID == objectName);
+        return card == null ? null : card.gameObject;
     }
 
     static void SceneLoaded(string sceneName)
@@ -130,6 +193,7 @@ public static partial class Program
             + ", gems: " + state.Wallet.GetBalanceForCurrency(Wallet.Currency.GEMS)
             + ", hearts: " + state.GameTickets.CurrentAmountInStorage);
         Debug.Log("Owned cards: " + string.Join(", ", state.OwnedCards.GetOwnedCardIds().Where(id => state.GetCardLevel(id) > 0).Select(id => id + " x" + state.GetCardCount(id) + " L" + state.GetCardLevel(id))));
+        Debug.Log("Equipped hero: card '" + state.EquippedCard + "'" + (MainMenuController.DoesInstanceExist ? ", the menu shows " + SceneSingleton<MultiHeroHandler>.Instance.currentHero : ""));
         Debug.Log("Equipped cards: " + string.Join(", ", Singleton<GameController>.Instance.SelectedCards.Select(card => card.ID)));
         ReportRun();
     }

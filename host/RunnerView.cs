@@ -1,6 +1,7 @@
 // The in-game part of the host: the runner_view scene and the prefabs that the run loads.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Program
@@ -511,6 +512,7 @@ public class RunLog : MonoBehaviour
         int parts = run.worldGenerator.GetComponentsInChildren<WorldPart>().Length;
         int spawned = run.worldGenerator.GetComponentsInChildren<Respawnable>().Length;
         Debug.Log("Run " + Time.timeSinceLevelLoad.ToString("0.0") + " s: hero " + run.Player.VitalityStatus + " at (" + hero.x.ToString("0.0") + ", " + hero.y.ToString("0.0")
-            + "), distance " + run.DistanceTravelled + " m, score " + run.Score + ", world parts " + parts + " with " + spawned + " diamonds, enemies and buildings");
+            + "), distance " + run.DistanceTravelled + " m, score " + run.Score + ", world parts " + parts + " with " + spawned + " diamonds, enemies and buildings"
+            + ", boosters: " + string.Join(", ", run.Player.GetComponentsInChildren<Booster>().Select(booster => booster.name)));
     }
 }

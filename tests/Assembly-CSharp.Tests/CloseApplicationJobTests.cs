@@ -8,9 +8,7 @@ public class CloseApplicationJobTests
 {
     private static void PressBack()
     {
-        Input.KeysDown.Add(KeyCode.Escape);
-        PlayerLoop.Step();
-        Input.KeysDown.Remove(KeyCode.Escape);
+        Program.Key("Escape");
         PlayerLoop.Run(3);
     }
 

@@ -13,7 +13,7 @@ public class MenuCardJobTests : System.IDisposable
     private static GameState Client { get { return JobSteps.State; } }
 
     // The server player's cards as its card storage keeps them.
-    private static IDictionary<string, DorreRioServerCardData> ServerCards
+    internal static IDictionary<string, DorreRioServerCardData> ServerCards
     {
         get { return (IDictionary<string, DorreRioServerCardData>)typeof(CardStorage).GetField("ownedCards", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CardStorage.Instance); }
     }

@@ -174,9 +174,7 @@ public class MenuJobTests
         Tap("card_shop_button");
         Shown("card_shop");
 
-        Input.KeysDown.Add(KeyCode.Escape);
-        PlayerLoop.Step();
-        Input.KeysDown.Remove(KeyCode.Escape);
+        Program.Key("Escape");
 
         Assert.True(GameFixture.RunUntil(() => !IsOpen("card_shop") && GameObject.Find("card_shop") == null));
     }

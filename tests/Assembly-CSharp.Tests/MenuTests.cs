@@ -128,9 +128,7 @@ public class MenuTests
 
     private static void PressBack()
     {
-        Input.KeysDown.Add(KeyCode.Escape);
-        PlayerLoop.Step();
-        Input.KeysDown.Remove(KeyCode.Escape);
+        Program.Key("Escape");
         PlayerLoop.Run(3);
     }
 }

@@ -7,7 +7,7 @@ using Xunit;
 public class RunJobTests
 {
     // Taps the main menu's play button and the consumables dialog's play button, as the player starts a run.
-    private static void TapPlay()
+    internal static void TapPlay()
     {
         Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && MainMenuController.DoesInstanceExist, 900));
         PlayerLoop.Run(10);

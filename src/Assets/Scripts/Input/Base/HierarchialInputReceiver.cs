@@ -78,6 +78,8 @@ public abstract class HierarchialInputReceiver : BasicInput, IInputReceiver
 			return;
 
 		clickStartedOnElement = clickStarted;
+		lastClickPosition = position;
+		lastClickRay = ray;
 		inputHandler.Start(InputReceivers, clickStarted, ray, position);
 	}
 
@@ -86,6 +88,8 @@ public abstract class HierarchialInputReceiver : BasicInput, IInputReceiver
 		if (!InputEnabled)
 			return;
 
+		lastClickPosition = position;
+		lastClickRay = ray;
 		inputHandler.Update(InputReceivers, ray, position);
 	}
 

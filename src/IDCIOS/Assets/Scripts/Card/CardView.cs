@@ -104,10 +104,9 @@ public class CardView : SwitchableView {
 		this.SetActiveLayout(GameState.Instance.GetNeedShowCardMatrix() ? CardViewLayout.Matrix : CardViewLayout.List, -1);
 		matrixBackButton.gameObject.SetActive(GameState.Instance.GetNeedShowCardMatrix());
 
+		currencyCantEquipCards = GameState.Instance.ConfigurationData.HeroCannotEquipedCards[GameState.Instance.EquippedCard];
 		if (!GameState.Instance.GetNeedShowCardMatrix())
 		{
-			currencyCantEquipCards = GameState.Instance.ConfigurationData.HeroCannotEquipedCards[GameState.Instance.EquippedCard];
-
 			CheckEquippedCards();
 			CreateLock();
 		}
