@@ -133,16 +133,15 @@ public static partial class Program
     public static bool Swipe(string objectName)
     {
         GameObject go = Find(objectName);
-        Transform holder = go == null ? null : go.transform;
-        while (holder != null && holder.GetComponent<SwipeHelper>() == null) holder = holder.parent;
-        IInputReceiver receiver = holder == null ? null : holder.GetComponent(typeof(IInputReceiver)) as IInputReceiver;
+        SwipeHelper swipe = null;
+        for (Transform holder = go == null ? null : go.transform; holder != null && swipe == null; holder = holder.parent) swipe = holder.GetComponent<SwipeHelper>();
+        IInputReceiver receiver = swipe == null ? null : swipe.GetComponent(typeof(IInputReceiver)) as IInputReceiver;
         if (receiver == null)
         {
             Debug.LogWarning("Swipe: nothing swipes '" + objectName + "'");
             return false;
         }
         Debug.Log("Swipe: " + objectName);
-        SwipeHelper swipe = holder.GetComponent<SwipeHelper>();
         Ray ray = new Ray(go.transform.position + Vector3.back * 10f, Vector3.forward);
         Vector3 step = swipe.swipeDir.normalized * (swipe.decisionLength + swipe.swipeLength) / 4f;
         receiver.OnStartClick(true, ray.origin, ray);
@@ -171,8 +170,9 @@ public static partial class Program
     static GameObject Find(string objectName)
     {
         GameObject go = GameObject.Find(objectName);
+        if (go != null || !objectName.StartsWith("card_")) return go;
         GameObject view = GameObject.Find("card_view");
-        if (go != null || view == null || !objectName.StartsWith("card_")) return go;
+        if (view == null) return null;
         CardUIEntry card = view.GetComponent<CardView>().GetCardEntriesInLayout().Values.FirstOrDefault(entry =>
             entry.Info.Definition != null && "card_" + entry.Info.Definition.ID == objectName);
         return card == null ? null : card.gameObject;

@@ -18,7 +18,7 @@ public class CardEquipJobTests : System.IDisposable
     }
 
     // The player owns these cards, has the given hero and opens the card collection's list.
-    private static CardView OpenList(string hero, params string[] cards)
+    private static void OpenList(string hero, params string[] cards)
     {
         foreach (string id in cards)
         {
@@ -34,7 +34,6 @@ public class CardEquipJobTests : System.IDisposable
         MenuJobTests.Tap("switch_layout_button");
         Assert.True(GameFixture.RunUntil(() => view.ActiveLayout == CardView.CardViewLayout.List && GameObject.Find("list_layout") != null));
         PlayerLoop.Run(5);
-        return view;
     }
 
     // The other tests' player has the first hero, no card equipped and none of these cards.
