@@ -17,8 +17,8 @@ public class CardEquipJobTests : System.IDisposable
         return JobSteps.Game.SelectedCards.Any(card => card.ID == id);
     }
 
-    // The player owns these cards, has the given hero and opens the card collection's list.
-    private static void OpenList(string hero, params string[] cards)
+    // The player owns these cards and has the given hero.
+    private static void Own(string hero, params string[] cards)
     {
         foreach (string id in cards)
         {
@@ -28,7 +28,17 @@ public class CardEquipJobTests : System.IDisposable
         CardStorage.Instance.SaveCardState();
         JobSteps.Player.ChangeGameStateByHero(hero);
         MenuJobTests.Fresh();
+    }
 
+    // The player owns these cards, has the given hero and opens the card collection's list.
+    private static void OpenList(string hero, params string[] cards)
+    {
+        Own(hero, cards);
+        OpenList();
+    }
+
+    private static void OpenList()
+    {
         MenuJobTests.Tap("card_collection_button");
         CardView view = MenuJobTests.Shown("card_view").GetComponent<CardView>();
         MenuJobTests.Tap("switch_layout_button");
@@ -74,6 +84,19 @@ public class CardEquipJobTests : System.IDisposable
 
         Assert.False(Equipped(LadyBug));
         Assert.Null(GameObject.Find("card_slot_Flying").GetComponent<SelectedCardSlot>().EquippedCardId);
+    }
+
+    [Fact]
+    public void CardEquippedBeforeTheCollectionOpensSitsInItsSlotOfTheList()
+    {
+        Own("", LadyBug);
+        Assert.True(JobSteps.Game.SelectCard(CardDefinitions.GetDefinitionForCardId(LadyBug)));
+        OpenList();
+        Assert.Equal(LadyBug, GameObject.Find("card_slot_Flying").GetComponent<SelectedCardSlot>().EquippedCardId);
+
+        Assert.True(Program.Swipe("card_slot_Flying"));
+
+        Assert.False(Equipped(LadyBug));
     }
 
     [Fact]

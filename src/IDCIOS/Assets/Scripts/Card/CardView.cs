@@ -340,6 +340,7 @@ public class CardView : SwitchableView {
 
 		ActiveLayout = layout;
 		SceneSingleton<MonsuAnalytics>.Instance.OpenedNewView(layout + " view in collection.");
+		if (ActiveLayout == CardViewLayout.List) CheckEquippedCards();
 		EnableEquippedCardGraphics(ActiveLayout == CardViewLayout.List);
 		bottomBarObj.SetActive(ActiveLayout == CardViewLayout.List);
 
