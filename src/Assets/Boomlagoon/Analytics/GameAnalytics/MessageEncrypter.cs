@@ -12,7 +12,7 @@ namespace Boomlagoon.Analytics.GameAnalytics {
 		
 		public string GetHash(string data) {
 			var md5 = new MD5CryptoServiceProvider();
-			var dataBytes = Encoding.Default.GetBytes(data + secretKey);
+			var dataBytes = Encoding.UTF8.GetBytes(data + secretKey);
 			var hash = md5.ComputeHash(dataBytes);
 			var hex = "";
 			foreach (var x in hash) {
