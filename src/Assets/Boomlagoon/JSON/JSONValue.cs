@@ -51,8 +51,8 @@ namespace Boomlagoon.JSON
 			Str = value.Str;
 			Number = value.Number;
 			Boolean = value.Boolean;
-			Obj = value.Obj;
-			Array = value.Array;
+			Obj = value.Obj == null ? null : new JSONObject(value.Obj);
+			Array = value.Array == null ? null : new JSONArray(value.Array);
 		}
 
 		public JSONValueType Type { get; private set; }
