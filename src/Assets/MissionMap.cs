@@ -26,7 +26,7 @@ public class MissionMap : BasicInputReceiver
     {
         foreach (MissionMapPiece piece in mapPieces)
         {
-            Destroy(piece);
+            Destroy(piece.gameObject);
         }
         foreach (GameObject go in backgroundPieces)
         {
