@@ -28,7 +28,7 @@ public class DebugUtility : MonoBehaviour {
         {
             sb.Append(pair.Key);
             sb.Append(",");
-            sb2.Append(pair.Value);
+            sb2.Append(pair.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             sb2.Append(",");
         }
 
