@@ -74,7 +74,10 @@ public class PlayerListEntry : MonoBehaviour
     protected void SetupRequestButton()
     {
         if (isSelf)
+        {
+            sendGiftRequestButton.gameObject.SetActive(false);
             return;
+        }
 
         //cant send request if cooldown
         bool cooldownActive = Singleton<GameController>.Instance.GiftRequestHandler.HasCooldownActive(Entry.UserInformation);
