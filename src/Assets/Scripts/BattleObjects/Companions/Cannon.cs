@@ -123,10 +123,10 @@ public class Cannon : MonoBehaviour
         playerTarget.AddTemporarySpeedModifier(-speedAddition);
         IngameController.Instance.gapFillController.DeactivateFillGaps();
         UtilityFunctions.DestroyEnemiesAroundArea(player, player.transform.position, player.defaultEnemyClearRadius);
-        StartCoroutine(player.Land());
+        player.StartCoroutine(player.Land());
         if(playerFellTooLow == true)
         {
-            StartCoroutine(player.Jump());
+            player.StartCoroutine(player.Jump());
         }
         DestroyCannon();
     }
