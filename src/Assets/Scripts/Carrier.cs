@@ -104,6 +104,13 @@ public class Carrier : MonoBehaviour
 		visualsParent.SetActive (true);
 
 		if (cha.VitalityStatus != BattleEntity.EntityVitalityStatus.Alive && !AllowPlayerBeingDead) {
+			cha.IsPlayerCharacterReservedForCarrying = false;
+			if (carryingAudioSource != null) {
+				carryingAudioSource.Stop ();
+				carryingAudioSource = null;
+			}
+			visualsParent.SetActive (false);
+			IsBeingActive = false;
 			yield break;
 		}
 		
@@ -224,7 +231,7 @@ public class Carrier : MonoBehaviour
 
 	protected void DestroyObjectsOnLandArea (PlayerCharacter cha)
 	{
-		UtilityFunctions.DestroyEnemiesAroundArea (cha, transform.position, landingAreaDamageRadius);
+		UtilityFunctions.DestroyEnemiesAroundArea (cha, transform.position + landingAreaDamageOffset, landingAreaDamageRadius);
 	}
 
 	protected void OnDestroy ()
