@@ -100,7 +100,7 @@ public class Flyer : ActiveBattleEntity
         if(carriedDropped || flyingToPosition)
             return false;
 
-        if(onlyDestroyableByPlayer && !from.ActAsPlayer)
+        if(onlyDestroyableByPlayer && (from == null || !from.ActAsPlayer))
             return false;
 
         if(carrierVisuals != null)
