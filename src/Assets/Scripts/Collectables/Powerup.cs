@@ -13,6 +13,8 @@ public abstract class Powerup : MonoBehaviour
 
     protected AudioSource source;
 
+    private PlayerCharacter owner;
+
     public event PowerupDisabled PowerupDisabledListeners;
 
     public abstract void Refresh();
@@ -32,6 +34,7 @@ public abstract class Powerup : MonoBehaviour
 
         cha.OnBeforeDeathListeners -= PlayerDied;
         cha.OnBeforeDeathListeners += PlayerDied;
+        owner = cha;
         return true;
     }
 
@@ -42,6 +45,12 @@ public abstract class Powerup : MonoBehaviour
 
     protected virtual void Deactivate()
     {
+        if(owner != null)
+        {
+            owner.OnBeforeDeathListeners -= PlayerDied;
+            owner = null;
+        }
+
         if(source != null)
         {
             source.Stop();
