@@ -255,7 +255,7 @@ public class CollisionAvoidanceSensor : CollisionAvoidanceObject
 		var direction = b.Position - a.Position;
 		var distance = b.Radius + a.Radius;
 
-		float phi = distance / direction.magnitude;
+		float phi = Mathf.Min(distance / direction.magnitude, 1f);
 		float delta = Mathf.Asin(phi);
 		float cos = Mathf.Cos(delta);
 		float sin = Mathf.Sin(delta);
