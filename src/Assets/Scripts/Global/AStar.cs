@@ -76,6 +76,7 @@ public class AStar {
 		bool foundPath = false;
 		while(!foundPath && openList.Count() > 0) {
 			Cell c = openList.Pop();
+			if(!map[c.self].open || c.cost > map[c.self].cost) continue;
 			if(c.self == goalIndex) {
 				foundPath = true;
 			} else {
