@@ -57,7 +57,7 @@ public class GeneralInput : BasicInput
 
             Ray ray = InputCamera.ScreenPointToRay(touch.position);
 
-            if (!IsPointInCamera(touch.position)) return;
+            if (!IsPointInCamera(touch.position) && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) continue;
 
             switch (touch.phase)
             {
@@ -89,6 +89,7 @@ public class GeneralInput : BasicInput
                     }
                     break;
                 case TouchPhase.Ended:
+                case TouchPhase.Canceled:
                     if (activeHandlers.Contains(touch.fingerId))
                     {
                         if (inputHandlers.ContainsKey(touch.fingerId))
