@@ -55,8 +55,10 @@ public class GrayOnDisableButton : BasicUIButton
     }
     
     #region Private Methods
-    protected virtual void Awake()
+    protected override void Awake()
     {
+        base.Awake();
+
         if (grayScaleShader == null)
         {
             grayScaleShader = Shader.Find(DefaultShaderName);
