@@ -67,6 +67,7 @@ public class RadioButtonGroup : MonoBehaviour
                     return;
 
                 currentSelectedButton.Toggle(true);
+                return;
             }
 
             if (currentSelectedButton != null)
