@@ -26,26 +26,22 @@ public class PlayButtonGraphics : MonoBehaviour
             string missionEventId = missions.CurrentActiveMission.MissionEventId;
             string iconName = Singleton<GameState>.Instance.ConfigurationData.GetIconNameForMissionEvent(missionEventId);
 
-            if (iconName == null)
+            if (iconName != null)
             {
-                return;
-            }
+                if (mMissionIconInstance != null)
+                {
+                    Destroy(mMissionIconInstance.gameObject);
+                }
 
-            if (mMissionIconInstance != null)
-            {
-                Destroy(mMissionIconInstance.gameObject);
-            }
+                mMissionIconInstance = SceneSingletonRequireExisting<IconsList>.Instance.InstantiateIcon(iconName);
 
-            mMissionIconInstance = SceneSingletonRequireExisting<IconsList>.Instance.InstantiateIcon(iconName);
-
-            if (mMissionIconInstance == null)
-            {
-                return;
+                if (mMissionIconInstance != null)
+                {
+                    Transform missions_icon = mMissionIconInstance.transform;
+                    missions_icon.localPosition = Vector3.zero;
+                    UtilityFunctions.SetParentTransformNegatingLocalTransformChanges(missionIconPos, missions_icon);
+                }
             }
-                
-            Transform missions_icon = mMissionIconInstance.transform;
-            missions_icon.localPosition = Vector3.zero;
-            UtilityFunctions.SetParentTransformNegatingLocalTransformChanges(missionIconPos, missions_icon);
 
             // If the current mission is the next locked mission we show play button disabled.
             if (Singleton<GameState>.Instance.CurrentWeeklyMissions.CurrentActiveMissionIndex == Singleton<GameState>.Instance.CurrentWeeklyMissions.NextLockMissionIndex
