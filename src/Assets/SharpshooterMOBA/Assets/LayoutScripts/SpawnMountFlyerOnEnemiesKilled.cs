@@ -20,6 +20,14 @@ public class SpawnMountFlyerOnEnemiesKilled : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        if (SceneSingletonRequireExisting<IngameController>.Instance != null)
+        {
+            SceneSingletonRequireExisting<IngameController>.Instance.ActiveBattleEntityDiedListeners -= EnemyDied;
+        }
+    }
+
     protected void EnemyDied(ActiveBattleEntity enemy, BattleEntity.DamageSourceType reason, BattleEntity from)
     {
         if (enemy == null || reason == BattleEntity.DamageSourceType.OutOfScreen || reason == BattleEntity.DamageSourceType.Unknown || SceneSingletonRequireExisting<IngameController>.Instance.Player.VitalityStatus != RunningCharacter.VitalityStatusType.Alive || SceneSingleton<FeverController>.Instance.IsFeverActive)
