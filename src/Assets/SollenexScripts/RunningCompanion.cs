@@ -172,7 +172,7 @@ public class RunningCompanion : RunningCharacter, IBoosterAttributeReceiver, ITo
 
         if (companionAction != null && companionAction.IsActionOverridingMovement)
         {
-            companionAction.GetForceX();
+            return companionAction.GetForceX();
         }
 
         var player = SceneSingletonRequireExisting<IngameController>.Instance.Player;
@@ -186,7 +186,7 @@ public class RunningCompanion : RunningCharacter, IBoosterAttributeReceiver, ITo
     {
         if (companionAction != null && companionAction.IsActionOverridingMovement)
         {
-            companionAction.GetForceY();
+            return companionAction.GetForceY();
         }
 
         return additionalForce.y;
