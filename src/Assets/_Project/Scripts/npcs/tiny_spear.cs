@@ -83,7 +83,7 @@ public class tiny_spear : MonoBehaviour
 	}
 	protected IEnumerator Throw()
 	{
-		var spawnTransform = optionalWeaponSpawnNode ?? transform;
+		var spawnTransform = optionalWeaponSpawnNode != null ? optionalWeaponSpawnNode : transform;
 		
 		int projVal = projectileForce;
 		float variance =  (-projectileForceVariance * 0.5f + projectileForceVariance);
