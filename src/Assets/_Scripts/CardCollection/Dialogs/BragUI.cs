@@ -31,6 +31,10 @@ public class BragUI : BasicInputReceiver {
         scoreSelf = selfScore;
 
         gameObject.SetActive (true);
+        close.InputEnabled = true;
+        brag.InputEnabled = true;
+        friendPicture.gameObject.SetActive (true);
+        brokenAvatar.gameObject.SetActive (false);
         UtilityFunctions.OptionalPlayAudio (bragPopupOpenedAudio);
 
         if (friendToBrag != null) {
