@@ -39,7 +39,7 @@ public class BackButtonManager : SceneSingleton<BackButtonManager>
 		}
 		else
 		{
-			index = Mathf.Max(Mathf.Min(index, backButtonActions.Count - 1), 0);
+			index = Mathf.Max(Mathf.Min(index, backButtonActions.Count), 0);
 			//if end of list, Insert is the same as Add.
 			backButtonActions.Insert(index, act);
 		}
