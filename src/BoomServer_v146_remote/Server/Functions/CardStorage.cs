@@ -292,6 +292,10 @@ namespace Server.Functions {
 			return false;
 		}
 
+		private bool CanUseCardForEvolve(string cardId, int levelRequire) {
+			return this.ownedCards.ContainsKey(cardId) && this.ownedCards[cardId].level >= levelRequire;
+		}
+
 		private bool UseCardForEvolve(string cardId, int levelRequire) {
 			if (this.ownedCards.ContainsKey(cardId) && this.ownedCards[cardId].level >= levelRequire) {
 				DorreRioServerCardData qcard = this.ownedCards[cardId];
@@ -557,7 +561,8 @@ namespace Server.Functions {
 		public void EvolveCard(string cardId) {
 			Dictionary<string, DorreRioConfigCardEvolve> cardEvolvesDict = DorreRioConfigManager.Instance.qqConfigCardEvolves.cardEvolvesDict;
 			DorreRioConfigCardEvolve evolveCfg = cardEvolvesDict[cardId];
-			if (this.UseCardForEvolve(evolveCfg.requirement1, 5) && this.UseCardForEvolve(evolveCfg.requirement2, 5) && this.UseCardForEvolve(evolveCfg.requirement3, 5)) {
+			if (this.CanUseCardForEvolve(evolveCfg.requirement1, 5) && this.CanUseCardForEvolve(evolveCfg.requirement2, 5) && this.CanUseCardForEvolve(evolveCfg.requirement3, 5)
+				&& this.UseCardForEvolve(evolveCfg.requirement1, 5) && this.UseCardForEvolve(evolveCfg.requirement2, 5) && this.UseCardForEvolve(evolveCfg.requirement3, 5)) {
 				this.CardLevelUp(cardId, 1);
 			}
 		}
@@ -594,6 +599,9 @@ namespace Server.Functions {
 			int exp = 0;
 			for (int i = 0; i < materials.Length; i++) {
 				string cid = materials[i].Str;
+				if (! this.RemoveCard(cid, 1)) {
+					continue;
+				}
 				string ctype = cardsDict[cid].type;
 				exp += (int) typeDict[ctype].value;
 			}
@@ -604,10 +612,6 @@ namespace Server.Functions {
 			qcard.level += upgrade;
 			qcard.upgradeProgress = remainCurExp;
 			this.ownedCards[targetCardId] = qcard;
-			for (int i = 0; i < materials.Length; i++) {
-				string cid = materials[i].Str;
-				this.RemoveCard(cid, 1);
-			}
 		}
 
 		#endregion
