@@ -82,7 +82,7 @@ public class FollowingCharacterSpawner : Booster {
     public override void Deactivate() {
         if (companionInstances.Count > 0) {
             foreach (FollowingCharacter inst in companionInstances) {
-                Destroy(inst);
+                Destroy(inst.gameObject);
             }
             companionInstances.Clear();
         }
