@@ -89,7 +89,7 @@ public class GliderBoost : Booster {
     /// </summary>
     public override void Deactivate() {
         if (wings != null) {
-            Destroy(wings);
+            Destroy(wings.gameObject);
             wings = null;
         }
         base.Deactivate();
