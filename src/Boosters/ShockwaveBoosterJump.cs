@@ -37,6 +37,9 @@ public class ShockwaveBoosterJump : HeroEffectBoosterBase {
     /// Removes self
     /// </summary>
     public override void Deactivate() {
+        if (player != null) {
+            player.OnFirstJumpListeners -= OnJumping;
+        }
         Destroy(gameObject);
     }
 
