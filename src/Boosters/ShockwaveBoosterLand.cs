@@ -52,6 +52,10 @@ public class ShockwaveBoosterLand : HeroEffectBoosterBase {
     /// Removes itself
     /// </summary>
     public override void Deactivate() {
+        if (player != null) {
+            player.OnLandingListeners -= OnLanding;
+            player.OnSecondJumpListeners -= OnDoubleJump;
+        }
         Destroy(gameObject);
     }
 
