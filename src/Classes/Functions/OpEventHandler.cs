@@ -211,6 +211,10 @@ namespace Server.Functions
                 {
                     response.Add("result", "invalid event");
                 }
+                else if (DateTime.Parse(container.access_time) >= DateTime.Parse(RefreshTimeStamp(DorreRioConfigManager.Instance.qqConfigEventGroups.GetEventGroupByEventId(CHECK_IN_EVENT_ID).refreshTime)))
+                {
+                    response.Add("result", "claimed already");
+                }
                 else
                 {
                     //commit reward
@@ -595,7 +599,7 @@ namespace Server.Functions
                     }
                     else
                     {
-                        day = DateTime.Now.Day;
+                        day = DateTime.Now.Hour < 5 ? DateTime.Now.Day - 7 : DateTime.Now.Day;
                         hour = 5;
                     }
 
