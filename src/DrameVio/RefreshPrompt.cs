@@ -49,10 +49,10 @@ public class RefreshPrompt : BasicDialog
 
     void Refresh(bool flag)
     {
+        Singleton<GameController>.Instance.LoadingScreen.GetLoadingScreen(
+            LoadingScreenHandler.LoadingScreenType.Light).HideLoadingScreen();
         if (flag)
         {
-            Singleton<GameController>.Instance.LoadingScreen.GetLoadingScreen(
-                LoadingScreenHandler.LoadingScreenType.Light).HideLoadingScreen();
             Close();
         }
     }
@@ -69,6 +69,11 @@ public class RefreshPrompt : BasicDialog
         if (flag)
         {
             Singleton<GameController>.Instance.ServerHandler.RefreshBlackMarketForFree(AfterRefresh);
+        }
+        else
+        {
+            Singleton<GameController>.Instance.LoadingScreen.GetLoadingScreen(
+                LoadingScreenHandler.LoadingScreenType.Light).HideLoadingScreen();
         }
     }
 
