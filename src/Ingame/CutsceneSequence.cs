@@ -88,6 +88,7 @@ public class CutsceneSequence : BasicInputReceiver
 		while (currentTime < audioFadeTime) {
 			source.volume -=  (Time.deltaTime/audioFadeTime);
 			currentTime += Time.deltaTime;
+			yield return null;
 		}
 		yield break;
 	}
@@ -106,7 +107,7 @@ public class CutsceneSequence : BasicInputReceiver
 	public IEnumerator SpawnDiamonds(int amount)
 	{
 		float timeBetweenSpawn = clipToWaitFor.length / (float)amount;
-		for (int i = 0; i < (int)amount+1 ; i++) {
+		for (int i = 0; i < amount ; i++) {
 			diamondsLeftToSpawn = amount - (i+1);
 			Collectable resource = ObjectPool.Get<Collectable>(resourceToSpawn);
 			resource.transform.position = diamondSpawnPosition.position;
