@@ -162,8 +162,11 @@ public class WorldGenerator : MonoBehaviour
 		}
 
 		var firstPart = startingPart;
-		PregeneratePart(firstPart, count, neededObjects);
-		alreadyGeneratedNames.Add(startingPart.name);
+		if (firstPart != null)
+		{
+			PregeneratePart(firstPart, count, neededObjects);
+			alreadyGeneratedNames.Add(startingPart.name);
+		}
 
 		for (int i = 0; i < feverParts.Length; i++)
 		{
