@@ -38,6 +38,10 @@ public abstract class AttackAction : CompanionAction
                 IsAttackActionActive = false;
                 currentTimer = 0f;
             }
+            else
+            {
+                yield return null;
+            }
         }
     }
 
