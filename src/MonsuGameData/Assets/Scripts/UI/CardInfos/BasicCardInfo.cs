@@ -92,10 +92,10 @@ public class BasicCardInfo : MonoBehaviour
 
     public IEnumerator AnimateLastStars(int count)
     {
-        int endingInd = Mathf.Max(cardCountIndicators.Count - 1, count - 1);
+        int endingInd = Mathf.Min(cardCountIndicators.Count - 1, count - 1);
 
         Animation anim = null;
-        for (int i = 0; i < endingInd; ++i)
+        for (int i = 0; i <= endingInd; ++i)
         {
             anim = cardCountIndicators[i].GetComponentInChildren<Animation>();
             
