@@ -59,7 +59,7 @@ public class RegeneratingStorage
 
 	public bool UseItemFromStorage(int count = 1)
 	{
-		if (CurrentAmountInStorage <= 0 || count < 1)
+		if (CurrentAmountInStorage < count || count < 1)
 		{
 			return false;
 		}
