@@ -6,7 +6,12 @@ public class LimitedTimeOffer : OfferBundle
 {
 	public OfferVisuals offerVisuals;
 
-	public int RunsWithoutShowing { get; private set; }
+	public int RunsWithoutShowing
+	{
+		get {
+			return Singleton<GameController>.Instance.MetaEventsHandler.GetMetaEventData(offerToPurchase + "RunCountSinceShown");
+		}
+	}
 
 	public LimitedTimeOffer(OfferManager manager) : base (manager)
 	{
