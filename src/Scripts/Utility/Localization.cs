@@ -23,7 +23,7 @@ namespace Boomlagoon.Localization
         // Map native languages to localization languages.
         private static readonly Dictionary<SystemLanguage, string> LanguageConversions = new Dictionary<SystemLanguage, string>
         {
-            {SystemLanguage.ChineseSimplified, "ChineseTraditional"},
+            {SystemLanguage.ChineseSimplified, "ChineseSimplified"},
             {SystemLanguage.Chinese, "ChineseSimplified"},
             {SystemLanguage.Korean, "Korean"},
             {SystemLanguage.English, "English"}
@@ -269,7 +269,9 @@ namespace Boomlagoon.Localization
         {
             if (!paused && LanguageLoader.Finished)
             {
-                SetLanguage(activeLanguage.ToString());
+                string currentLanguage = activeLanguage.ToString();
+                activeLanguage = null;
+                SetLanguage(currentLanguage);
             }
         }
     }
