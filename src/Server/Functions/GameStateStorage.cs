@@ -103,7 +103,7 @@ namespace Server.Functions
 		public DorreRioConfigReward ClaimAchievement(string achievName)
 		{
             DorreRioServerAchievementData singleAchievementData = achievementsDict.ContainsKey(achievName) ? achievementsDict[achievName] : null;
-            if (singleAchievementData == null)
+            if (singleAchievementData == null || singleAchievementData.claimed)
             {
                 return null;
             }
