@@ -18,7 +18,7 @@ public class IosIapAgent : MonoBehaviour
         {
             infos[i] = new IosIapHandler.ProductInfo();
             infos[i].identifier = separate[i * 4];
-            infos[i].price = float.Parse(separate[i * 4 + 1]);
+            infos[i].price = float.Parse(separate[i * 4 + 1], System.Globalization.CultureInfo.InvariantCulture);
             infos[i].symbol = separate[i * 4 + 2];
             infos[i].code = separate[i * 4 + 3];
         }
