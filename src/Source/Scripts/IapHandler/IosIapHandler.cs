@@ -50,6 +50,8 @@ public class IosIapHandler : IapHandler
         {
             agent.SetHandler(this);
         }
+
+        DoInitializeIAP(iapProductIds.ToArray(), iapProductIds.Count);
     }
 
     public void OnGetIapInformations(ProductInfo[] infos)
