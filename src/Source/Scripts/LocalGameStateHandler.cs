@@ -29,6 +29,7 @@ public class LocalGameStateHandler
                 if (!DateTime.TryParse(serverTimeString, out serverTime))
                 {
                     Logger.Error("Failed to parse serverTimeString for metaData: " + serverTimeString);
+                    return;
                 }
                 var serverTimeDelta = (float)serverTime.Subtract(DateTime.UtcNow).TotalSeconds;
                 var metaData = GetLocalMetaData();
@@ -159,7 +160,7 @@ public class LocalGameStateHandler
         }
 
         var metaData = GetLocalMetaData();
-        var date = DateTime.UtcNow.AddSeconds(-metaData.LatestServerTimeDelta);
+        var date = DateTime.UtcNow.AddSeconds(metaData.LatestServerTimeDelta);
         gameStateJson["serverTime"] = date.ToString();
     }
 }
