@@ -32,7 +32,7 @@ public class DorreRioServerRequestToResponse
 			Debug.LogWarning("There is a 'null' request!!! ");
 		}
 
-		string paramsString = System.Text.Encoding.Default.GetString(requestData.PostData);
+		string paramsString = System.Text.Encoding.UTF8.GetString(requestData.PostData);
 		DorreRioWWW newDorreRioWWW = PaserRequestURLHandler(url, paramsString);
 		return newDorreRioWWW;
     }
