@@ -48,6 +48,15 @@ public class ThrowWeaponBooster : Booster
         throwing = false;
     }
 
+    public override void Deactivate()
+    {
+        if (player != null)
+        {
+            player.OnJumpAttemptListeners -= PlayerTriedToJump;
+        }
+        base.Deactivate();
+    }
+
     public override void ShowInUI(Transform position)
     {
         if (carryVisuals != null && carryVisualsParent != null)
@@ -135,7 +144,7 @@ public class ThrowWeaponBooster : Booster
 
     protected IEnumerator Throw()
     {
-        Transform spawnTransform = optionalWeaponSpawnNode ?? this.transform;
+        Transform spawnTransform = optionalWeaponSpawnNode != null ? optionalWeaponSpawnNode : this.transform;
         int projForce = projectileForce;
 
         float forceVariance = -projectileForceVariance * 0.5f + UnityEngine.Random.value * projectileForceVariance;
