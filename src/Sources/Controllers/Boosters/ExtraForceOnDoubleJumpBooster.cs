@@ -38,6 +38,15 @@ public class ExtraForceOnDoubleJumpBooster : Booster
 
     }
 
+    public override void Deactivate()
+    {
+        if (player != null)
+        {
+            player.OnJumpAttemptListeners -= PlayerTriedToJump;
+        }
+        base.Deactivate();
+    }
+
     /* Callback for OnJumpAttempt. */
     void PlayerTriedToJump(BoostablePlayerCharacter cha)
 	{
