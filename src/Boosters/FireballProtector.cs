@@ -78,6 +78,14 @@ public class FireballProtector : FollowPlayerBooster {
         SceneSingleton<PrespawnHandler>.Instance.Pregenerate(weapon, 5);
     }
 
+    public override void Deactivate() {
+        if (player != null) {
+            SceneSingletonRequireExisting<IngameController>.Instance.ActiveBattleEntityDiedListeners -= ActiveBattleEntityKilled;
+            player.OnEnemyEntityEncounteredListeners -= EnemyEncountered;
+        }
+        base.Deactivate();
+    }
+
     /// <summary>
     /// Checks the kills to grow the companion and/or activating the shield
     /// </summary>
