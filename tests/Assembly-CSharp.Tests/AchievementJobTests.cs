@@ -47,6 +47,9 @@ public class AchievementJobTests
         Assert.Equal(gems + heartbreaker.RewardAmount, Gems);
         Assert.Equal(DorreRioConfigManager.Instance.qqConfigRewards.rewardsDict["AchievementHeartbreaker"].rewardAmount, heartbreaker.RewardAmount);
         Assert.Equal((int)Player.GEMS, Gems);
+
+        Answer<bool>(done => Client.ClaimAchievements(heartbreaker, done));
+        Assert.Equal(gems + heartbreaker.RewardAmount, (int)Player.GEMS);
     }
 
     [Fact]

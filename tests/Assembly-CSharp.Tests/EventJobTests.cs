@@ -51,6 +51,12 @@ public class EventJobTests
         Assert.Equal(coins + 500, Coins);
         Assert.True(Answer<bool>(done => Client.UpdateSigninProgress(Game.UserID, done)));
         Assert.True(State.ConfigurationData.IsSigned());
+        int nextDay = ClientField<int>("signinChainCount");
+
+        Answer<bool>(done => Client.ClaimSign(Game.UserID, false, (ok, cards) => done(ok)));
+        Assert.True(Answer<bool>(done => Client.UpdateSigninProgress(Game.UserID, done)));
+        Assert.Equal(nextDay, ClientField<int>("signinChainCount"));
+        Assert.Equal(coins + 500, (int)Player.COINS);
     }
 
     [Fact]

@@ -27,6 +27,8 @@ public class LocalizationJobTests
             Assert.Equal("ChineseSimplified", Localization.ActiveLanguage.ToString());
             Assert.NotEqual(english, text.textMesh.text);
             Assert.Contains(text.textMesh.text, c => c >= '\u4e00' && c <= '\u9fff');
+            Localization.SetLanguage(SystemLanguage.ChineseSimplified);
+            Assert.Equal("ChineseSimplified", Localization.ActiveLanguage.ToString());
         }
         finally
         {
