@@ -297,7 +297,7 @@ namespace Server.Functions {
 		}
 
 		private bool UseCardForEvolve(string cardId, int levelRequire) {
-			if (this.ownedCards.ContainsKey(cardId) && this.ownedCards[cardId].level >= levelRequire) {
+			if (this.CanUseCardForEvolve(cardId, levelRequire)) {
 				DorreRioServerCardData qcard = this.ownedCards[cardId];
 				if (qcard.amount <= 0) {
 					this.ownedCards.Remove(cardId);
