@@ -108,6 +108,12 @@ public class CardJobTests
         Assert.True(GameFixture.RunUntil(() => success.HasValue));
         Assert.Equal(level + 1, Client.GetCardLevel("14"));
         Assert.Equal(count - cost, Client.GetCardCount("14"));
+
+        // a cost of nothing upgrades nothing
+        success = null;
+        JobSteps.Client.UpgradeCard(0, "14", ok => success = ok);
+        Assert.True(GameFixture.RunUntil(() => success.HasValue));
+        Assert.Equal(level + 1, Client.GetCardLevel("14"));
     }
 
     [Fact]

@@ -650,7 +650,7 @@ namespace Server.Functions {
 		public string OnCardUpgrade(JSONObject paramJson, bool isFull = false) {
 			string cardId = paramJson.GetString("cardId");
 			int cost = (int) paramJson.GetNumber("cardCost");
-			if (this.RemoveCard(cardId, cost)) {
+			if (cost > 0 && this.RemoveCard(cardId, cost)) {
 				this.UpgradeCard(cardId, isFull);
 				this.SaveCardState();
 			}
