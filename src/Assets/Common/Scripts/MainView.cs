@@ -165,11 +165,11 @@ public class MainView : SwitchableView {
 	}
 
 	private void PushSigninDialog(bool success) {
+		canClickSigninButton = true;
 		if (success) {
-			canClickSigninButton = true;
 			Controller.PushDialog(SigninDialog);
-            Singleton<GameController>.Instance.LoadingScreen.GetLoadingScreen(LoadingScreenHandler.LoadingScreenType.Light).HideLoadingScreen(false);
 		}
+		Singleton<GameController>.Instance.LoadingScreen.GetLoadingScreen(LoadingScreenHandler.LoadingScreenType.Light).HideLoadingScreen(false);
 	}
 	private void HeroChooseButtonClicked(BasicInputReceiver clickedButton)
 	{
@@ -256,11 +256,11 @@ public class MainView : SwitchableView {
 	}
 
 	private void PushMonthCardDialog(bool success) {
+		canClickMonthCardButton = true;
 		if (success) {
-			canClickMonthCardButton = true;
 			Controller.PushDialog(MonthCardDialog);
-            Singleton<GameController>.Instance.LoadingScreen.GetLoadingScreen(LoadingScreenHandler.LoadingScreenType.Light).HideLoadingScreen(false);
 		}
+		Singleton<GameController>.Instance.LoadingScreen.GetLoadingScreen(LoadingScreenHandler.LoadingScreenType.Light).HideLoadingScreen(false);
 	}
 	private void MonthCardButtonClicked(BasicInputReceiver clikedButton)
 	{
