@@ -36,15 +36,16 @@ public class MessagesList : SpringyListManager<MessageEntryBase, Message>
     protected override void OnEnable()
     {
         base.OnEnable();
+        MessagesHandler handler = Singleton<GameController>.Instance.MessageHandler;
+        handler.MessagesUpdatedListeners -= MessagesUpdated;
+        handler.MessagesUpdatedListeners += MessagesUpdated;
+
         double elapsed = (System.DateTime.Now.Subtract(lastTimeMessagesFetched)).TotalSeconds;
         if (elapsed < 5)
             return;
 
         lastTimeMessagesFetched = System.DateTime.Now;
 
-        MessagesHandler handler = Singleton<GameController>.Instance.MessageHandler;
-        handler.MessagesUpdatedListeners -= MessagesUpdated;
-        handler.MessagesUpdatedListeners += MessagesUpdated;
         handler.RequestMessagesUpdate();
     }
 

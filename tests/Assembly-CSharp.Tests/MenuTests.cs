@@ -118,6 +118,27 @@ public class MenuTests
         Object.Destroy(abort.gameObject);
     }
 
+    [Fact]
+    public void MessagesListShownAgainSoonAfterItsFetchStillShowsTheUpdatedMessages()
+    {
+        MessagesList list = new GameObject("menu_test_messages").AddComponent<MessagesList>();
+        list.entryPrototype = new GameObject("menu_test_message").AddComponent<MessageEntryBase>();
+        list.entryPrototype.gameObject.AddComponent<SpringyListDraggableObject>();
+        list.springyList = list.gameObject.AddComponent<SpringyList>();
+        list.noMessagesVisuals = new GameObject("menu_test_no_messages");
+        PlayerLoop.Run(2);
+
+        list.gameObject.SetActive(false);
+        list.gameObject.SetActive(true);
+        list.noMessagesVisuals.SetActive(false);
+        Singleton<GameController>.Instance.MessageHandler.RefreshFromJson(new Boomlagoon.JSON.JSONArray());
+        Assert.True(list.noMessagesVisuals.activeSelf);
+
+        Object.Destroy(list.gameObject);
+        Object.Destroy(list.entryPrototype.gameObject);
+        Object.Destroy(list.noMessagesVisuals);
+    }
+
     private static BasicPausedDialog MakeDialog(string name, DialogManager manager)
     {
         BasicPausedDialog dialog = new GameObject(name).AddComponent<BasicPausedDialog>();
