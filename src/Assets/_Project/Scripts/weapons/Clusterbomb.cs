@@ -50,8 +50,6 @@ public class Clusterbomb : FlyingWeapon
 	public override void EnemyEntityEncountered(BattleEntity ent)
 	{
 		ClusterBombCollided(ent);
-		
-		base.EnemyEntityEncountered(ent);
 	}
 	
 	protected void SpawnShrapnels()
