@@ -68,6 +68,7 @@ public class PandaAirDash : FollowPlayerBooster {
     public override void Deactivate() {
         if (player == null) { return; }
         player.OnJumpAttemptListeners -= PlayerTriedToJump;
+        if (dashing) { player.PlayerInputDisabled = false; }
         base.Deactivate();
     }
 
@@ -126,12 +127,12 @@ public class PandaAirDash : FollowPlayerBooster {
     /// </summary>
     protected IEnumerator Dash() {
         dashing = true;
-        player.PlayerInputDisabled = false;
+        player.PlayerInputDisabled = true;
         yield return StartCoroutine(AttachOnPlayer());
         yield return StartCoroutine(DoDash());
         yield return StartCoroutine(DetachFromPlayer());
 
-        player.PlayerInputDisabled = true;
+        player.PlayerInputDisabled = false;
         dashing = false;
     }
 

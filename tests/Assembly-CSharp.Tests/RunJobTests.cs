@@ -354,6 +354,25 @@ public class RunJobTests
     }
 
     [Fact]
+    public void TheAirDashTakesTheHerosInputForTheDashAndGivesItBack()
+    {
+        TapPlay();
+        IngameController run = IngameController.Instance;
+        Assert.True(GameFixture.RunUntil(() => run.Player != null && run.DistanceTravelled > 0, 300), "the run did not start");
+        CardDefinition card = CardDefinitions.CardDefinitionsList.Find(definition => definition.PrefabID == "AirDash");
+        Dictionary<string, Booster> prototypes = new Dictionary<string, Booster> { { card.ID, run.boosters.GetPrototypeBooster(card.PrefabID) } };
+        run.boosters.InstantiateBoostersToHero(run.Player.gameObject, prototypes)[0].Activate();
+
+        // a jump in the air with no jumps left dashes
+        run.Player.JumpsAvailable = 0;
+        run.Player.StartCoroutine(run.Player.Jump());
+        PlayerLoop.Step();
+        Assert.True(run.Player.PlayerInputDisabled);
+        Assert.True(GameFixture.RunUntil(() => !run.Player.PlayerInputDisabled, 600), "the dash kept the input");
+        Assert.True(GameFixture.RunUntil(() => SceneTable.LoadedLevelName == "main_menu" && Singleton<GameController>.Instance.LastRunResults != null, 1800), "the run did not end");
+    }
+
+    [Fact]
     public void EveryCardsBoosterGoesOnTheRunsHeroAndTheRunGoesOn()
     {
         TapPlay();

@@ -37,6 +37,8 @@ public class AirDash : FollowPlayerBooster {
 		if (player == null)
 			return;
 		player.OnJumpAttemptListeners -= PlayerTriedToJump;
+		if (dashing)
+			player.PlayerInputDisabled = false;
         base.Deactivate();
     }
 	
@@ -71,11 +73,11 @@ public class AirDash : FollowPlayerBooster {
 	{
 		dashing = true;
 
-		player.PlayerInputDisabled = false;
+		player.PlayerInputDisabled = true;
 		yield return StartCoroutine(AttachOnPlayer());
 		yield return StartCoroutine(DoDash());
 		yield return StartCoroutine(DetachFromPlayer());
-		player.PlayerInputDisabled = true;
+		player.PlayerInputDisabled = false;
 		dashing = false;
 	}
 
